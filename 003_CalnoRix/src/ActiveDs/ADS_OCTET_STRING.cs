@@ -1,0 +1,24 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.CustomMarshalers;
+using System.Runtime.Versioning;
+using System.Security.Permissions;
+
+namespace ActiveDs
+{
+	[StructLayout(LayoutKind.Sequential, Pack=4)]
+	[ComConversionLoss]
+	public struct ADS_OCTET_STRING
+	{
+		public uint dwLength;
+
+		/// <summary>
+		/// The bytes behind this pointer are not marshaled, so copy them out with Marshal.Copy.
+		/// </summary>
+		[ComConversionLoss]
+		public IntPtr lpValue;
+	}
+}

@@ -1,0 +1,36 @@
+using System.CodeDom.Compiler;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices.CustomMarshalers;
+using System.Runtime.Versioning;
+using System.Security.Permissions;
+
+namespace ActiveDs
+{
+	/// <summary>
+	/// Values run from 0 to 18. Values 0 to 11 line up with ADS_PREFERENCES_ENUM, but 12 is DIRSYNC
+	/// here and ADSIFLAG there.
+	/// </summary>
+	public enum ADS_SEARCHPREF_ENUM
+	{
+		ADS_SEARCHPREF_ASYNCHRONOUS,
+		ADS_SEARCHPREF_DEREF_ALIASES,
+		ADS_SEARCHPREF_SIZE_LIMIT,
+		ADS_SEARCHPREF_TIME_LIMIT,
+		ADS_SEARCHPREF_ATTRIBTYPES_ONLY,
+		ADS_SEARCHPREF_SEARCH_SCOPE,
+		ADS_SEARCHPREF_TIMEOUT,
+		ADS_SEARCHPREF_PAGESIZE,
+		ADS_SEARCHPREF_PAGED_TIME_LIMIT,
+		ADS_SEARCHPREF_CHASE_REFERRALS,
+		ADS_SEARCHPREF_SORT_ON,
+		ADS_SEARCHPREF_CACHE_RESULTS,
+		ADS_SEARCHPREF_DIRSYNC,
+		ADS_SEARCHPREF_TOMBSTONE,
+		ADS_SEARCHPREF_VLV,
+		ADS_SEARCHPREF_ATTRIBUTE_QUERY,
+		ADS_SEARCHPREF_SECURITY_MASK,
+		ADS_SEARCHPREF_DIRSYNC_FLAG,
+		ADS_SEARCHPREF_EXTENDED_DN
+	}
+}
