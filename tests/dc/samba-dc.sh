@@ -1,0 +1,34 @@
+#!/bin/bash
+# Test domain controller for the Active Directory jobs: Debian's Samba AD DC on loopback only.
+# usage: samba-dc.sh start|stop   (as root). Domain CORP.EXAMPLE (corp.example -> 127.0.0.1),
+# administrator password below is test data of this domain, not a key of the product.
+set -euo pipefail
+DC_DIR=${DC_DIR:-/tmp/secreport-dc}
+DC_PASS=${DC_PASS:-'Passw0rd!Test'}
+case "${1:-start}" in
+start)
+  if ! command -v samba >/dev/null; then
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq samba-ad-dc samba winbind >/dev/null
+  fi
+  grep -q ' corp.example' /etc/hosts || echo '127.0.0.1 corp.example' >> /etc/hosts
+  if [ ! -f "$DC_DIR/etc/smb.conf" ]; then
+    rm -rf "$DC_DIR"; mkdir -p "$DC_DIR"
+    samba-tool domain provision --realm=CORP.EXAMPLE --domain=CORP --server-role=dc --dns-backend=NONE \
+      --adminpass="$DC_PASS" --targetdir="$DC_DIR" --option="interfaces = lo" \
+      --option="bind interfaces only = yes" --host-ip=127.0.0.1 >"$DC_DIR/provision.log" 2>&1
+    # simple binds (Mono's LDAP client) need this in [global]
+    sed -i 's/^\[global\]/[global]\n\tldap server require strong auth = no/' "$DC_DIR/etc/smb.conf"
+    S="-s $DC_DIR/etc/smb.conf"
+    samba-tool ou create "OU=Research,DC=corp,DC=example" $S >/dev/null
+    samba-tool user add alice 'Alice!Pass1' --userou=OU=Research --given-name=Alice --surname=Smith $S >/dev/null
+    samba-tool user add bob 'Bob!Pass12' $S >/dev/null
+    samba-tool group add Researchers --groupou=OU=Research $S >/dev/null
+    samba-tool group addmembers Researchers alice,bob $S >/dev/null
+  fi
+  (exec 3<>/dev/tcp/127.0.0.1/389) 2>/dev/null || (setsid samba -i -s "$DC_DIR/etc/smb.conf" >"$DC_DIR/samba.out" 2>&1 &)
+  for i in $(seq 1 60); do (exec 3<>/dev/tcp/127.0.0.1/389) 2>/dev/null && break; sleep 1; done
+  ;;
+stop)
+  pkill -f '^samba: root process' || true
+  ;;
+esac
