@@ -345,6 +345,12 @@ namespace SecReport.WebService
             SecReportWSManager rWebManager = new SecReportWSManager();
             rWebManager.AddReportViewDateRecord(sReportName,sUserName,sUserHostAddress);
         }
+        [WebMethod]
+        public SecReport.Core.WS.PrintConfigRetO GetReportPrintConfig(string sReportName)
+        {
+            SecReportWSManager rWebManager = new SecReportWSManager();
+            return rWebManager.GetReportPrintConfig(sReportName);
+        }
         #endregion
         #region GetSavedReportsDir
 

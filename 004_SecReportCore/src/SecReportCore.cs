@@ -1,17 +1,11 @@
 using System;
 using System.Xml;
-using CalnoRixLog;
 using System.Xml.Serialization;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using CalnoRix.DS.Cache;
-using CalnoRix.DS.Tools;
-using CalnoRix.Reports;
 using CalnoRix.DS;
-using schemaCalnoRixReport;
-using CalnoRix.Reports.Mgr;
-using CalnoRix.IO.Compression;
 using System.Windows.Forms;
 
 namespace SecReport.Core

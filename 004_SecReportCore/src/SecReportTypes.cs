@@ -1,14 +1,9 @@
 using System;
 using System.Windows.Forms;
-using Telerik.Reporting;
 
 using CalnoRix;
-using CalnoRix.UITypeEditors;
 using CalnoRix.Crypto;
-using CalnoRix.ADSearch;
-using CalnoRix.CommonGUI;
 using CalnoRix.DS;
-using CalnoRix.InstrumentationDataSetTableAdapters;
 
 using Microsoft.Win32;
 

@@ -19,11 +19,6 @@ namespace SecReport.Core
 
     using CalnoRix.General;
 
-    using sx;
-    using sx.Agent.Tasks;
-
-    using sxOgma;
-
     using System.Configuration;
     #endregion
 
@@ -382,6 +377,14 @@ namespace SecReport.Core
 
                 _oDS = new SecReportDataSet();
 
+                // The icon columns of every row are filled from these resource images.
+                _imgBytArrGroup = imageToByteArray(Resources.ADGroup_16);
+                _imgBytArrContainer = imageToByteArray(Resources.ADContainer_16);
+                _imgBytArrUser = imageToByteArray(Resources.ADUser_16);
+                _imgBytArrFile = imageToByteArray(Resources.file_16);
+                _imgBytArrAllow = imageToByteArray(Resources.Allow);
+                _imgBytArrDeny = imageToByteArray(Resources.Deny);
+
                 // A filter list that holds only the placeholder "NULL" is emptied, so it is
                 // treated as having no SID filter.
                 if (oReport.oFilter.lSids.Count == 1)
@@ -544,7 +547,7 @@ namespace SecReport.Core
                 _dr.bIncludeFiles = _oCurrentReport.bIncludeFiles;
                 _dr.sFilter = _oCurrentReport.oFilter.sFilterPattern;
                 _dr.bIncludeADGroups = _oCurrentReport.bExpandGroups;
-                _dr.bIncludeLocalGroups = _oCurrentReport.bShowAllAces;
+                _dr.bIncludeDomainAccountsOnly = _oCurrentReport.bIncludeDomainAccountsOnly;
                 _dr.bIncludePrimaryGroup = _oCurrentReport.bExpandPrimaryGroup;
                 _dr.sDirectoryName = _oCurrentReport.sRootPath;
                 _dr.sColumnsSortExpression = _oCurrentReport.sColumnsSortExpression;
@@ -588,9 +591,9 @@ namespace SecReport.Core
 
                 // sReportName is matched against the stored file name. Quotes are doubled so the
                 // name stays inside the filter literal. Only the first match gets the view record,
-                // and if nothing matches, nothing is written.
+                // and if nothing matches, nothing is written and "not found" is logged.
                 DataRow[] _drs = _dsHistory.Saved_Reports.Select("sFileName = '" + EscapeFilterValue(sReportName) + "'");
-                if (_drs != null)
+                if (_drs != null && _drs.Length > 0)
                 {
                     if (_drs.Length > 0)
                     {
@@ -680,7 +683,7 @@ namespace SecReport.Core
                 _dr.imgPathIndex = (oACE.oFSObject.eObjectType == sxSRFSObject.e_Object_Type.FILE) ? _imgBytArrFile : _imgBytArrContainer;
                 _dr.PathType = oACE.oFSObject.eObjectType.ToString();
 
-                _dr.imgAccountTypeIndex = (oACE.eAccountType == sxSRACE.e_Account_Type.USER) ? _imgBytArrUser : _imgBytArrGroup;
+                _dr.imgAccountTypeIndex = (oACE.eAccountType == sxSRACE.e_AccountType.USER) ? _imgBytArrUser : _imgBytArrGroup;
                 // The access type is compared in lower case, so any casing of "Deny" gets the deny
                 // image. Every other value gets the allow image.
                 _dr.imgPermissionIndex = (oACE.oAccessControlType.ToString().ToLower() == "deny") ? _imgBytArrDeny : _imgBytArrAllow;
@@ -1237,6 +1240,36 @@ namespace SecReport.Core
             }
 
             return _sReportName;
+        }
+
+        /// <summary>
+        /// Print settings of the report named sReportName in the configuration file; null when
+        /// no report has that name.
+        /// </summary>
+        public SecReport.Core.WS.PrintConfigRetO GetReportPrintConfig(string sReportName)
+        {
+            try
+            {
+                SecReportConfiguration _oConfig = SecReportConfiguration.Deserialize(GetSavedReportsFilePath("SecReportConfiguration.dat")) as SecReportConfiguration;
+                foreach (sxSecReportInstance _oReport in _oConfig.lSecReport)
+                {
+                    if (_oReport.sReportName == sReportName)
+                    {
+                        SecReport.Core.WS.PrintConfigRetO _oPrintConfig = new SecReport.Core.WS.PrintConfigRetO();
+                        _oPrintConfig.sColumnsSortExpression = _oReport.sColumnsSortExpression;
+                        _oPrintConfig.sSettingsLine = _oReport.sSettingsLine;
+                        _oPrintConfig.bPrintReportSettings_FirstPage = _oReport.bPrintReportSettings_FirstPage;
+                        _oPrintConfig.bPrintReportSettings_LastPage = _oReport.bPrintReportSettings_LastPage;
+                        return _oPrintConfig;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                LogEntry("An unexpected error occurred while trying to get print configuration of report " + sReportName + Environment.NewLine + sxDebug.GetRecursiveException(e, "\n"), System.Diagnostics.EventLogEntryType.Error);
+                throw new Exception("An unexpected error occurred while trying to get print configuration of report " + sReportName, e);
+            }
+            return null;
         }
 
         /// <summary>

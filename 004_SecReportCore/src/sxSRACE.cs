@@ -543,7 +543,7 @@ namespace SecReport.Core
             bool bIsListed = false;
             // No filtering, an empty SID list or an empty explicit list means nothing is filtered.
             if (
-                    _oSRInstance.oFilter.eFilterMode == sxSecReportInstance.e_SR_FilterMode.NO_FILTERING
+                    _oSRInstance.oFilter.eFilterMode == sxSecReportInstance.e_SR_FilterMode.NO_FILTER
                     || _oSRInstance.oFilter.lSids.Count == 0
                     || _oSRInstance.lstFilterExplicitEntries.Count == 0
                )
@@ -575,7 +575,7 @@ namespace SecReport.Core
         {
             bool bIsListed = false;
             if (
-                    _oSRInstance.oFilter.eFilterMode == sxSecReportInstance.e_SR_FilterMode.NO_FILTERING
+                    _oSRInstance.oFilter.eFilterMode == sxSecReportInstance.e_SR_FilterMode.NO_FILTER
                     || _oSRInstance.oFilter.lSids.Count == 0)
             {
                 return false;
@@ -669,7 +669,7 @@ namespace SecReport.Core
                 if ((estdAR & sxKernel32.e_STANDARD_ACCESS_RIGHTS.READ_CONTROL) == sxKernel32.e_STANDARD_ACCESS_RIGHTS.READ_CONTROL) sSTDRight += (sSTDRight == string.Empty) ? "ReadRightsFiles" : ",ReadRightsFiles";
 
 
-                if ((estdAR & sxKernel32.e_STANDARD_ACCESS_RIGHTS.READ_CONTROL) == sxKernel32.e_STANDARD_ACCESS_RIGHTS.READ_CONTROL) sSTDRight += (sSTDRight == string.Empty) ? "WriteRightsFiles" : ",WriteRightsFiles";
+                if ((estdAR & sxKernel32.e_STANDARD_ACCESS_RIGHTS.WRITE_DAC_CONTROL) == sxKernel32.e_STANDARD_ACCESS_RIGHTS.WRITE_DAC_CONTROL) sSTDRight += (sSTDRight == string.Empty) ? "WriteRightsFiles" : ",WriteRightsFiles";
                 if ((estdAR & sxKernel32.e_STANDARD_ACCESS_RIGHTS.SYNCHRONIZE) == sxKernel32.e_STANDARD_ACCESS_RIGHTS.SYNCHRONIZE) sSTDRight += (sSTDRight == string.Empty) ? "SynchronizeFiles" : ",SynchronizeFiles";
                 if ((estdAR & sxKernel32.e_STANDARD_ACCESS_RIGHTS.WRITE_DAC_CONTROL) == sxKernel32.e_STANDARD_ACCESS_RIGHTS.WRITE_DAC_CONTROL) sSTDRight += (sSTDRight == string.Empty) ? "WriteDACFiles" : ",WriteDACFiles";
                 if ((estdAR & sxKernel32.e_STANDARD_ACCESS_RIGHTS.WRITE_OWNER_CONTROL) == sxKernel32.e_STANDARD_ACCESS_RIGHTS.WRITE_OWNER_CONTROL) sSTDRight += (sSTDRight == string.Empty) ? "WriteOwnerFiles" : ",WriteOwnerFiles"; ;

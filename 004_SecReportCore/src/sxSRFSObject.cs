@@ -267,8 +267,9 @@ namespace SecReport.Core
                         if (_oSRInstance.bAbortExecution) throw new expAbortedByUser();
                         new sxSRFSObject(this, subDI, _iCurDepth + 1);
                     }
+                // An empty or null pattern lists every file, as ShouldBeFilterredByFilePattern does.
                 if (_oSRInstance.bIncludeFiles)
-                    foreach (FileInfo subFI in oDirInfo.GetFiles(_oSRInstance.oFilter.sFilterPattern))
+                    foreach (FileInfo subFI in oDirInfo.GetFiles(string.IsNullOrEmpty(_oSRInstance.oFilter.sFilterPattern) ? "*" : _oSRInstance.oFilter.sFilterPattern))
                     {
                         if (_oSRInstance.bAbortExecutionTrial) throw new expAbortedByTrial();
                         if (_oSRInstance.bAbortExecution) throw new expAbortedByUser();

@@ -1,5 +1,4 @@
 using DevComponents.DotNetBar;
-using DevComponents.DotNetBar.Metro;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using SecurityReporter;
-using CalnoRix.LIB;
-using CalnoRix.ST;
-using CalnoRix.STD;
 using CalnoRix.DS;
 using System.IO;
-using SecurityReporter.SrGrid;
 using Microsoft.Win32;
 using CalnoRix.General;
 using System.Windows.Forms;
@@ -994,9 +989,10 @@ namespace SecReport.Core
                 oRKey.SetValue("ExpandPrimaryGroups", Convert.ToInt16(_bExpandPrimaryGroup), RegistryValueKind.DWord);
                 oRKey.SetValue("IncludeFiles", Convert.ToInt16(_bIncludeFiles), RegistryValueKind.DWord);
                 oRKey.SetValue("RetrieveFullUserName", Convert.ToInt16(_bRetrieveFullUserName), RegistryValueKind.DWord);
-                // Neither the filter mode, the FilterChecked flag nor the IncludeUserAccountsOnly
-                // flag is written here, although LoadLastSettings reads FilterMode and
-                // FilterChecked.
+                // The filter mode and the FilterChecked flag are written for LoadLastSettings; the
+                // IncludeUserAccountsOnly flag is neither written nor read.
+                oRKey.SetValue("FilterChecked", _bFilterChecked, RegistryValueKind.DWord);
+                oRKey.SetValue("FilterMode", (int)_oFilter.eFilterMode, RegistryValueKind.DWord);
                 oRKey.SetValue("OptimizedPerformance", _bOptimizedPerformance, RegistryValueKind.DWord);
                 oRKey.SetValue("ShowAllAces", _bShowAllAces, RegistryValueKind.DWord);
                 oRKey.SetValue("IncludeDomainAccountsOnly", _bIncludeDomainAccountsOnly, RegistryValueKind.DWord);

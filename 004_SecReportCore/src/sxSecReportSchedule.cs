@@ -76,13 +76,14 @@ namespace SecReport.Core
                 switch(_eSchedType)
                 {
                     // Reads the field, not the property, so an unset _oOnce is not created here; a
-                    // null throws and comes back wrapped.
+                    // null throws and comes back wrapped. The day comes from dtDate and the time of
+                    // day from dtHour.
                     case    e_SchedualType.Once:
                         if (dtNow.Year == _oOnce.dtDate.Year &&
                             dtNow.Month == _oOnce.dtDate.Month &&
                             dtNow.Day == _oOnce.dtDate.Day &&
-                            dtNow.Hour == _oOnce.dtDate.Hour &&
-                            dtNow.Minute == _oOnce.dtDate.Minute )
+                            dtNow.Hour == _oOnce.dtHour.Hour &&
+                            dtNow.Minute == _oOnce.dtHour.Minute )
                         return true;
                         break;
                     case    e_SchedualType.Daily:
@@ -96,6 +97,12 @@ namespace SecReport.Core
                                 return true;
                         }
                         break;
+
+                    // Weekdays fires Monday to Friday at the daily times.
+                    case    e_SchedualType.Weekdays:
+                        if (dtNow.DayOfWeek == DayOfWeek.Saturday || dtNow.DayOfWeek == DayOfWeek.Sunday)
+                            break;
+                        goto case e_SchedualType.Daily;
 
                     case    e_SchedualType.Weekly:
                         foreach (sxScheduleDay oDay in _oWeekly.lDays )
@@ -122,8 +129,13 @@ namespace SecReport.Core
                         }
                         break; 
 
-                    // Yearly never fires.
+                    // Yearly fires every year on the month and day of the Once date, at its time.
                     case    e_SchedualType.Yearly:
+                        if (dtNow.Month == _oOnce.dtDate.Month &&
+                            dtNow.Day == _oOnce.dtDate.Day &&
+                            dtNow.Hour == _oOnce.dtHour.Hour &&
+                            dtNow.Minute == _oOnce.dtHour.Minute)
+                            return true;
                         break; 
 
 

@@ -63,6 +63,18 @@ namespace EvlaRen
             get { return _eCheckResult; }
             set { _eCheckResult = value; }
         }        
+        /// <summary>
+        /// The link text and the error number that ucPostCheckProgress's link column binds; both
+        /// are set on Fail only, the number being the check type's.
+        /// </summary>
+        public string sCheckForSolutionOnline
+        {
+            get { return _sCheckForSolutionOnline; }
+        }
+        public string sLastErrNumber
+        {
+            get { return _sLastErrNumber; }
+        }
         #endregion
         #region Public constrctors
         /// <summary>
@@ -105,6 +117,8 @@ namespace EvlaRen
         private string _sDisplayText;
         private string _sMessage;
         private e_CheckResult _eCheckResult;
+        private string _sCheckForSolutionOnline;
+        private string _sLastErrNumber;
         #endregion
         #region private methods
         private void InitPostCheck(e_CheckType e_CheckType, string sDisplayText)
@@ -128,11 +142,12 @@ namespace EvlaRen
             {
                 switch (eCheckType)
                 {
-                    case e_CheckType.typFolderPermission: if (CheckFolderPermission()) SetStatus(e_CheckResult.Success, null);
+                    // A false result ends as Fail as well; a check with a reason throws it as the message.
+                    case e_CheckType.typFolderPermission: SetStatus(CheckFolderPermission() ? e_CheckResult.Success : e_CheckResult.Fail, null);
                         break;
-                    case e_CheckType.typWindowsService: if (CheckWindowsService()) SetStatus(e_CheckResult.Success, null);
+                    case e_CheckType.typWindowsService: SetStatus(CheckWindowsService() ? e_CheckResult.Success : e_CheckResult.Fail, null);
                         break;
-                    case e_CheckType.typWebService: if (CheckWebService()) SetStatus(e_CheckResult.Success, null);
+                    case e_CheckType.typWebService: SetStatus(CheckWebService() ? e_CheckResult.Success : e_CheckResult.Fail, null);
                         break;
                     default:
                         break;
@@ -193,10 +208,10 @@ namespace EvlaRen
                 ws = new SecReportWS();
                 ws.Url = _sWebServiceURL;
                 string sResult = ws.IsConnectedAndOnline();
-                // An empty reply, or "true" in any letter case, counts as online. Any other text
-                // returns false without a message, and a null reply throws and is reported as
-                // Fail.
+                // An empty reply, or "true" in any letter case, counts as online. Any other text is
+                // the service's reason and is reported as Fail, and a null reply throws as well.
                 if (sResult == string.Empty || sResult.ToLower() == "true") bCheck = true;
+                else throw new Exception(sResult);
             }
             catch (Exception ex)
             {
@@ -213,7 +228,8 @@ namespace EvlaRen
             bool bCheck = false, bWrite = false;
             try
             {
-                // A missing folder returns false without a message.
+                // A missing folder throws, and its message is reported as Fail.
+                if (!System.IO.Directory.Exists(_sFolderPath)) throw new Exception("Folder '" + _sFolderPath + "' was not found.");
                 if (System.IO.Directory.Exists(_sFolderPath))
                 {
                     bCheck = true;
@@ -253,6 +269,8 @@ namespace EvlaRen
             imgStatus = (eCheckResult == e_CheckResult.Success) ? Resources.ok : Resources.nok;
             this.sMessage = (sMessage == null) ? eCheckResult.ToString() : sMessage;
             this.eCheckResult = eCheckResult;
+            _sCheckForSolutionOnline = (eCheckResult == e_CheckResult.Fail) ? "Check for Solution Online" : string.Empty;
+            _sLastErrNumber = (eCheckResult == e_CheckResult.Fail) ? ((int)_eCheckType).ToString() : string.Empty;
 
             // The event is raised last, on the caller's thread, so handlers see the image, message
             // and result already updated.

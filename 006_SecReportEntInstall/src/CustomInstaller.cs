@@ -469,27 +469,32 @@ namespace SecReportEnt.Install
         /// </summary>
         private void TryToCleanup()
         {
-            // Every step shares one try, so the first failure silently skips all later steps.
+            // The web server step has its own try, so a server that cannot be reached does not
+            // leave the registry values behind; other failures skip the later steps.
             try
             {
                 // The path is ignored when uninstalling, so an empty string is enough here.
                 InstallService(true, "", false);
-                using (sxIISServer oIIs = new sxIISServer())
+                try
                 {
-                    oIIs.DeleteVirtualDirectory(CONST_WebSiteName);
-                    oIIs.DeleteVirtualDirectory(CONST_WebServiceName);
-                    oIIs.DeleteAppPool(CONST_WebServiceAppPoolName);
+                    using (sxIISServer oIIs = new sxIISServer())
+                    {
+                        oIIs.DeleteVirtualDirectory(CONST_WebSiteName);
+                        oIIs.DeleteVirtualDirectory(CONST_WebServiceName);
+                        oIIs.DeleteAppPool(CONST_WebServiceAppPoolName);
+                    }
                 }
+                catch { }
 
                 //Set registry key for CalnoRix Secure Report Job Service
                 RegistryKey regKey = Registry.LocalMachine;
-                // CreateSubKey creates the key if it is absent. DeleteValue throws when a value is
-                // missing, so any values after a missing one are left in place.
+                // CreateSubKey creates the key if it is absent. A missing value is skipped, so the
+                // values after it are still removed.
                 regKey = regKey.CreateSubKey(@"Software\CalnoRix\SecReportEnt");
-                regKey.DeleteValue("IsWSWorking");
-                regKey.DeleteValue("ServiceTimerInterval");
-                regKey.DeleteValue("WebServiceUrl");
-                regKey.DeleteValue("WebServiceDefaultUrl");                
+                regKey.DeleteValue("IsWSWorking", false);
+                regKey.DeleteValue("ServiceTimerInterval", false);
+                regKey.DeleteValue("WebServiceUrl", false);
+                regKey.DeleteValue("WebServiceDefaultUrl", false);                
             }
             catch
             {

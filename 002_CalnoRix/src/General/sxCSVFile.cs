@@ -217,7 +217,8 @@ namespace CalnoRix.General
 
                     default:
                         _bIsQuoted = false;
-                        _bConfParse = false;
+                        // Blanks after a comma still let a quote open the field (, "abc").
+                        if (oChar != ' ') _bConfParse = false;
                         _sColumn = _sColumn + oChar;
                         break;
                 }
@@ -356,9 +357,8 @@ namespace CalnoRix.General
             _iTotalRows = arrRows.GetUpperBound(0) + 1 - _iStartFromRow;
 
             bool _bMatrixInstantiated = false;
-            // The start row is fixed at zero, so every line's cells are added as keys and not only
-            // the first row's.
-            for (int n = _iStartFromRow; n < _iTotalRows; n++)
+            // Only the first row, the column names, is read.
+            for (int n = _iStartFromRow; n < _iTotalRows && n == _iStartFromRow; n++)
             {
                 string[] cols = ReadCSVRow(arrRows[n]);
                 if (!_bMatrixInstantiated)
@@ -417,9 +417,9 @@ namespace CalnoRix.General
             }
             sxCSVFile _oFile        = new sxCSVFile();
             _oFile._oEncoding       = System.Text.Encoding.Default;
-            // The row and column counts stay at zero here, so iNORows and iNOColumns report 0 for
-            // a simulated file even though the matrix holds data.
             _oFile.m_arrFile         = oFile;
+            _oFile.m_nRows           = iFileRows;
+            _oFile.m_nCols           = iFileColumns;
 
             return _oFile;
         }

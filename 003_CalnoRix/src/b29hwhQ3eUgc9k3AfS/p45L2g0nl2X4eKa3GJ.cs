@@ -13,7 +13,7 @@ namespace b29hwhQ3eUgc9k3AfS
     /// each command opens the connection if needed and closes it afterwards, unless a transaction
     /// is in progress.
     /// </summary>
-    internal class p45L2g0nl2X4eKa3GJ : a0VQ8fk32CwYKGcSOg.FOGvqlF0nmuOri3Onv, IDisposable
+    internal class p45L2g0nl2X4eKa3GJ : CalnoRix.DataBase.IDBManager, IDisposable
     {
         private OleDbConnection connection;
         private OleDbType oleDbType;

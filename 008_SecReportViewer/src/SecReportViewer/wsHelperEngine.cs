@@ -137,10 +137,8 @@ namespace SecReportViewer
                     if (iLocalCounter == iPageSize)
                     {
                         iCount += 1;
-                        // Resetting to 1 rather than 0 makes each later page one row short. With a
-                        // page size of 600, page 1 holds rows 1–600 and page 2 holds rows
-                        // 601–1199.
-                        iLocalCounter = 1;
+                        // The counter restarts at 0, so every page holds iPageSize rows.
+                        iLocalCounter = 0;
 
                         tblToFill.EndLoadData();
                         dictDataTables.Add(iCount, tblToFill);
@@ -156,10 +154,9 @@ namespace SecReportViewer
                     }                   
                 }
 
-                // The tail table is kept only when it received rows after the last full page,
-                // which leaves the counter above 1. A report with a single row leaves the counter
-                // at 1, so it needs the row-count check. An empty report adds no page at all.
-                if (iLocalCounter > 1 || dsSecReport.Security_Report_Data.Rows.Count == 1)
+                // The tail table is kept only when it received rows after the last full page.
+                // An empty report adds no page at all.
+                if (iLocalCounter > 0)
                 {
                     iCount += 1;
                     tblToFill.EndLoadData();

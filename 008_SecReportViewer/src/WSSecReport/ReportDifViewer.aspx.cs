@@ -60,6 +60,7 @@ namespace WSSecReport
                 SecurityReporter.Reports.SecReport report2 = ReportViewer2.Report == null
                                                                ? new SecurityReporter.Reports.SecReport()
                                                                : (SecurityReporter.Reports.SecReport)ReportViewer2.Report;
+                // GetPage left only the rows of the chosen parts in the two sets.
                 report.DataSource = dsSecReport1;
                 ReportViewer1.Report = report;
                 report2.DataSource = dsSecReport2;
@@ -110,7 +111,7 @@ namespace WSSecReport
                 if (dsSecReport == null) throw new Exception("Data object is null.");
                 System.Collections.Generic.Dictionary<int, DataTable> dtPages = null;
                 dtPages = new System.Collections.Generic.Dictionary<int, DataTable>();
-                DataTable dt = new DataTable();
+                DataTable dt = dsSecReport.Security_Report_Data.Clone();
                 dt.BeginLoadData();
                 foreach (SecReportDataSet.Security_Report_DataRow rSource in dsSecReport.Security_Report_Data.Rows)
                 {
@@ -119,21 +120,19 @@ namespace WSSecReport
                     if (nPageRecord == nPageSize)
                     {
                         nPart++;
-                        // The counter restarts at 1, not 0, so only the first part holds a full
-                        // nPageSize rows. With a size of 600, part 1 holds rows 1–600 and part 2
-                        // closes after 599 more rows.
-                        nPageRecord = 1;
+                        // The counter restarts at 0, so every part holds nPageSize rows.
+                        nPageRecord = 0;
                         dt.EndLoadData();
                         dtPages.Add(nPart, dt);
                         dsParts.PartsRow row = dsParts.Parts.NewPartsRow();
                         row["Part"] = "Part " + nPart.ToString();
                         dsParts.Parts.Rows.Add(row);
-                        dt = new DataTable();
+                        dt = dsSecReport.Security_Report_Data.Clone();
                     }
                 }
-                // A last part is added only when rows remain after the last full part, or when the
-                // source has exactly one row. An empty source produces no parts at all.
-                if (nPageRecord > 1 || dsSecReport.Security_Report_Data.Rows.Count == 1)
+                // A last part is added only when rows remain after the last full part. An empty
+                // source produces no parts at all.
+                if (nPageRecord > 0)
                 {
                     nPart++;
                     dt.EndLoadData();
@@ -173,8 +172,13 @@ namespace WSSecReport
                 dtResults2 = ds.Tables[1];
                 SecReport.Core.sxSecReportLocal SecReport = new SecReport.Core.sxSecReportLocal(string.Empty);
                 SecReport.GetComparedResultData(dtResults1, dtResults2, out dsResults1, out dsResults2);
-                GetPage(iPage1, dsResults1, out dsParts1);
-                GetPage(iPage2, dsResults2, out dsParts2);
+                // Only the chosen parts are bound: each set keeps the rows of its part.
+                DataTable dtPage1 = GetPage(iPage1, dsResults1, out dsParts1);
+                DataTable dtPage2 = GetPage(iPage2, dsResults2, out dsParts2);
+                dsResults1.Security_Report_Data.Clear();
+                dsResults2.Security_Report_Data.Clear();
+                if (dtPage1 != null) dsResults1.Security_Report_Data.Merge(dtPage1);
+                if (dtPage2 != null) dsResults2.Security_Report_Data.Merge(dtPage2);
             }
             catch (Exception ex)
             {
@@ -214,15 +218,16 @@ namespace WSSecReport
         protected void lst1_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The labels hold HTML-encoded names, so they are decoded back to the raw report
-            // names. The list index is 0-based and parts are 1-based, hence the +1.
-            LoadPage(HttpUtility.HtmlDecode(this.lblReportName1.Text), HttpUtility.HtmlDecode(this.lblReportName2.Text), lst1.SelectedIndex + 1, lst2.SelectedIndex + 1);
+            // names. The list index is 0-based and parts are 1-based, hence the +1; a list with
+            // no selection stands for part 1.
+            LoadPage(HttpUtility.HtmlDecode(this.lblReportName1.Text), HttpUtility.HtmlDecode(this.lblReportName2.Text), Math.Max(lst1.SelectedIndex, 0) + 1, Math.Max(lst2.SelectedIndex, 0) + 1);
         }
 
         protected void lst2_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Both part numbers are passed, so the other viewer reloads with its current
-            // selection.
-            LoadPage(HttpUtility.HtmlDecode(this.lblReportName1.Text), HttpUtility.HtmlDecode(this.lblReportName2.Text), lst1.SelectedIndex + 1, lst2.SelectedIndex + 1);
+            // selection (part 1 when it has none).
+            LoadPage(HttpUtility.HtmlDecode(this.lblReportName1.Text), HttpUtility.HtmlDecode(this.lblReportName2.Text), Math.Max(lst1.SelectedIndex, 0) + 1, Math.Max(lst2.SelectedIndex, 0) + 1);
         }
 
         protected void Menu1_MenuItemClick(object sender, System.Web.UI.WebControls.MenuEventArgs e)

@@ -13,7 +13,7 @@ namespace CalnoRix.Controls.DS
     /// <summary>
     /// Describes a control derived from TreeView that automatically lists DS attributes.
     /// </summary>
-    public class dsAttributeList : TreeView
+    public class dsAttributeList : PureComponents.TreeView.TreeView
     {
         private string _sTextFilter = null;		//Text the name of the attribute must start with so that it is shown in the list. Use null if ALL attributes are to be shown
         private dsAttribute[] _arrAttributes = null;		//Stores all the attributes according to the filters specified

@@ -1,5 +1,3 @@
-using CalnoRix.LIB;
-
 namespace CalnoRix.Controls.DS
 {
     public abstract class dsCustomADFilter

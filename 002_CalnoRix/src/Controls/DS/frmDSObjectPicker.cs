@@ -138,9 +138,8 @@ namespace CalnoRix.Controls.DS
             arlSearchResults = new ArrayList();
 
             oDSObjectPickerFRM.ShowDialog();
-            // Only an explicit Cancel returns Cancel. Any other result hands back the picker's
-            // result list as OK.
-            if (oDSObjectPickerFRM.drResults == DialogResult.Cancel)
+            // Only OK hands back the picker's result list; Cancel and the close box return Cancel.
+            if (oDSObjectPickerFRM.drResults != DialogResult.OK)
                 return System.Windows.Forms.DialogResult.Cancel;
 
             arlSearchResults = oDSObjectPickerFRM.arlResults;
@@ -159,7 +158,7 @@ namespace CalnoRix.Controls.DS
             arlSearchResults = new ArrayList();
 
             oDSObjectPickerFRM.ShowDialog(oOwner);
-            if (oDSObjectPickerFRM.drResults == DialogResult.Cancel)
+            if (oDSObjectPickerFRM.drResults != DialogResult.OK)
                 return System.Windows.Forms.DialogResult.Cancel;
 
             arlSearchResults = oDSObjectPickerFRM.arlResults;
@@ -300,7 +299,7 @@ namespace CalnoRix.Controls.DS
         /// <summary>
         /// Passes straight through to the picker control.
         /// </summary>
-        public CalnoRix.DS.dsCustomADFilter oCustomFilter
+        public CalnoRix.Controls.DS.dsCustomADFilter oCustomFilter
         {
             get
             {

@@ -191,10 +191,9 @@ namespace CalnoRix.Controls.DS
 
                 foreach (SearchResult oSearchResult in oResult)
                 {
+                    // Compared in lower case, like the constructors (AD reports e.g. "organizationalUnit").
                     string sSchemaClassName = 
-                                oSearchResult.GetDirectoryEntry().SchemaClassName;
-                    // These comparisons are case-sensitive, unlike the ToLower checks in the
-                    // constructors, so a class name in other casing is built as a leaf.
+                                oSearchResult.GetDirectoryEntry().SchemaClassName.ToLower();
                     if (
                         sSchemaClassName == "container" ||
                         sSchemaClassName == "domaindns" ||

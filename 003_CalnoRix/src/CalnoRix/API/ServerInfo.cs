@@ -147,9 +147,7 @@ namespace CalnoRix.API //Begin namespace CalnoRix
 										sRet = "Windows Vista or Windows 2008";
 										break;
 									case 1:
-										// Version 6.1 gets the same text as 6.0, so the two
-										// versions cannot be told apart from sOS.
-										sRet = "Windows Vista or Windows 2008";
+										sRet = "Windows 7 or Windows 2008 R2";
 										break;
 									default:
 										sRet = sTmp0;

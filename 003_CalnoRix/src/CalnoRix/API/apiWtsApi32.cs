@@ -178,7 +178,7 @@ namespace CalnoRix.API
         /// <summary>
         /// This function retrieves a domain controller name
         /// </summary>
-        /// <param name="ServerName"> The DNS or NetBIOS name of the remote server on which the function is to execute. If this parameter is NULL, the local computer is used.</param>
+        /// <param name="ServerName"> The DNS or NetBIOS name of the domain whose domain controller is wanted.</param>
         /// <returns>The domain controller name OR empty string</returns>
         private static string NetGetDCName(string ServerName)
         {
@@ -189,10 +189,8 @@ namespace CalnoRix.API
             enNET_API_STATUS iRC;
             try
             {
-                // The caller's domain argument is passed as the server on which the lookup runs,
-                // and the domain name is null. That server therefore reports the domain controller
-                // of its own primary domain.
-                iRC = NetGetDCName(ServerName, null, out pBuffer);
+                // The lookup runs on the local computer for the caller's domain.
+                iRC = NetGetDCName(null, ServerName, out pBuffer);
                 // On any status other than success the result stays empty. The WTS calls below
                 // then receive that empty string as their server name.
                 if (iRC == enNET_API_STATUS.NERR_Success) strBuffer = Marshal.PtrToStringAuto(pBuffer);

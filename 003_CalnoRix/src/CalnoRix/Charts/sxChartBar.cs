@@ -85,8 +85,7 @@ namespace CalnoRix.Charts
 
         /// <summary>
         /// Copies every design setting into a new instance with the same direction, so later edits
-        /// on the caller's design do not affect this chart. sNumberFormat is not copied. Fonts are
-        /// shared by reference.
+        /// on the caller's design do not affect this chart. Fonts are shared by reference.
         /// </summary>
         protected override void SetIndependentDesign()
         {
@@ -105,6 +104,7 @@ namespace CalnoRix.Charts
             oDesign.oTextBrashColor = _oDesign.oTextBrashColor;
             oDesign.oTextFont = _oDesign.oTextFont;
             oDesign.sValueDisplaySuffix = _oDesign.sValueDisplaySuffix;
+            oDesign.sNumberFormat = _oDesign.sNumberFormat;
 
             _oDesign = oDesign;
         }
@@ -149,7 +149,7 @@ namespace CalnoRix.Charts
         {
             if (((sxChartBarDesign)_oDesign).eDirection == sxChartBarDesign.e_ChartDirection.VERTICAL)
             {
-                iLine = _iHeight - iLine;
+                iLine = _iHeight - 1 - iLine;
             }
 
             float fRate = _fCurValue / _fMaxValue;

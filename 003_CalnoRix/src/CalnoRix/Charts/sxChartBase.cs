@@ -299,7 +299,7 @@ namespace CalnoRix.Charts
         protected System.Drawing.Color GetFGColor(int iLine, sxChartBarDesign.e_ChartDirection eDirection)
         {
             if (eDirection == sxChartBarDesign.e_ChartDirection.VERTICAL)
-                iLine = _iHeight - iLine;
+                iLine = _iHeight - 1 - iLine;
 
             int iRStart, iGStart, iBStart;
             int iREnd, iGEnd, iBEnd;

@@ -91,7 +91,7 @@ namespace CalnoRix.Crypto
 
             // Starts the codec without attaching the output handler or waiting, so the call
             // returns before the licence file is written.
-            sCodeString = "CODE \"" + sValue + "\" PATH \"" + sLicFilePath;
+            sCodeString = "CODE \"" + sValue + "\" PATH \"" + sLicFilePath + "\"";
 
 
             if (iVBC6Process == null || iVBC6Process.bRunning == false)

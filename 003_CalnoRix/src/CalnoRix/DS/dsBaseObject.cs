@@ -362,7 +362,7 @@ namespace CalnoRix.DS
             }
             set
             {
-                SetProperty("Description", value);
+                SetProperty(value, "Description");
             }
         }
         #endregion

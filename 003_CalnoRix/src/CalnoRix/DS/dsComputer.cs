@@ -233,7 +233,7 @@ namespace CalnoRix.DS
                 try
                 {
                     if (this.bIsDC == null)
-                        this.bIsDC = Convert.ToBoolean(this.GetADProp("primaryGroupID"));
+                        this.bIsDC = Convert.ToInt32(this.GetADProp("primaryGroupID")) == 516; // Domain Controllers
 
                     return Convert.ToBoolean(this.bIsDC);
                 }

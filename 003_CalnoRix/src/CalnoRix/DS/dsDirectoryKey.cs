@@ -117,14 +117,11 @@ namespace CalnoRix.DS
                     sPath = string.Empty;
                     String sTMPPath = "LDAP://";
 
-                    // The string is split on '\n' further down, but a distinguishedName uses
-                    // commas. Unless a newline occurs in the name, the split gives one element, so
-                    // the loop never reaches a second element and the result stays empty.
                     sTMPPath += this._oDE.Properties["distinguishedName"].Value.ToString().ToLower();
 
                     sTMPPath = sTMPPath.Replace("dc=", ".");
 
-                    string[] pathSplitt = sTMPPath.Split('\n');
+                    string[] pathSplitt = sTMPPath.Split(',');
 
                     int index = pathSplitt.GetUpperBound(0);
 
@@ -136,7 +133,7 @@ namespace CalnoRix.DS
                     {
                         if (bReachedBase && !string.IsNullOrEmpty(pathSplitt[i]))
                         {
-                            sPath += pathSplitt[i] + "\\";
+                            sPath += pathSplitt[i].Substring(pathSplitt[i].IndexOf('=') + 1) + "\\";
                         }
 
                         if (pathSplitt[i].ToLower().Contains("software"))
@@ -244,9 +241,8 @@ namespace CalnoRix.DS
         {
             try
             {
-                // The filter is built as "cn=<name>)" with no opening parenthesis, and the search
-                // covers direct children only.
-                using (System.DirectoryServices.DirectorySearcher directorySearcher = new System.DirectoryServices.DirectorySearcher(this._oDE, "cn=" + sName + ")", new string[] { "cn" }, System.DirectoryServices.SearchScope.OneLevel))
+                // The search covers direct children only.
+                using (System.DirectoryServices.DirectorySearcher directorySearcher = new System.DirectoryServices.DirectorySearcher(this._oDE, "(cn=" + sName + ")", new string[] { "cn" }, System.DirectoryServices.SearchScope.OneLevel))
                 {
                     System.DirectoryServices.SearchResult res = directorySearcher.FindOne();
 
@@ -254,7 +250,7 @@ namespace CalnoRix.DS
                     {
                         // A match must also show the name in its adspath; otherwise an exception
                         // is thrown, which the outer catch wraps.
-                        if (res.Properties["adspath"].Contains("cn="+sName))
+                        if (res.Properties["adspath"][0].ToString().ToLower().Contains(("cn=" + sName).ToLower()))
                         {
                             return true;
                         }

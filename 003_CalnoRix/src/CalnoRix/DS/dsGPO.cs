@@ -133,7 +133,7 @@ namespace CalnoRix.DS
         private  dsDomain GetDomain()
         {
          string sLDAPPath = m_oDE.Path.ToString();
-                sLDAPPath        = sLDAPPath.Substring( sLDAPPath.ToLower().IndexOf("dc=")+4);
+                sLDAPPath        = sLDAPPath.Substring( sLDAPPath.ToLower().IndexOf("dc=")+3);
                 // Turns the DC components into a lowercase DNS name, e.g. "corp,dc=example"
                 // becomes "corp.example".
                 sLDAPPath        = sLDAPPath.ToLower().Replace(",dc=",".");

@@ -230,9 +230,9 @@ namespace CalnoRix.DS
                 // "OU=b,OU=a,DC=x,DC=y" minus ",DC=x,DC=y"... leaves "OU=b,OU=a," to split.
                 sDN = sDN.Substring(0, sDN.Length - oDom.sDistinguishedName.Length);
                 // OU= markers become NUL separators so names can be split. CN= is dropped, so a CN
-                // component is treated as a unit name. Names are lower-cased, and the commas of
-                // the remaining text stay attached to each piece.
-                sDN = sDN.ToLower().Replace("ou=", '\0'.ToString()).Replace("cn=", "");
+                // component is treated as a unit name. Names are lower-cased, and the commas
+                // between the pieces are dropped.
+                sDN = sDN.ToLower().Replace(",ou=", '\0'.ToString()).Replace("ou=", '\0'.ToString()).Replace("cn=", "").TrimEnd(',');
                 string[] arrOUs = sDN.Split(new char[]{'\0'},StringSplitOptions.RemoveEmptyEntries);
                 
                 oDEAdmRoot = new DirectoryEntry(oDom.oDE.Path);
@@ -405,27 +405,18 @@ namespace CalnoRix.DS
         #endregion Accessors
         #region Static functions
         /// <summary>
-        /// Strips leading text up to each OU= that follows a comma and stops at the first one that
-        /// does not. Each step drops only the text before it plus one character. If the string has
-        /// no "OU=" or starts with it, Substring is called with a negative index and throws.
+        /// Returns the DN from the first OU= that follows a comma: "CN=john,OU=Sales,DC=x" gives
+        /// "OU=Sales,DC=x". A DN with no such OU throws.
         /// </summary>
         public static string GetOUPathFromDistinguishedName(string sDN)
         {
             try
             {
-                bool fbContinue = true;
+                int iPos = sDN.IndexOf(",OU=", StringComparison.OrdinalIgnoreCase);
+                if (iPos < 0)
+                    throw new Exception("The DN holds no OU.");
 
-                int iPos;
-                while (fbContinue)
-                {
-                    iPos = sDN.IndexOf("OU=");
-                    if (sDN.Substring(iPos - 1, 1) != ",")
-                        fbContinue = false;
-
-                    sDN = sDN.Substring(iPos + 1);
-                }
-
-                return sDN;
+                return sDN.Substring(iPos + 1);
             }
             catch (Exception ex)
             {
@@ -440,8 +431,8 @@ namespace CalnoRix.DS
                 return null;
             }
 
-            string sLDAP = sDN.Substring(iPos + 4);
-            sLDAP = sLDAP.ToLower().Replace("dc=", ".");
+            string sLDAP = sDN.Substring(iPos + 3);
+            sLDAP = sLDAP.ToLower().Replace(",dc=", ".");
             return "LDAP://" + sLDAP + "/" + sDN;
         }
         #endregion Static functions

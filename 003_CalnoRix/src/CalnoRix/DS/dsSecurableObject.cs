@@ -6,7 +6,6 @@ using System.Collections;
 using System.Security.AccessControl;
 using CalnoRix.General;
 using CalnoRix.DS.AD;
-using CalnoRix.DS.AD.ADSchemaAttributes;
 using CalnoRix.DS.Cache;
 
 namespace CalnoRix.DS
@@ -184,7 +183,7 @@ namespace CalnoRix.DS
 			}
 			set
 			{
-				this.SetProperty("sAMAccountName", value);
+				this.SetProperty(value, "sAMAccountName");
 			}
 		}
 
@@ -290,9 +289,9 @@ namespace CalnoRix.DS
 							{
 								String sDomFQDN = dsDomain.GetDomainFQDNFromPath(sGroupDNPath);
 								// A '/' inside a DN has to be escaped as '\/' before it is placed
-								// in an LDAP path, or the path would be split at that point. Every
-								// group is opened through this object's domain prefix.
-								dsGroup oGroup = new dsGroup(new DirectoryEntry(oDom.sDomainLDAPPrefix + sGroupDNPath.Replace("/", "\\/")));
+								// in an LDAP path, or the path would be split at that point. Each
+								// group is opened through its own domain's prefix.
+								dsGroup oGroup = new dsGroup(new DirectoryEntry(dsCache.Domains.GetDomain(sDomFQDN).sDomainLDAPPrefix + sGroupDNPath.Replace("/", "\\/")));
 								lstSIDS.Add(oGroup.oSID);
 							}
 							catch (Exception iE)

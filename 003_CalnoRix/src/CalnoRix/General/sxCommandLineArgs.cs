@@ -44,7 +44,7 @@ namespace CalnoRix.General
 						// The first occurrence of a switch wins; later duplicates are dropped.
 						if (!Parameters.ContainsKey(Parameter)) {
 							// Remove possible enclosing characters (",')
-							Parts[0] = Remover.Replace(Parts[0], "");
+							Parts[0] = Remover.Replace(Parts[0], "$1");
 							Parameters.Add(Parameter, Parts[0]);
 						}
 						Parameter=null;
@@ -77,7 +77,7 @@ namespace CalnoRix.General
 
 					// Remove possible enclosing characters (",')
 					if (!Parameters.ContainsKey(Parameter)) {
-						Parts[2] = Remover.Replace(Parts[2], "");
+						Parts[2] = Remover.Replace(Parts[2], "$1");
 						Parameters.Add(Parameter, Parts[2]);
 					}
 

@@ -28,7 +28,7 @@ namespace CalnoRix.Performance {
 		private int iCollectionInterval;
 
 		private e_State _eState = e_State.NOT_INITIALIZED;
-		public e_State eState;
+		public e_State eState { get { return _eState; } }
 		#endregion
 		#region --	[StaticMethods]	--
 		public static void GetPerfCategoriesList( string sMachine, sxChartBarDesign oDesign, 

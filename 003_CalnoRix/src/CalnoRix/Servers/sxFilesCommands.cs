@@ -184,7 +184,7 @@ namespace CalnoRix.Servers
             m_SourceFile = sSourceTransferDir;
 
             //Add Store if not local Client            
-            if (sTargetTransferDir.LastIndexOf(":") < 0)
+            if (sTargetTransferDir.LastIndexOf(":") >= 0)
             {
                 m_TargetFile = "\\\\" + oProtocol.sServerName + "\\" + sTargetTransferDir.Replace(':', '$');
             }

@@ -565,7 +565,7 @@ namespace CalnoRix.Servers
 			}
             rpc.UpdateAvailabilityStatusNow_NotAsync();
             // Only ONLINE counts as available. Every other status fails.
-            if(rpc.eAvailabilityStatus ==  CalnoRix.sxProtocolBase.e_Availability_Status.ONLINE)
+            if(rpc.eAvailabilityStatus ==  sxProtocolBase.e_Availability_Status.ONLINE)
             {
                 return true;
             }

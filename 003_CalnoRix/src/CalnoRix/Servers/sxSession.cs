@@ -191,15 +191,13 @@ namespace CalnoRix.Servers
         {
             get
             {
-                // Read before the null check below, so the account name is available for the error
-                // message.
+                if (this.oSession == null)
+                    return null;
+
                 string sDomain_User_Name = this.oSession.sUserDomain + "\\" + this.oSession.sUserName;
 
                 try
                 {
-                    if (this.oSession == null)
-                        return null;
-
                     CalnoRix.API.apiSid2Name2Sid.s_AccountInfo oAccountInfo = CalnoRix.API.apiSid2Name2Sid.GetSID(sDomain_User_Name, null);
                     return oAccountInfo.oSID;
                 }

@@ -115,7 +115,7 @@ namespace CalnoRix.Servers
 				string sScope = "\\\\.\\root\\cimv2";
 				if (_sServerName != "" && _sServerName != ".")
 				{
-					sScope = "\\\\" + _sServerName + sScope;
+					sScope = "\\\\" + _sServerName + "\\root\\cimv2";
 				}
 				searcher.Scope = new ManagementScope(sScope, connectionOptions);
 				ManagementObjectCollection results = searcher.Get();
@@ -124,16 +124,16 @@ namespace CalnoRix.Servers
 				lastCheckTime = DateTime.Now;
 				if (results != null)
 				{
-					lastStatus = e_Availability_Status.UP;
+					lastStatus = e_Availability_Status.ONLINE;
 					return lastStatus;
 				}
-				lastStatus = e_Availability_Status.DOWN;
+				lastStatus = e_Availability_Status.OFFLINE;
 				return lastStatus;
 			}
 			catch (Exception ex)
 			{
 				_sLastError = "Server " + _sServerName + " is not accessible.\r\n" + ex.Message;
-				lastStatus = e_Availability_Status.UNACCESSIBLE;
+				lastStatus = e_Availability_Status.OFFLINE;
 				return lastStatus;
 			}
 		}

@@ -123,10 +123,10 @@ namespace CalnoRix.Servers {
                         // GetOwner writes the domain into slot 1 and the user into slot 0 of the
                         // passed array, so the array is read back after the call.
                         oProcess.InvokeMethod("GetOwner", (object[])oOwner);
-                        if (oOwner == null || oOwner.Length < 2 || oOwner[1] == null)
+                        if (oOwner == null || oOwner.Length < 2 || oOwner[0] == null)
                             continue;
 
-                        if (_sUser != null && _sUser.ToLower().Contains( oOwner[1].ToLower())) 
+                        if (_sUser != null && _sUser.ToLower().Contains( oOwner[0].ToLower())) 
                             iRes++;
                     }
                     oProcesses.Dispose();

@@ -52,7 +52,7 @@ namespace CalnoRix.TS
 			this._sName = sName;
 
 			// Query Terminal Server 
-			oMgmtObjectCollection = wmiHelperFunctions.GetManagementObjectCollection(sName, "SELECT * FROM Win32_ent.TerminalService");
+			oMgmtObjectCollection = wmiHelperFunctions.GetManagementObjectCollection(sName, "Win32_TerminalService");
 
 			// SessionsCollection
 			this._colSessions = new tsSessionsCollection(sName, bIncludeProcesses, oMgmtObjectCollection);

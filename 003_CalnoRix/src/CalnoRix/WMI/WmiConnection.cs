@@ -129,6 +129,12 @@ namespace CalnoRix.WMI
         {
         }
 
+        public ServiceException(int errorCode)
+            : base(WMI_ERR_to_STR(errorCode))
+        {
+            m_errorCode = errorCode;
+        }
+
         protected ServiceException(
           System.Runtime.Serialization.SerializationInfo info,
           System.Runtime.Serialization.StreamingContext context)
@@ -137,7 +143,7 @@ namespace CalnoRix.WMI
         }
 
         /// <summary>
-        /// Read-only. The shown constructors never assign m_errorCode, so it stays 0.
+        /// Read-only. Only the constructor taking a return value sets it; otherwise it is 0.
         /// </summary>
         public int ErrorCode
         {

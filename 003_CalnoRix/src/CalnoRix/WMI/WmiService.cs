@@ -505,7 +505,6 @@ namespace CalnoRix.WMI
                 inParams.Properties["ErrorControl"].Value = (int)ErrorControl;
                 // StartMode is sent as the enum member name, e.g. "Automatic" or "Manual".
                 inParams.Properties["StartMode"].Value = StartMode.ToString();
-                inParams.Properties["ServiceType"].Value = ServiceType;
                 inParams.Properties["StartName"].Value = StartName;
                 inParams.Properties["StartPassword"].Value = _startPassword;
                 inParams.Properties["DesktopInteract"].Value = Interactive;

@@ -48,8 +48,8 @@ namespace CalnoRix.WMI
             string escapedDeviceID = DeviceID == null ? null : DeviceID.Replace("\\", "\\\\").Replace("'", "\\'");
 
             // The escaped value is wrapped in single quotes inside the WQL filter. A null value
-            // adds no text, so the filter compares DeviceID with an empty literal.
-            ManagementObjectCollection moC = wmiHelperFunctions.GetManagementObjectCollection("root\\CIMV2", "Win32_NetworkAdapterConfiguration", "Where DeviceID ='" + escapedDeviceID + "'");
+            // adds no text, so the filter compares Index (the adapter's DeviceID) with an empty literal.
+            ManagementObjectCollection moC = wmiHelperFunctions.GetManagementObjectCollection(".", "Win32_NetworkAdapterConfiguration", "Index ='" + escapedDeviceID + "'");
 
             // The query result is handed over as it is, so this call does not check how many
             // adapters matched.
@@ -57,6 +57,8 @@ namespace CalnoRix.WMI
 
             // Array fields are given whatever array the wrapper returns, with no copy made here.
             this.IPAddresses = _wmiNetworkAdapterConfiguration.IPAddresses;
+
+            this.IPSubnets = _wmiNetworkAdapterConfiguration.IPSubnets;
 
             this.DefaultIPGateway = _wmiNetworkAdapterConfiguration.DefaultIPGateway;
 

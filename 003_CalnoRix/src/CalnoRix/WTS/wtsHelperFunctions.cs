@@ -266,21 +266,21 @@ namespace CalnoRix.WTS
             return result;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static wtsSession.WTS_CLIENTADDRESS GetSessionClientAddress(IntPtr hServer, int sessionId)
+        static wtsSession.CLIENT_ADDRESS GetSessionClientAddress(IntPtr hServer, int sessionId)
         {
             IntPtr buffer = IntPtr.Zero;
             uint bytesReturned;
             // When the query fails, an all-default address structure is returned instead of
             // throwing.
-            wtsSession.WTS_CLIENTADDRESS address = default(wtsSession.WTS_CLIENTADDRESS);
+            wtsSession.CLIENT_ADDRESS address = default(wtsSession.CLIENT_ADDRESS);
             if (false == (false == WTSQuerySessionInformation(hServer, sessionId, WTS_INFO_CLASS.WTSClientAddress, out buffer, out bytesReturned)))
             {
                 // The returned buffer is copied into the managed structure before it is freed; the
                 // structure must not keep pointers into that buffer.
-                address = (wtsSession.WTS_CLIENTADDRESS)Marshal.PtrToStructure(buffer, typeof(wtsSession.WTS_CLIENTADDRESS));
+                address = (wtsSession.CLIENT_ADDRESS)Marshal.PtrToStructure(buffer, typeof(wtsSession.CLIENT_ADDRESS));
                 WTSFreeMemory(buffer);
             }
-            wtsSession.WTS_CLIENTADDRESS result = address;
+            wtsSession.CLIENT_ADDRESS result = address;
             return result;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -515,7 +515,7 @@ namespace CalnoRix.WTS
                         ret[i].sUserName = GetSessionInfo(server, si.SessionID, WTS_INFO_CLASS.WTSUserName);
                         ret[i].sUserDomain = GetSessionInfo(server, si.SessionID, WTS_INFO_CLASS.WTSDomainName);
                         ret[i].sApplication = GetSessionInfo(server, si.SessionID, WTS_INFO_CLASS.WTSApplicationName);
-                        ret[i].SetClientAddress(GetSessionClientAddress(server, si.SessionID));
+                        ret[i].sClientAdress = GetSessionClientAddress(server, si.SessionID);
                         ret[i].sClientName = GetSessionInfo(server, si.SessionID, WTS_INFO_CLASS.WTSClientName);
 
                         // A second, lower-level query supplies the timestamps, which the WTS
@@ -592,7 +592,7 @@ namespace CalnoRix.WTS
                     sess.sUserName = GetSessionInfo(hServer, si.SessionID, WTS_INFO_CLASS.WTSUserName);
                     sess.sUserDomain = GetSessionInfo(hServer, si.SessionID, WTS_INFO_CLASS.WTSDomainName);
                     sess.sApplication = GetSessionInfo(hServer, si.SessionID, WTS_INFO_CLASS.WTSApplicationName);
-                    sess.SetClientAddress(GetSessionClientAddress(hServer, si.SessionID));
+                    sess.sClientAdress = GetSessionClientAddress(hServer, si.SessionID);
                     sess.sClientName = GetSessionInfo(hServer, si.SessionID, WTS_INFO_CLASS.WTSClientName);
 
                     WinstaInfo w = GetWinStationInformation(hServer, System.Convert.ToUInt32(sess.iID));
@@ -688,7 +688,7 @@ namespace CalnoRix.WTS
                     {
                         sessionInfo.sApplication = GetSessionInfo(serverHandle, tempSessionInfo.SessionID, WTS_INFO_CLASS.WTSApplicationName);
                     }
-                    sessionInfo.SetClientAddress(GetSessionClientAddress(serverHandle, tempSessionInfo.SessionID));
+                    sessionInfo.sClientAdress = GetSessionClientAddress(serverHandle, tempSessionInfo.SessionID);
                     sessionInfo.sClientName = GetSessionInfo(serverHandle, tempSessionInfo.SessionID, WTS_INFO_CLASS.WTSClientName);
 
                     WinstaInfo info = GetWinStationInformation(serverHandle, System.Convert.ToUInt32(sessionInfo.iID));

@@ -15,15 +15,18 @@ namespace CalnoRix.IISHelper
     {
         public enum enmVDirPropertyNames
         {
-            AccessFlags,
+            AuthenticationAccess,
             AccessWrite,
             AccessScript,
             AuthFlags,
             AuthNTLM,
-            AuthAnonymous,
+            AuthenticationAnonymous,
             AnonymousUserName,
-            AnonymousUserPass,
-            AuthAppPool
+            AnonymousUserPassword,
+            AuthAppPool,
+            AspEnableParentPaths,
+            AspEnableSessionState,
+            AnonymousPasswordSyncronized
         }
 
         private string _sPropValue;
@@ -43,8 +46,9 @@ namespace CalnoRix.IISHelper
         
 
         /// <summary>
-        /// The enum name is stored as text, for example AuthNTLM becomes "AuthNTLM". Version 6 uses
-        /// it as the metabase property name, and IIS 7 compares against it.
+        /// The enum name is stored as text, for example AuthNTLM becomes "AuthNTLM". Version 6 writes
+        /// the metabase property of that name (spelt as GetMetabasePropertyName gives it), and IIS 7
+        /// compares against it.
         /// </summary>
         public sxVDirConfigItem(enmVDirPropertyNames PropName, string PropValue)
         {
@@ -432,7 +436,7 @@ namespace CalnoRix.IISHelper
                             {
                                 if (oConfigItem.sPropName != Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthAppPool))
                                 {
-                                    oWebSite.Properties[oConfigItem.sPropName][0] = oConfigItem.sPropValue;
+                                    oWebSite.Properties[GetMetabasePropertyName(oConfigItem.sPropName)][0] = oConfigItem.sPropValue;
                                     if (!bCommit) bCommit = true;
                                 }
                             }
@@ -453,11 +457,15 @@ namespace CalnoRix.IISHelper
 
                                 // Values are assigned as the raw strings from the config item, for
                                 // example "true"/"false" for enabled.
-                                if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthAnonymous)) authentication["enabled"] = oConfigItem.sPropValue;
+                                if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthenticationAnonymous)) authentication["enabled"] = oConfigItem.sPropValue;
                                 else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthNTLM)) windowsAuthentication["enabled"] = oConfigItem.sPropValue;
                                 else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserName)) authentication["userName"] = oConfigItem.sPropValue;
-                                else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserPass)) authentication["password"] = oConfigItem.sPropValue;
-                                else if (oConfigItem.sPropName != Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthAppPool))
+                                else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserPassword)) authentication["password"] = oConfigItem.sPropValue;
+                                else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AspEnableParentPaths)) oConfig.GetSection("system.webServer/asp", siteName + "/" + sVirtualDirName)["enableParentPaths"] = oConfigItem.sPropValue;
+                                // The metabase access flags (e.g. 513 = read and script) are the bits of accessPolicy.
+                                else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthenticationAccess)) oConfig.GetSection("system.webServer/handlers", siteName + "/" + sVirtualDirName)["accessPolicy"] = Convert.ToInt32(oConfigItem.sPropValue);
+                                // Password synchronisation: IIS 7 runs anonymous requests as the pool identity when the user is empty.
+                                else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AnonymousPasswordSyncronized))
                                 {
                                     ((Microsoft.Web.Administration.ConfigurationElement)authentication)["enabled"] = true;
                                     ((Microsoft.Web.Administration.ConfigurationElement)authentication)["userName"] = string.Empty;
@@ -630,7 +638,7 @@ namespace CalnoRix.IISHelper
                 if (!System.IO.File.Exists(dotNetFrameworkDir + @"\aspnet_regiis.exe"))
                     throw new Exception(@"The 'aspnet_regiis.exe' file was not found in '" + dotNetFrameworkDir + @"'");
 
-                sFullMetabasePathId = string.Format(const_IIsPath_VDir, _sServerName, sMetabasePathId) + @"/" + sVirtualDirName;
+                sFullMetabasePathId = "W3SVC/" + sMetabasePathId + "/ROOT/" + sVirtualDirName;
                 // Embedded quotes are removed so the path stays one quoted argument. The call
                 // waits up to 180000 ms (3 minutes), and its exit code is not checked.
                 int execRes = ExecuteCommand(dotNetFrameworkDir + @"\aspnet_regiis.exe", @" -s """ + sFullMetabasePathId.Replace("\"", string.Empty) + @"""", 180000);
@@ -651,9 +659,7 @@ namespace CalnoRix.IISHelper
                 // The default of version 6 is kept for remote servers, because only "Localhost" is
                 // checked in the registry. A remote IIS 7 server therefore needs the
                 // three-argument constructor, or an IIsVersion setting after construction, to pick
-                // ServerManager. Note that connect() overwrites a version passed to the
-                // constructor.
-                _curIIsVersion = enmIIsVersions.iisVer_6; // for connections with old IIS versions
+                // ServerManager.
                 // This is an exact, case-sensitive match. "localhost" or a machine name is treated
                 // as remote.
                 if (_sServerName == "Localhost") // get version in localhost
@@ -681,6 +687,21 @@ namespace CalnoRix.IISHelper
             catch (Exception ex)
             {
                 throw new Exception("An error occured while connecting to server " + _sServerName + ".", ex);
+            }
+        }
+
+        /// <summary>
+        /// The metabase name of a config item's property, where the enum name differs from it.
+        /// </summary>
+        private static string GetMetabasePropertyName(string sPropName)
+        {
+            switch ((sxVDirConfigItem.enmVDirPropertyNames)Enum.Parse(typeof(sxVDirConfigItem.enmVDirPropertyNames), sPropName))
+            {
+                case sxVDirConfigItem.enmVDirPropertyNames.AuthenticationAccess: return "AccessFlags";
+                case sxVDirConfigItem.enmVDirPropertyNames.AuthenticationAnonymous: return "AuthAnonymous";
+                case sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserPassword: return "AnonymousUserPass";
+                case sxVDirConfigItem.enmVDirPropertyNames.AnonymousPasswordSyncronized: return "AnonymousPasswordSync";
+                default: return sPropName;
             }
         }
 

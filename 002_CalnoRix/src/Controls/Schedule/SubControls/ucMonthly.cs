@@ -91,6 +91,7 @@ namespace CalnoRix.Controls.Schedule.SubControls
             this.dateTimeInputTime.Size = new System.Drawing.Size(94, 20);
             this.dateTimeInputTime.TabIndex = 5;
             this.dateTimeInputTime.Value = new System.DateTime(2009, 5, 28, 9, 38, 52, 862);
+            this.dateTimeInputTime.ValueChanged += new System.EventHandler(this.dateTimeInputTime_ValueChanged);
             // 
             // lblTime
             // 
@@ -194,7 +195,7 @@ namespace CalnoRix.Controls.Schedule.SubControls
                 CheckBox chk = new CheckBox();
                 chk.CheckedChanged += new EventHandler(chk_CheckedChanged);
                 chk.Text = i.ToString();
-                chk.Name = chk + i.ToString();
+                chk.Name = "chk" + i.ToString();
                 chk.Width = 55;
                 chk.Height = 24;
                 flowLayoutPanel1.Controls.Add(chk);

@@ -168,7 +168,7 @@ namespace CalnoRix.Controls.Schedule.SubControls
             this.tableLayoutPanel1.ColumnCount = 2;
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 44F));
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 169F));
-            this.tableLayoutPanel1.Controls.Add(this.dateTimeInputTime, 0, 1);
+            this.tableLayoutPanel1.Controls.Add(this.dateTimeInputTime, 1, 1);
             this.tableLayoutPanel1.Controls.Add(this.dateTimeInputDate, 1, 0);
             this.tableLayoutPanel1.Controls.Add(this.lblDate, 0, 0);
             this.tableLayoutPanel1.Controls.Add(this.lblTime, 0, 1);
@@ -190,6 +190,7 @@ namespace CalnoRix.Controls.Schedule.SubControls
             this.dateTimeInputTime.Size = new System.Drawing.Size(163, 20);
             this.dateTimeInputTime.TabIndex = 5;
             this.dateTimeInputTime.Value = new System.DateTime(2009, 5, 28, 9, 38, 52, 862);
+            this.dateTimeInputTime.ValueChanged += new System.EventHandler(this.dateTimeInputTime_ValueChanged);
             // 
             // dateTimeInputDate
             // 
@@ -198,6 +199,7 @@ namespace CalnoRix.Controls.Schedule.SubControls
             this.dateTimeInputDate.Size = new System.Drawing.Size(163, 20);
             this.dateTimeInputDate.TabIndex = 4;
             this.dateTimeInputDate.Value = new System.DateTime(2009, 5, 28, 9, 38, 52, 862);
+            this.dateTimeInputDate.ValueChanged += new System.EventHandler(this.dateTimeInputDate_ValueChanged);
             // 
             // lblDate
             // 

@@ -30,7 +30,7 @@ namespace CalnoRix.Controls.Schedule.SubControls
         {
             this.components = new System.ComponentModel.Container();
             this.tableLayoutPanel1 = new CalnoRix.Controls.Transparent.TransparentTableLayoutPanel(this.components);
-            this.dateTimeInputAll = new CalnoRix.Controls.ucNullableDateTimePicker();
+            this.dateTimeInputAll = new CalnoRix.Controls.Schedule.SubControls.ucNullableDateTimePicker();
             this.lblSetForAll = new DevComponents.DotNetBar.LabelX();
             this.btnApply = new DevComponents.DotNetBar.ButtonX();
             this.ucDaySunday = new CalnoRix.Controls.Schedule.SubControls.ucDay();

@@ -214,9 +214,9 @@ namespace CalnoRix.DS.Cache
             // The handlers are static, so every registered cache feeds the same static events and
             // subscribers hear from all caches.
             oCache.evntErrorOccured += new dlgObjectCacheErrorOccured(OnErrorOccured); // error occured
-            oCache.evntCacheChanged += new dlgObjectsCachesChanged(OnCacheChanged); // cache changed
-            oCache.evntCacheFlushed += new dlgObjectsCacheFlushed(OnCacheFlushed); // cache flushed
-            oCache.evntCacheInitDone += new dlgObjectsCacheInitDone(OnInitDone); // Init done
+            oCache.evntObjectsChanged += new dlgObjectsCachesChanged(OnCacheChanged); // cache changed
+            oCache.evntObjectsFlushed += new dlgObjectsCacheFlushed(OnCacheFlushed); // cache flushed
+            oCache.evntObjectsCacheInitializationDone += new dlgObjectsCacheInitDone(OnInitDone); // Init done
         }
 
         private static void OnInitDone(dsObjectsCache oCacheSender, bool bSuccess)

@@ -102,10 +102,10 @@ namespace CalnoRix.DS.Cache
                 throw new Exception("Null values not allowed! (" + sAttributeName + "attribute)");
             }
             oCachedObject.SJoIH92s0 += new dsCachedObject.m(this.OnCachedObjectFlushed);
-            // _bIsIndex is only assigned after loading, so LoadValues sees false and never trims
-            // here, unlike the ResultPropertyValueCollection overload.
-            this.LoadValues(oValues);
+            // _bIsIndex is set before loading, so index values are trimmed as in the
+            // ResultPropertyValueCollection overload.
             this._bIsIndex = bIsIndex;
+            this.LoadValues(oValues);
             this._sName = sAttributeName;
         }
 
@@ -122,9 +122,9 @@ namespace CalnoRix.DS.Cache
                 throw new Exception("Null values not allowed! (" + sAttributeName + "attribute)");
             }
             oCachedObject.SJoIH92s0 += new dsCachedObject.m(this.OnCachedObjectFlushed);
-            // As above, trimming is skipped because _bIsIndex is still false during the load.
-            this.LoadValues(oValues);
+            // As above, index values are trimmed.
             this._bIsIndex = bIsIndex;
+            this.LoadValues(oValues);
             this._sName = sAttributeName;
         }
 
@@ -231,15 +231,15 @@ namespace CalnoRix.DS.Cache
             // The flag is set after handlers run, so during the event bHasChanged still holds its
             // previous value.
             this._bHasChanged = true;
+            this._dtLastChanged = DateTime.Now;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnCachedObjectFlushed(dsChachedObjectFlushedEventArgs e)
         {
-            // The flush means the current values are saved, so the change marker resets. The time
-            // is stored in _dtLastChanged, and _dtLastFlushed stays MinValue.
+            // The flush means the current values are saved, so the change marker resets.
             this._bHasChanged = false;
-            this._dtLastChanged = DateTime.Now;
+            this._dtLastFlushed = DateTime.Now;
         }
 
         public bool bIsEmpty {

@@ -50,7 +50,7 @@ namespace CalnoRix.DS.Cache {
     ~dsDomainsCache() {
       
       foreach(dsDomain oDomain in dictDomainsByDns.Values) {
-        oDomain.ReleaseResources();
+        oDomain.ReleaseDomain();
       }//foreach
     }//Destructor
 
@@ -167,6 +167,7 @@ namespace CalnoRix.DS.Cache {
 
       dictTrusts.Clear();
       dictDnsTrusts.Clear();
+      arrDomainsCache = null;
 
       InitData();
 
@@ -240,7 +241,7 @@ namespace CalnoRix.DS.Cache {
     public dsDomain GetDomainFromAnyDE(DirectoryEntry oDE) {
       
       try {
-        string sTarget = oDE.Properties["cn"][0].ToString().ToLower();
+        string sTarget = oDE.Properties["distinguishedName"][0].ToString().ToLower();
         return GetDomain(dsDomain.GetDomainFQDNFromPath(sTarget));
       } catch (Exception ex) {
         throw new Exception("Exception caught in [GetDomainFromAnyDe] of the calling DE [" + oDE.Path + "]" , ex);

@@ -583,26 +583,26 @@ namespace CalnoRix.DS.Cache
 
                 if (sKey == this._sIndexProp.ToLower())
                 {
-                    if (this._dictObjectsCache.ContainsKey(oArgs.oCachedObject.sIndexValue))
-                        this._dictObjectsCache.Remove(oArgs.oCachedObject.sIndexValue);
+                    if (this._dictObjectsCache.ContainsKey(oArgs.oCachedObject.sIndexValue.ToLower()))
+                        this._dictObjectsCache.Remove(oArgs.oCachedObject.sIndexValue.ToLower());
 
                     oArgs.oCachedObject.SetIndex(oArgs.oProperty);
 
-                    this._dictObjectsCache.Add(oArgs.oCachedObject.sIndexValue, oArgs.oCachedObject);
+                    this._dictObjectsCache.Add(oArgs.oCachedObject.sIndexValue.ToLower(), oArgs.oCachedObject);
                 }
 
                 foreach (dsSeconderyIndex oSI in this._dicSecondaryIndexes)
                 {
                     if (oSI.sIndexProp.ToLower() == sKey)
                     {
-                        // Rebuilds the old secondary key by joining the old values with ";". For
-                        // example, old values "a" and "b" give "a;b". It has to match the key the
-                        // object was filed under, or the old entry is not removed.
+                        // Rebuilds the old secondary key by joining the old values with "|". For
+                        // example, old values "a" and "b" give "a|b". It has to match the key the
+                        // object was filed under (GetValueAsString), or the old entry is not removed.
                         string sOldIndex = "";
                         foreach (string sOldValue in oArgs.lstOldValue)
                         {
                             if (!string.IsNullOrEmpty(sOldIndex))
-                                sOldIndex += ";";
+                                sOldIndex += "|";
                             sOldIndex += sOldValue;
                         }
 
@@ -673,7 +673,7 @@ namespace CalnoRix.DS.Cache
                 try
                 {
                     if (oCachedObject.bHasChaned)
-                        args.Add(oCachedObject.Flush(true));
+                        args.AddFlushedObject(oCachedObject.Flush(true));
                 }
                 catch (Exception oExp)
                 {
@@ -735,9 +735,9 @@ namespace CalnoRix.DS.Cache
         /// <param name="oCachedObject"></param>
         public void Remove(dsCachedObject oCachedObject)
         {
-            if (!this._dictObjectsCache.ContainsKey(oCachedObject.sIndexValue)) return;
+            if (!this._dictObjectsCache.ContainsKey(oCachedObject.sIndexValue.ToLower())) return;
 
-            this._dictObjectsCache.Remove(oCachedObject.sIndexValue);
+            this._dictObjectsCache.Remove(oCachedObject.sIndexValue.ToLower());
             oCachedObject.evntCacheObjectChanged -= oCO_evntCacheObjectChanged;
         }
 
