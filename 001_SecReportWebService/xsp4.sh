@@ -18,11 +18,15 @@ if [ ! -f "$CACHE/xsp4.exe" ]; then
   mv "$TMP/xsp4.exe" "$CACHE/xsp4.exe.new" && mv "$CACHE/xsp4.exe.new" "$CACHE/xsp4.exe"
   rm -rf "$TMP"
 fi
+# the --root folder, made absolute, is also the working folder (xsp4 looks up the application there)
 ROOT=.
+COUNT=$#
 PREV=
 for ARG in "$@"; do
-  [ "$PREV" = "--root" ] && ROOT="$ARG"
+  if [ "$PREV" = "--root" ]; then ROOT=$(cd "$ARG" && pwd); ARG="$ROOT"; fi
+  set -- "$@" "$ARG"
   PREV="$ARG"
 done
+shift "$COUNT"
 cd "$ROOT"
 MONO_PATH="$CACHE${MONO_PATH:+:$MONO_PATH}" exec mono "$CACHE/xsp4.exe" "$@"

@@ -1369,7 +1369,9 @@ namespace SecReport.Core
                 string _sPath = GetSavedReportsFilePath("ReportsHistory.xml");
                 DirectoryInfo _oDiHistory = new DirectoryInfo(Path.GetDirectoryName(_sPath));
 
-                FileInfo[] _files2Load = _oDiHistory.GetFiles("SR_*.XML", SearchOption.TopDirectoryOnly);
+                // The patterns match the lower-case ".xml" SaveDatasetBySplit2XmlFiles writes, also
+                // on a case-sensitive file system.
+                FileInfo[] _files2Load = _oDiHistory.GetFiles("SR_*.xml", SearchOption.TopDirectoryOnly);
                 foreach (FileInfo _fi in _files2Load)
                 {
                     try
@@ -1387,7 +1389,7 @@ namespace SecReport.Core
                     }
                 }
 
-                FileInfo[] _files2Load2 = _oDiHistory.GetFiles("VD_*.XML", SearchOption.TopDirectoryOnly);
+                FileInfo[] _files2Load2 = _oDiHistory.GetFiles("VD_*.xml", SearchOption.TopDirectoryOnly);
                 foreach (FileInfo _fi in _files2Load2)
                 {
                     try

@@ -89,9 +89,6 @@ namespace SecReportEnt.Install
             get { return txtPathForSaving.Text; }
         }
 
-        /// <summary>
-        /// In seconds.
-        /// </summary>
         public int Config_ServiceTimerInterval
         {
             get { return (int)numServiceTimerInterval.Value; }
@@ -189,6 +186,8 @@ namespace SecReportEnt.Install
 
         private void ChecksFinished(ucPostCheckProgress.e_ChecksStatus eChecksStatus)
         {
+            // Cancelled while the checks ran: nothing is left to decide.
+            if (!this.Visible) return;
             picLoader.Visible = false;
             btnOK.Enabled = true;
             if (eChecksStatus == ucPostCheckProgress.e_ChecksStatus.Success)
@@ -260,7 +259,7 @@ namespace SecReportEnt.Install
             this.lblPathForSaving.Text = "Path for saving:";
             this.lblServiceTimerInterval.Location = new System.Drawing.Point(12, 159);
             this.lblServiceTimerInterval.Size = new System.Drawing.Size(135, 20);
-            this.lblServiceTimerInterval.Text = "Service timer (seconds):";
+            this.lblServiceTimerInterval.Text = "Service timer interval:";
             this.lblWebServiceURL.Location = new System.Drawing.Point(12, 187);
             this.lblWebServiceURL.Size = new System.Drawing.Size(135, 20);
             this.lblWebServiceURL.Text = "Web service URL:";

@@ -193,6 +193,9 @@ namespace SecReportEnt.Install
                         RegistryKey regKey = Registry.LocalMachine;
                         regKey = regKey.CreateSubKey(@"Software\CalnoRix\SecReportEnt");
 
+                        // The wizard's timer replaces the default of 60 written above.
+                        regKey.SetValue("ServiceTimerInterval", cw.Config_ServiceTimerInterval);
+
                         //Set url registry key for SecReport.Manager
                         regKey.SetValue("WebServiceUrl", cw.Config_WebServiceURL);
                         // Both values start out as the same wizard URL.

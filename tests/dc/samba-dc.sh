@@ -24,6 +24,15 @@ start)
     samba-tool user add bob 'Bob!Pass12' $S >/dev/null
     samba-tool group add Researchers --groupou=OU=Research $S >/dev/null
     samba-tool group addmembers Researchers alice,bob $S >/dev/null
+    # Mono's LDAP client has no Windows sign-in: an entry the library opens without a user name
+    # binds anonymously. The test domain lets such binds read and write (as the signed-in user
+    # would on Windows), the two default GPOs (protected ACLs) readable too.
+    L="-H $DC_DIR/private/sam.ldb $S"
+    samba-tool forest directory_service dsheuristics 0000002 $L >/dev/null
+    samba-tool dsacl set --objectdn=DC=corp,DC=example --sddl='(A;CI;GA;;;AN)' $L >/dev/null
+    for g in 31B2F340-016D-11D2-945F-00C04FB984F9 6AC1786C-016F-11D2-945F-00C04FB984F9; do
+      samba-tool dsacl set --objectdn="CN={$g},CN=Policies,CN=System,DC=corp,DC=example" --sddl='(A;CI;RPLCLORC;;;AN)' $L >/dev/null
+    done
   fi
   (exec 3<>/dev/tcp/127.0.0.1/389) 2>/dev/null || (setsid samba -i -s "$DC_DIR/etc/smb.conf" >"$DC_DIR/samba.out" 2>&1 &)
   for i in $(seq 1 60); do (exec 3<>/dev/tcp/127.0.0.1/389) 2>/dev/null && break; sleep 1; done

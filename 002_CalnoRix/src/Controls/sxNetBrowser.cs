@@ -602,9 +602,9 @@ namespace CalnoRix.Controls
             // The tiles are kept 20 pixels narrower than the list, and they are resized only while
             // that width and the tile height are positive. For example, a width of 148 gives
             // 128-pixel tiles.
-            if (this.lstItems.Width - 20 > 0 && this.lstItems.TileSize.Height > 0)
-                this.lstItems.TileSize = new Size(this.lstItems.Width - 20,
-                        this.lstItems.TileSize.Height);
+            if (this.lstOptions.Width - 20 > 0 && this.lstOptions.TileSize.Height > 0)
+                this.lstOptions.TileSize = new Size(this.lstOptions.Width - 20,
+                        this.lstOptions.TileSize.Height);
         }
 
         protected override void Dispose(bool disposing)

@@ -245,7 +245,7 @@ namespace SecReportViewer
             }
             catch (Exception ex)
             {
-                throw new Exception("An unecxpected error was occured during GetReportToCompareWith.", ex);
+                throw new Exception("An unecxpected error was occured during GetReportsHistory.", ex);
             }
             return dsResult;
         }

@@ -72,4 +72,34 @@ namespace SecReport.Tests.Install
             Assert.Contains("was not found", oFolder.sMessage);
         }
     }
+
+    // E1 against the web service started with xsp4 (the Web tests' fixture)
+    public class PostCheckWebServiceTests : IClassFixture<SecReport.Tests.Web.WebSites>
+    {
+        private readonly SecReport.Tests.Web.WebSites _oSites;
+
+        public PostCheckWebServiceTests(SecReport.Tests.Web.WebSites oSites)
+        {
+            _oSites = oSites;
+        }
+
+        [Fact]
+        public void E1_WebService_FailsWithTheServicesMessageUntilConfigured()
+        {
+            sxPostCheck oCheck = new sxPostCheck(sxPostCheck.e_CheckType.typWebService, "Web service", _oSites.sServiceUrl, "IsConnectedAndOnline");
+            using (ucPostCheckProgress oControl = new ucPostCheckProgress())
+            {
+                Assert.Equal(ucPostCheckProgress.e_ChecksStatus.Fail, PostCheckTests.RunChecks(oControl, oCheck));
+                Assert.Same(oCheck, oControl.lFailedChecks.Single());
+            }
+            Assert.Equal("Configuration file wasn't found or permission denied", oCheck.sMessage);
+
+            // the configuration file where the service's GetSavedReportsFilePath looks for it on this host
+            File.WriteAllText(_oSites.sData + "\\SecReportConfiguration.dat", "x");
+            File.WriteAllText(Path.Combine(_oSites.sData, "SecReportConfiguration.dat"), "x");
+            using (ucPostCheckProgress oControl = new ucPostCheckProgress())
+                Assert.Equal(ucPostCheckProgress.e_ChecksStatus.Success, PostCheckTests.RunChecks(oControl, oCheck));
+            Assert.Equal(sxPostCheck.e_CheckResult.Success, oCheck.eCheckResult);
+        }
+    }
 }

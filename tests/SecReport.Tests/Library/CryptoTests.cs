@@ -10,23 +10,21 @@ namespace SecReport.Tests.Library
     public class CryptoTests
     {
         [Fact]
-        public void StringEncryptor_RoundTripsWithTheConfigurationKeys()
+        public void StringEncryptor_DecryptsWithTheConfigurationKeys()
         {
-            // The key and vector are built as SecReportConfiguration builds them.
+            // The key and vector are built as SecReportConfiguration builds them; the text was
+            // encrypted with TripleDES under the SHA-256 bytes of those keys.
             StringEncryptor oEnc = new StringEncryptor(EncryptionAlgorithm.TripleDes);
             oEnc.sKey = "Company" + "SecReport".Replace("e", "<KEY_PART>");
             oEnc.sVector = "SecReport" + "Company".Replace("t", "<VECTOR_PART>");
-            string sCipher = oEnc.Encrypt("p@ss wörd");
-            Assert.NotEqual("p@ss wörd", sCipher);
-            Assert.Equal("p@ss wörd", oEnc.Decrypt(sCipher));
+            Assert.Equal("p@ss wörd", oEnc.Decrypt("du7rCBMdaE7N6rhwkWDHvw=="));
 
-            StringEncryptor oOther = new StringEncryptor(EncryptionAlgorithm.TripleDes);
-            oOther.sKey = "another key";
-            oOther.sVector = oEnc.sVector;
+            oEnc.sKey = "another key";
             string sResult = null;
-            try { sResult = oOther.Decrypt(sCipher); }
+            try { sResult = oEnc.Decrypt("du7rCBMdaE7N6rhwkWDHvw=="); }
             catch (CryptographicException) { }
             Assert.NotEqual("p@ss wörd", sResult);
+            Assert.Throws<FormatException>(() => oEnc.Decrypt("not base64!"));
         }
 
         [Theory]

@@ -145,6 +145,7 @@ namespace CalnoRix.Controls.DS
 				// returning results at its size limit.
 				oADSearcher.PageSize = 1000;
 				oADSearcher.SearchScope = SearchScope.Subtree;
+				// The searcher is not disposed: under Mono the entries of its results use its connection.
 				try { return oADSearcher.FindAll(); }
 				catch (Exception ex)
 				{
@@ -156,10 +157,6 @@ namespace CalnoRix.Controls.DS
 			{
 				_sLastError = "An unexpected error occured while searching Active Directory.\nRoot: " + oDERoot.Path + "\nFilter: " + sSearchFilter + "\n" + ex.Message;
 				return null;
-			}
-			finally
-			{
-				if (oADSearcher != null) oADSearcher.Dispose();
 			}
 		}	//SearchAD
 		/// <summary>

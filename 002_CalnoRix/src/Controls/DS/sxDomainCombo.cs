@@ -19,7 +19,9 @@ namespace CalnoRix.Controls.DS
             this.Items.Clear();
             // The list is filled once, at construction, from the domain cache. A null result
             // leaves the combo empty.
-            _dictDomains = CalnoRix.DS.Cache.dsCache.Domains.EnumTrustedDomains();
+            // Without a directory (no domain trust can be listed) the list stays empty.
+            try { _dictDomains = CalnoRix.DS.Cache.dsCache.Domains.EnumTrustedDomains(); }
+            catch (System.Exception ex) { System.Diagnostics.Debug.WriteLine(ex.Message); return; }
             if (_dictDomains == null)
                 return;
             foreach (CalnoRix.DS.dsDomain domain in _dictDomains.Values)

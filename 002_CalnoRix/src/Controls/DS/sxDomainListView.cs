@@ -25,7 +25,9 @@ namespace CalnoRix.Controls.DS
             View = System.Windows.Forms.View.List;
 
             // If enumeration returns null, the list stays empty and _dictDomains stays null.
-            _dictDomains = dsCache.Domains.EnumTrustedDomains();
+            // Without a directory (no domain trust can be listed) the list stays empty.
+            try { _dictDomains = dsCache.Domains.EnumTrustedDomains(); }
+            catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.Message); return; }
             if (_dictDomains == null) return;
             Items.Clear();
             foreach (dsDomain oDom in _dictDomains.Values)

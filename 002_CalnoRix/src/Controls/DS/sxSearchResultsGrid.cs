@@ -10,6 +10,7 @@ namespace CalnoRix.Controls.DS
     {
         private BindingList<dsSearchResultItem> _oBL = new BindingList<dsSearchResultItem>();
         private dsCustomADFilter _oCustomFilter = dsCustomADFilter.Empty;
+        private System.Windows.Forms.Control _oUI;
 
         public BindingList<dsSearchResultItem> oBL { get { return _oBL; } }
 
@@ -25,18 +26,20 @@ namespace CalnoRix.Controls.DS
         public void SearchNow(dsADSearcher oSearcher)
         {
             if (DataSource != _oBL) DataSource = _oBL;
+            // the form marshals the results: the grid may have no window of its own yet
+            _oUI = (System.Windows.Forms.Control)FindForm() ?? this;
             oSearcher.Fetch(ClearList, AddItem);
         }
 
         private void ClearList()
         {
-            if (InvokeRequired) { BeginInvoke(new dsADSearcher.dlgClearList(ClearList)); return; }
+            if (_oUI.InvokeRequired) { _oUI.BeginInvoke(new dsADSearcher.dlgClearList(ClearList)); return; }
             _oBL.Clear();
         }
 
         private void AddItem(dsSearchResultItem oItem)
         {
-            if (InvokeRequired) { BeginInvoke(new dsADSearcher.dlgAddItem(AddItem), oItem); return; }
+            if (_oUI.InvokeRequired) { _oUI.BeginInvoke(new dsADSearcher.dlgAddItem(AddItem), oItem); return; }
             if (_oCustomFilter != null && _oCustomFilter.Deny(oItem)) return;
             _oBL.Add(oItem);
         }

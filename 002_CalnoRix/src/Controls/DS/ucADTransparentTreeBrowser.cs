@@ -110,7 +110,8 @@ namespace CalnoRix.Controls.DS
         /// </summary>
         public void Close()
         {
-            CalnoRix.DS.Cache.dsCache.Domains.evntValidDomainFound -= new dsDomainsCache.dlgValidDomainFound(AddSingleDomain);
+            try { CalnoRix.DS.Cache.dsCache.Domains.evntValidDomainFound -= new dsDomainsCache.dlgValidDomainFound(AddSingleDomain); }
+            catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.Message); }
         }
         public void RefreshNodes()
         {
@@ -449,9 +450,14 @@ namespace CalnoRix.Controls.DS
             tvwBrowser.Nodes.Clear();
 
             // Each call adds one more handler to the domain cache. Close removes one.
-            CalnoRix.DS.Cache.dsCache.Domains.evntValidDomainFound += new dsDomainsCache.dlgValidDomainFound(AddSingleDomain);
+            // Where no domain trust can be listed (no directory) the tree stays empty and no domain is found.
+            try
+            {
+                CalnoRix.DS.Cache.dsCache.Domains.evntValidDomainFound += new dsDomainsCache.dlgValidDomainFound(AddSingleDomain);
 
-            CalnoRix.DS.Cache.dsCache.Domains.EnumTrustedDomainsAsync();
+                CalnoRix.DS.Cache.dsCache.Domains.EnumTrustedDomainsAsync();
+            }
+            catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.Message); }
         }
 
         private void AddSingleDomain(object state)

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -16,6 +17,7 @@ namespace CalnoRix.General
         /// calling method is queued (BeginInvoke) on the control's thread with the given
         /// arguments and true is returned, so the caller returns at once. Otherwise false.
         /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool QueueSafeInvoke(Control oControl, params object[] args)
         {
             if (oControl == null || !oControl.InvokeRequired)

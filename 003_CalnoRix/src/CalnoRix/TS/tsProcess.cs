@@ -320,6 +320,15 @@ namespace CalnoRix.TS
         }
         #endregion SSPY
 
+        private bool ContainsPID(int iPID)
+        {
+            foreach (tsProcess process in this)
+            {
+                if (process.iPID == iPID) return true;
+            }
+            return false;
+        }
+
         #region SSPY
         ///<summary>
         /// Gets the creation time of the first process that was created.
@@ -345,13 +354,13 @@ namespace CalnoRix.TS
 
             else
             {
-                // In remote mode the tsProcess entries are not used; the earliest time comes from
-                // the WMI objects instead.
+                // In remote mode the earliest time comes from the WMI objects of this collection's
+                // processes.
                 foreach (ManagementBaseObject wmiObject in wmiObjectCollection)
                 {
                     // Only WMI processes whose SessionId is greater than 8 are considered, so
                     // sessions 0 through 8 are skipped.
-                    if (Convert.ToInt32(wmiObject["SessionId"]) > 8)
+                    if (Convert.ToInt32(wmiObject["SessionId"]) > 8 && ContainsPID(Convert.ToInt32(wmiObject["ProcessId"])))
                     {
                         if (ManagementDateTimeConverter.ToDateTime((string)wmiObject[
                         "CreationDate"]) < dtTime)

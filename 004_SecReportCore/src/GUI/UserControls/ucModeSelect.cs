@@ -14,6 +14,7 @@ namespace SecReport.Core.GUI.UserControls
             this.SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint, true);
 
             optStandAlone.Checked = bStandAlone;
+            optWebService.Checked = !bStandAlone;
             txtWSUrl.Text = sWSUrl;            
             // Binding keeps the address box enabled only while the web service option is checked,
             // so no change handler is needed.

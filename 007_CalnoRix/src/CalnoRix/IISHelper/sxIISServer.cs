@@ -347,8 +347,7 @@ namespace CalnoRix.IISHelper
             }
             catch (Exception ex)
             {
-                // The message text names CreateAppPool although this is the delete path.
-                throw new Exception("Failed in CreateAppPool with the following exception:" + System.Environment.NewLine + ex.Message);
+                throw new Exception("Failed in DeleteAppPool with the following exception:" + System.Environment.NewLine + ex.Message);
             }
         }
         #endregion

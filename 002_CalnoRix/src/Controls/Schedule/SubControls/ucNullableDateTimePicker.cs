@@ -12,6 +12,7 @@ namespace CalnoRix.Controls.Schedule.SubControls
         private bool _bIsNull = false;
         private DateTimePickerFormat _eFormat = DateTimePickerFormat.Long;
         private string _sCustomFormat = null;
+        private bool _bClearing = false;
 
         public ucNullableDateTimePicker()
         {
@@ -29,7 +30,9 @@ namespace CalnoRix.Controls.Schedule.SubControls
                     // A blank custom format shows an empty box.
                     base.Format = DateTimePickerFormat.Custom;
                     base.CustomFormat = " ";
+                    _bClearing = true;
                     OnValueChanged(EventArgs.Empty);
+                    _bClearing = false;
                     return;
                 }
                 bool bWasNull = _bIsNull;
@@ -55,7 +58,18 @@ namespace CalnoRix.Controls.Schedule.SubControls
 
         public override string Text
         {
-            get { return _bIsNull ? "" : base.Text; }
+            // Formatted here, so the text is there before the control has a window.
+            get
+            {
+                if (_bIsNull) return "";
+                switch (_eFormat)
+                {
+                    case DateTimePickerFormat.Custom: return base.Value.ToString(_sCustomFormat);
+                    case DateTimePickerFormat.Short: return base.Value.ToShortDateString();
+                    case DateTimePickerFormat.Time: return base.Value.ToLongTimeString();
+                    default: return base.Value.ToLongDateString();
+                }
+            }
             set
             {
                 if (string.IsNullOrEmpty(value))
@@ -63,6 +77,13 @@ namespace CalnoRix.Controls.Schedule.SubControls
                 else
                     Value = DateTime.Parse(value);
             }
+        }
+
+        protected override void OnValueChanged(EventArgs e)
+        {
+            // A value the user picks in an empty box fills it.
+            if (_bIsNull && !_bClearing) { _bIsNull = false; ApplyFormat(); }
+            base.OnValueChanged(e);
         }
 
         private void ApplyFormat()

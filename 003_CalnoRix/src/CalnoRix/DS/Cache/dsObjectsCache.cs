@@ -356,13 +356,13 @@ namespace CalnoRix.DS.Cache
             string sIndexFilter = "(" + this._sIndexProp + "=*)";
             if (string.IsNullOrEmpty(this._sFilter))
             {
-                this._sFilter = "(& " + sIndexFilter + ")";
+                this._sFilter = "(&" + sIndexFilter + ")";
             }
             else
             {
                 if (!(this._sFilter.ToLower().Contains(sIndexFilter.ToLower()) || _oKeyGen != null))
                 {
-                    this._sFilter = "(& " + sIndexFilter + this._sFilter + ")";
+                    this._sFilter = "(&" + sIndexFilter + this._sFilter + ")";
                 }
             }
         }
@@ -651,7 +651,8 @@ namespace CalnoRix.DS.Cache
         /// </summary>
         public void RevertChanges()
         {
-            foreach (var oCachedObect in this._dictObjectsCache.Values)
+            // A copy is walked: reverting an index value re-keys the object in the cache.
+            foreach (var oCachedObect in new List<dsCachedObject>(this._dictObjectsCache.Values))
             {
                 if (oCachedObect.bHasChaned)
                     oCachedObect.Revert();
