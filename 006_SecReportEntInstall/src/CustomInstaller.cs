@@ -393,8 +393,8 @@ namespace SecReportEnt.Install
                         //Create configuration for Windows Service
                         var oConfiguration = new ServiceConfigurationParameters(
                             sServiceName,
-                            e_Service_Type.ManualStart,
-                            e_Service_Start_Type.Auto,
+                            e_Service_Type.SERVICE_TYPE_OWN_PROCESS_ITERACTIVE,
+                            e_Service_Start_Type.SERVICE_START_AUTO,
                             svcPath,
                             null,
                             null);
