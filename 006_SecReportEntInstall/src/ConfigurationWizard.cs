@@ -153,7 +153,8 @@ namespace SecReportEnt.Install
         }
 
         /// <summary>
-        /// Sets the appSettings value of sKey, adding the entry when it is missing.
+        /// Sets the appSettings value of sKey, adding the entry when it is missing. An unchanged
+        /// value leaves the file alone, so the web server does not restart the application.
         /// </summary>
         private static void SetAppSetting(string sConfigFile, string sKey, string sValue)
         {
@@ -167,6 +168,7 @@ namespace SecReportEnt.Install
                 oAdd.SetAttribute("key", sKey);
                 oAppSettings.AppendChild(oAdd);
             }
+            else if (oAdd.GetAttribute("value") == sValue) return;
             oAdd.SetAttribute("value", sValue);
             oDoc.Save(sConfigFile);
         }

@@ -58,23 +58,7 @@ namespace CalnoRix.WMI
         /// </summary>
         public static string GetNetConnectionStatus(UInt16 iStatus)
         {
-            switch (iStatus)
-            {
-                case 0: return "Disconnected";
-                case 1: return "Connecting";
-                case 2: return "Connected";
-                case 3: return "Disconnecting";
-                case 4: return "Hardware not present";
-                case 5: return "Hardware disabled";
-                case 6: return "Hardware malfunction";
-                case 7: return "Media disconnected";
-                case 8: return "Authenticating";
-                case 9: return "Authentication succeeded";
-                case 10: return "Authentication failed";
-                case 11: return "Invalid address";
-                case 12: return "Credentials required";
-                default: return "Other";
-            }
+            return wmiCodeConvertors.NetConnectionStatus(iStatus);
         }
     }
 
