@@ -44,7 +44,7 @@ namespace SecReportCoreExample
             GridGroupingControl oGrid = new GridGroupingControl();
             oGrid.Dock = DockStyle.Fill;
             oGrid.DataSource = dsReport;
-            new GridSortHeaderCellModel(oGrid).CreateRenderer(oGrid.TableControl);
+            oGrid.TableModel.CellModels.Add("ColumnHeaderCell", new GridSortHeaderCellModel(oGrid));
             ucModeSelect ucMode = new ucModeSelect(false, "http://localhost/WSSecReport/SecReportWebSrv.asmx");
             ucMode.Dock = DockStyle.Top;
             frmMain.Controls.Add(oGrid);

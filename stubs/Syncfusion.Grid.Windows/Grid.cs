@@ -1,6 +1,6 @@
 // Stand-in for Syncfusion Essential Grid (namespace Syncfusion.Windows.Forms.Grid): the grid base
-// control with its model, ranges, click/activation events, and the header cell model/renderer that
-// the project's Excel-style filter derives from.
+// control with its model (and its cell models by cell type name), ranges, click/activation events,
+// and the header cell model/renderer that the project's Excel-style filter derives from.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -40,9 +40,13 @@ namespace Syncfusion.Windows.Forms.Grid
     public class GridModel
     {
         public GridRangeInfoList SelectedRanges { get; } = new GridRangeInfoList();
+        public Dictionary<string, GridCellModelBase> CellModels { get; } = new Dictionary<string, GridCellModelBase>();
     }
 
-    public class GridStyleInfo { }
+    public class GridStyleInfo
+    {
+        public string Text { get; set; }
+    }
 
     public class GridCellClickEventArgs : CancelEventArgs
     {
@@ -108,9 +112,9 @@ namespace Syncfusion.Windows.Forms.Grid
         public GridControlBase Grid { get; }
         public GridCellModelBase Model { get; }
 
-        protected virtual void OnMouseHoverEnter(int rowIndex, int colIndex) { }
-        protected virtual void OnMouseHoverLeave(int rowIndex, int colIndex, EventArgs e) { }
-        protected virtual void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style) { }
+        protected internal virtual void OnMouseHoverEnter(int rowIndex, int colIndex) { }
+        protected internal virtual void OnMouseHoverLeave(int rowIndex, int colIndex, EventArgs e) { }
+        protected internal virtual void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style) { }
     }
 
     public class GridHeaderCellModel : GridCellModelBase
@@ -123,10 +127,13 @@ namespace Syncfusion.Windows.Forms.Grid
     {
         public GridHeaderCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
 
-        protected override void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style)
+        protected internal override void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style)
         {
             g.FillRectangle(SystemBrushes.Control, clientRectangle);
             ControlPaint.DrawBorder3D(g, clientRectangle, Border3DStyle.RaisedInner);
+            if (!string.IsNullOrEmpty(style?.Text))
+                TextRenderer.DrawText(g, style.Text, Grid.Font, new Rectangle(clientRectangle.X + 3, clientRectangle.Y, clientRectangle.Width - 17, clientRectangle.Height),
+                    SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
         }
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in for Syncfusion Essential Grouping (namespaces Syncfusion.Grouping and
 // Syncfusion.Windows.Forms.Grid.Grouping): a grouping grid that shows the first table of its data
-// source in a DataGridView and keeps its record filters, which it applies to the rows shown.
+// source in a DataGridView and keeps its record filters, which it applies to the rows shown; the
+// column headers are drawn, hovered and clicked through the cell model registered in the table
+// model's CellModels under "ColumnHeaderCell", if any.
 using System;
 using System.Collections.ObjectModel;
 using System.Data;
@@ -127,9 +129,12 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 
     public class GridTableControl : GridControlBase
     {
-        private readonly DataGridView _oView = new DataGridView();
+        private readonly RowsView _oView = new RowsView();
         private readonly GridTableModel _oModel = new GridTableModel();
         private DataView _oRows;
+        private int _iHoverCol = -1;
+        private GridCellModelBase _oHeaderModel;
+        private GridCellRendererBase _oHeaderRenderer;
 
         public GridTableControl()
         {
@@ -139,17 +144,47 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             _oView.AllowUserToDeleteRows = false;
             _oView.CellMouseClick += (s, e) =>
             {
+                if (e.RowIndex < 0) return;
                 Rectangle r = _oView.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
-                OnCellClick(new GridCellClickEventArgs(e.RowIndex + 1, e.ColumnIndex + 1, new MouseEventArgs(e.Button, e.Clicks, r.X + e.X, r.Y + e.Y, e.Delta)));
+                OnCellClick(new GridCellClickEventArgs(e.RowIndex + 1, Col(e.ColumnIndex), new MouseEventArgs(e.Button, e.Clicks, r.X + e.X, r.Y + e.Y, e.Delta)));
             };
-            _oView.CellEnter += (s, e) => OnCurrentCellActivating(new GridCurrentCellActivatingEventArgs(e.RowIndex + 1, e.ColumnIndex + 1));
+            _oView.fnHeaderClick = e =>
+            {
+                Point p = _oView.PointToClient(MousePosition);
+                GridCellClickEventArgs oClick = new GridCellClickEventArgs(0, Col(e.ColumnIndex), new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta));
+                OnCellClick(oClick);
+                return oClick.Cancel;
+            };
+            _oView.CellEnter += (s, e) => OnCurrentCellActivating(new GridCurrentCellActivatingEventArgs(e.RowIndex + 1, Col(e.ColumnIndex)));
             _oView.SelectionChanged += (s, e) =>
             {
                 _oModel.SelectedRanges.Clear();
-                foreach (DataGridViewCell c in _oView.SelectedCells) _oModel.SelectedRanges.Add(GridRangeInfo.Cell(c.RowIndex + 1, c.ColumnIndex + 1));
+                foreach (DataGridViewCell c in _oView.SelectedCells) _oModel.SelectedRanges.Add(GridRangeInfo.Cell(c.RowIndex + 1, Col(c.ColumnIndex)));
             };
+            _oView.CellPainting += (s, e) =>
+            {
+                GridCellRendererBase oRenderer = e.RowIndex == -1 && e.ColumnIndex >= 0 ? HeaderRenderer() : null;
+                if (oRenderer == null) return;
+                string sColumn = _oView.Columns[e.ColumnIndex].DataPropertyName;
+                oRenderer.OnDraw(e.Graphics, e.CellBounds, 0, Col(e.ColumnIndex), new GridTableCellStyleInfo { Text = _oView.Columns[e.ColumnIndex].HeaderText,
+                    TableCellIdentity = new GridTableCellStyleInfoIdentity(new GridColumnDescriptor(sColumn)) });
+                e.Handled = true;
+            };
+            _oView.MouseMove += (s, e) => HoverHeader(_oView.HitTest(e.X, e.Y));
+            _oView.MouseLeave += (s, e) => HoverHeader(null);
             Controls.Add(_oView);
             TableDescriptor.RecordFilters.Changed = ApplyFilters;
+        }
+
+        // header clicks go to the grid's CellClick first; one that it cancels does not sort the column
+        private class RowsView : DataGridView
+        {
+            internal Func<DataGridViewCellMouseEventArgs, bool> fnHeaderClick;
+
+            protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
+            {
+                if (!fnHeaderClick(e)) base.OnColumnHeaderMouseClick(e);
+            }
         }
 
         public override GridModel Model { get { return _oModel; } }
@@ -167,6 +202,38 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             if (dt != null) foreach (DataColumn c in dt.Columns) TableDescriptor.VisibleColumns.Add(new GridVisibleColumnDescriptor(c.ColumnName));
             ApplyFilters();
             _oView.DataSource = _oRows;
+        }
+
+        // grid column of a view column: 1 + its place among the table's columns (0 is the row header)
+        private int Col(int iViewCol)
+        {
+            if (iViewCol < 0) return 0;
+            string sName = _oView.Columns[iViewCol].DataPropertyName;
+            return TableDescriptor.VisibleColumns.TakeWhile(c => c.Name != sName).Count() + 1;
+        }
+
+        // one renderer per registered header cell model, made when the model is first needed
+        private GridCellRendererBase HeaderRenderer()
+        {
+            GridCellModelBase oModel;
+            _oModel.CellModels.TryGetValue("ColumnHeaderCell", out oModel);
+            if (oModel != _oHeaderModel)
+            {
+                _oHeaderModel = oModel;
+                _oHeaderRenderer = oModel?.CreateRenderer(this);
+            }
+            return _oHeaderRenderer;
+        }
+
+        // the header cell under the mouse gets hover enter, the one it left hover leave
+        private void HoverHeader(DataGridView.HitTestInfo oHit)
+        {
+            int iCol = oHit != null && oHit.Type == DataGridViewHitTestType.ColumnHeader ? Col(oHit.ColumnIndex) : -1;
+            GridCellRendererBase oRenderer = HeaderRenderer();
+            if (iCol == _iHoverCol || oRenderer == null) return;
+            if (_iHoverCol > 0) oRenderer.OnMouseHoverLeave(0, _iHoverCol, EventArgs.Empty);
+            _iHoverCol = iCol;
+            if (iCol > 0) oRenderer.OnMouseHoverEnter(0, iCol);
         }
 
         private void ApplyFilters()

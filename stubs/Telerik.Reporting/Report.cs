@@ -1,6 +1,7 @@
 // Stand-in for Telerik Reporting (namespaces Telerik.Reporting and Telerik.ReportViewer.WebForms):
 // a Report holds its DataSource, and the Web Forms ReportViewer renders that report's data rows
-// (DataSet's first table, DataTable, DataView or any IEnumerable) as an HTML table.
+// (DataSet's first table, DataTable, DataView or any IEnumerable) as an HTML table; the viewer keeps
+// its Report across postbacks in the session, under its UniqueID.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -22,7 +23,22 @@ namespace Telerik.ReportViewer.WebForms
     {
         public ReportViewer() : base(HtmlTextWriterTag.Div) { }
 
-        public Telerik.Reporting.Report Report { get; set; }
+        private Telerik.Reporting.Report _oReport;
+
+        public Telerik.Reporting.Report Report
+        {
+            get
+            {
+                if (_oReport == null && Page != null && Page.IsPostBack && Context?.Session != null)
+                    _oReport = Context.Session[UniqueID] as Telerik.Reporting.Report;
+                return _oReport;
+            }
+            set
+            {
+                _oReport = value;
+                if (Context?.Session != null) Context.Session[UniqueID] = value;
+            }
+        }
 
         protected override void RenderContents(HtmlTextWriter writer)
         {
