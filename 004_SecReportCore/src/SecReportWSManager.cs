@@ -595,20 +595,17 @@ namespace SecReport.Core
                 DataRow[] _drs = _dsHistory.Saved_Reports.Select("sFileName = '" + EscapeFilterValue(sReportName) + "'");
                 if (_drs != null && _drs.Length > 0)
                 {
-                    if (_drs.Length > 0)
-                    {
-                        dsSavedReports.Saved_ReportsRow _drR = (dsSavedReports.Saved_ReportsRow)_drs[0];
+                    dsSavedReports.Saved_ReportsRow _drR = (dsSavedReports.Saved_ReportsRow)_drs[0];
 
-                        _dr.iReportId = _drR.iReportId;
-                        _dr.sViewUser = sViewUser;
-                        _dr.dtViewDate = DateTime.Now;
-                        _dr.sClientIP = sClientIP;
+                    _dr.iReportId = _drR.iReportId;
+                    _dr.sViewUser = sViewUser;
+                    _dr.dtViewDate = DateTime.Now;
+                    _dr.sClientIP = sClientIP;
 
-                        _dsHistory.Reports_View_Dates.AddReports_View_DatesRow(_dr);
-                        _dsHistory.AcceptChanges();
-                        SaveReportsHistory(_dsHistory, null);
-                        LogEntry(sReportName + "report view date was set succesfully.");
-                    }
+                    _dsHistory.Reports_View_Dates.AddReports_View_DatesRow(_dr);
+                    _dsHistory.AcceptChanges();
+                    SaveReportsHistory(_dsHistory, null);
+                    LogEntry(sReportName + "report view date was set succesfully.");
                 }
                 else
                 {
