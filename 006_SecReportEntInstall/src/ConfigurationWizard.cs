@@ -29,8 +29,6 @@ namespace SecReportEnt.Install
         private string _sProductCode;
         private sxEventLog _oEventLog;
 
-        private delegate void dlgChecksFinished(ucPostCheckProgress.e_ChecksStatus eChecksStatus);
-
         private System.ComponentModel.IContainer components = null;
         private PictureBox picHeader;
         private Label lblIISUserName;
@@ -181,7 +179,7 @@ namespace SecReportEnt.Install
         {
             try
             {
-                if (this.IsHandleCreated && !this.IsDisposed) this.BeginInvoke(new dlgChecksFinished(ChecksFinished), eChecksStatus);
+                if (this.IsHandleCreated && !this.IsDisposed) this.BeginInvoke(new ucPostCheckProgress.dlgChecksFinished(ChecksFinished), eChecksStatus);
             }
             catch { }
         }
