@@ -228,8 +228,6 @@ namespace EvlaRen
             bool bCheck = false, bWrite = false;
             try
             {
-                // A missing folder throws, and its message is reported as Fail.
-                if (!System.IO.Directory.Exists(_sFolderPath)) throw new Exception("Folder '" + _sFolderPath + "' was not found.");
                 if (System.IO.Directory.Exists(_sFolderPath))
                 {
                     bCheck = true;
@@ -255,7 +253,8 @@ namespace EvlaRen
                     }
                     else return bCheck;
                 }
-                return bCheck;
+                // A missing folder throws, and its message is reported as Fail.
+                throw new Exception("Folder '" + _sFolderPath + "' was not found.");
             }
             catch (Exception ex)
             {
