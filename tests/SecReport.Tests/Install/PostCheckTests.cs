@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using EvlaRen;
 using Xunit;
@@ -25,11 +23,7 @@ namespace SecReport.Tests.Install
 
         internal static string UnusedUrl()
         {
-            TcpListener oListener = new TcpListener(IPAddress.Loopback, 0);
-            oListener.Start();
-            int iPort = ((IPEndPoint)oListener.LocalEndpoint).Port;
-            oListener.Stop();
-            return "http://localhost:" + iPort + "/SecReportWebSrv.asmx";
+            return "http://localhost:" + SecReport.Tests.Web.WebSites.FreePort() + "/SecReportWebSrv.asmx";
         }
 
         [Fact]
@@ -95,7 +89,6 @@ namespace SecReport.Tests.Install
             Assert.Equal("Configuration file wasn't found or permission denied", oCheck.sMessage);
 
             // the configuration file where the service's GetSavedReportsFilePath looks for it on this host
-            File.WriteAllText(_oSites.sData + "\\SecReportConfiguration.dat", "x");
             File.WriteAllText(Path.Combine(_oSites.sData, "SecReportConfiguration.dat"), "x");
             using (ucPostCheckProgress oControl = new ucPostCheckProgress())
                 Assert.Equal(ucPostCheckProgress.e_ChecksStatus.Success, PostCheckTests.RunChecks(oControl, oCheck));

@@ -54,7 +54,7 @@ namespace SecReport.Tests.Web
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(sFile), "..", "..", ".."));
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             TcpListener oListener = new TcpListener(IPAddress.Loopback, 0);
             oListener.Start();
