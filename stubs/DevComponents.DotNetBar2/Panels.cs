@@ -99,11 +99,7 @@ namespace DevComponents.DotNetBar
 
     public delegate void ExpandChangeEventHandler(object sender, ExpandedChangeEventArgs e);
 
-    public class ExpandedChangeEventArgs : EventArgs
-    {
-        public ExpandedChangeEventArgs(bool bNewExpandedValue) { NewExpandedValue = bNewExpandedValue; }
-        public bool NewExpandedValue { get; }
-    }
+    public class ExpandedChangeEventArgs : EventArgs { }
 
     public class ExpandablePanel : PanelEx
     {
@@ -143,7 +139,7 @@ namespace DevComponents.DotNetBar
                 }
                 foreach (Control c in Controls) c.Visible = value;
                 Invalidate();
-                ExpandedChanged?.Invoke(this, new ExpandedChangeEventArgs(value));
+                ExpandedChanged?.Invoke(this, new ExpandedChangeEventArgs());
             }
         }
 

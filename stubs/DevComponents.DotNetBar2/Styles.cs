@@ -159,7 +159,6 @@ namespace DevComponents.DotNetBar
 
     public class RoundRectangleShapeDescriptor : ShapeDescriptor
     {
-        public RoundRectangleShapeDescriptor(int iCornerSize) { CornerSize = iCornerSize; }
-        public int CornerSize { get; set; }
+        public RoundRectangleShapeDescriptor(int iCornerSize) { }
     }
 }
