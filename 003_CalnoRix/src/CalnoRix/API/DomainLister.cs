@@ -68,9 +68,6 @@ namespace CalnoRix.API
         [DllImport("netapi32.dll", CharSet = CharSet.Unicode)]
         private static extern int DsGetDcName(string ComputerName, string DomainName, IntPtr DomainGuid, string SiteName, uint Flags, out IntPtr DomainControllerInfo);
 
-        [DllImport("netapi32.dll")]
-        private static extern int NetApiBufferFree(IntPtr Buffer);
-
         /// <summary>DS_DIRECTORY_SERVICE_REQUIRED | DS_RETURN_DNS_NAME</summary>
         private const uint DS_DC_FLAGS = 0x00000010 | 0x40000000;
 
@@ -102,7 +99,7 @@ namespace CalnoRix.API
             }
             finally
             {
-                if (pDomains != IntPtr.Zero) NetApiBufferFree(pDomains);
+                if (pDomains != IntPtr.Zero) apiNet.NetApiBufferFree(pDomains);
             }
         }
 
@@ -120,7 +117,7 @@ namespace CalnoRix.API
             }
             finally
             {
-                if (pInfo != IntPtr.Zero) NetApiBufferFree(pInfo);
+                if (pInfo != IntPtr.Zero) apiNet.NetApiBufferFree(pInfo);
             }
         }
 
