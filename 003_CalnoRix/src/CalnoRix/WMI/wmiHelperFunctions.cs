@@ -35,7 +35,7 @@ namespace CalnoRix.WMI
         public static ManagementObjectCollection GetManagementObjectCollection(string sMachine, string sModule, bool bReturnImmediately)
         {
             ManagementObjectSearcher query = new ManagementObjectSearcher("SELECT * FROM " + sModule);
-            query.Scope = new ManagementScope((string.IsNullOrEmpty(sMachine) || sMachine == "." ? "" : @"\\" + sMachine) + @"\root\cimv2");
+            query.Scope = wtsHelperFunctions.GetMangementScope(sMachine);
             query.Options.ReturnImmediately = bReturnImmediately;
             return query.Get();
         }

@@ -343,7 +343,7 @@ namespace CalnoRix.WTS
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static ManagementScope GetMangementScope(string machine)
+        internal static ManagementScope GetMangementScope(string machine)
         {
             ConnectionOptions options = new ConnectionOptions();
             String prefix = "";
