@@ -34,10 +34,17 @@ start)
       samba-tool dsacl set --objectdn="CN={$g},CN=Policies,CN=System,DC=corp,DC=example" --sddl='(A;CI;RPLCLORC;;;AN)' $L >/dev/null
     done
   fi
-  (exec 3<>/dev/tcp/127.0.0.1/389) 2>/dev/null || (setsid samba -i -s "$DC_DIR/etc/smb.conf" >"$DC_DIR/samba.out" 2>&1 &)
+  if ! (exec 3<>/dev/tcp/127.0.0.1/389) 2>/dev/null; then
+    setsid samba -i -s "$DC_DIR/etc/smb.conf" >"$DC_DIR/samba.out" 2>&1 &
+    echo $! >"$DC_DIR/samba.pid"
+  fi
   for i in $(seq 1 60); do (exec 3<>/dev/tcp/127.0.0.1/389) 2>/dev/null && break; sleep 1; done
   ;;
 stop)
-  pkill -f '^samba: root process' || true
+  # only the samba that start launched (its process group: setsid made it the leader)
+  if [ -f "$DC_DIR/samba.pid" ]; then
+    kill -- "-$(cat "$DC_DIR/samba.pid")" 2>/dev/null || true
+    rm -f "$DC_DIR/samba.pid"
+  fi
   ;;
 esac

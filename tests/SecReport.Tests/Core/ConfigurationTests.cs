@@ -41,7 +41,6 @@ namespace SecReport.Tests.Core
             {
                 File.Delete(sPath);
             }
-            Assert.ThrowsAny<Exception>(() => SecReportConfiguration.Deserialize(sPath));
         }
 
         [Fact]

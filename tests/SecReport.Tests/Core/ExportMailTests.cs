@@ -98,7 +98,7 @@ namespace SecReport.Tests.Core
                 SmtpListener oSmtp = new SmtpListener();
                 SecReportConfiguration oConfig = new SecReportConfiguration();
                 oConfig.oSMTPConfig = new SecReportSMTPConfiguration { sServerName = "127.0.0.1", sPort = oSmtp.iPort.ToString(), sSenderEmail = "secreport@corp.example" };
-                sxSecReportInstance oReport = new sxSecReportInstance(true);
+                sxSecReportInstance oReport = new sxSecReportInstance(false);
                 oReport.sReportName = "Weekly";
                 oReport.bExportToFile = oReport.bExportToXLS = oReport.bExportToCSV = true;
                 oReport.oEmailConfiguration = new sxSecReportMailConfiguration { sTo = "admin@corp.example; audit@corp.example", sBodyMail = "Report is ready." };

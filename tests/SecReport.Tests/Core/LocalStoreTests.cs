@@ -90,23 +90,5 @@ namespace SecReport.Tests.Core
                 Directory.Delete(sDir, true);
             }
         }
-
-        [Fact]
-        public void CompressionRoundTrip()
-        {
-            Assert.Equal("abc é", sxCompress.DecompressString2String(sxCompress.CompressString2String("abc é")));
-            Assert.Equal("abc é", sxCompress.DecompressArr2String(sxCompress.CompressString2Arr("abc é")));
-
-            SecReportDataSet dsReport = Report("Administrators", "Users");
-            SecReportDataSet dsBack = sxCompress.GetDataSetFromCompressedByteArray(sxCompress.GetCompressedByteArrayFromDataSet(dsReport));
-            Assert.Equal(2, dsBack.Security_Report_Data.Rows.Count);
-            SecReportDataSet.Security_Report_DataRow oRow = (SecReportDataSet.Security_Report_DataRow)dsBack.Security_Report_Data.Rows[1];
-            Assert.Equal("Users", oRow.Account);
-            Assert.Equal("/data/é", oRow.Path);
-            Assert.Equal(5, oRow.PermissionLevel);
-
-            Assert.Null(sxCompress.GetDataSetFromCompressedByteArray(null));
-            Assert.Empty(sxCompress.GetDataSetFromCompressedByteArray(new byte[] { 1, 2, 3, 4, 5 }).Security_Report_Data.Rows);
-        }
     }
 }

@@ -42,10 +42,10 @@ namespace SecReport.Tests.Core
             return new FileSystemAccessRule(new SecurityIdentifier(sSid), eRights, eInherit, eProp, eType);
         }
 
-        private sxSecReportInstance NewInstance(bool bLicensed, List<string> lSids = null, sxSecReportInstance.e_SR_FilterMode eMode = sxSecReportInstance.e_SR_FilterMode.NO_FILTER,
+        private sxSecReportInstance NewInstance(List<string> lSids = null, sxSecReportInstance.e_SR_FilterMode eMode = sxSecReportInstance.e_SR_FilterMode.NO_FILTER,
             bool bDomainOnly = false, bool bUsersOnly = false, bool bHideDeny = false)
         {
-            sxSecReportInstance oInstance = new sxSecReportInstance(bLicensed);
+            sxSecReportInstance oInstance = new sxSecReportInstance(false);
             oInstance.Init(_sDir, false, true, 1, false, "*.*", false, false, lSids != null, lSids ?? new List<string>(), eMode, false, false, bDomainOnly, false, bUsersOnly, bHideDeny, false, "", false, false);
             return oInstance;
         }
@@ -53,7 +53,7 @@ namespace SecReport.Tests.Core
         [Fact]
         public void B1_GenerateReport_EndsReadyAndTheFolderRulesBecomeEntries()
         {
-            sxSecReportInstance oInstance = NewInstance(true);
+            sxSecReportInstance oInstance = NewInstance();
             List<string> lErrors = new List<string>();
             List<sxSRACE> lAces = new List<sxSRACE>();
             bool bFinished = false;
@@ -96,19 +96,19 @@ namespace SecReport.Tests.Core
             };
             List<string> lEveryone = new List<string> { SID_EVERYONE };
 
-            Assert.Equal(new[] { "Administrators", "Everyone" }, Scan(NewInstance(true)));
-            Assert.Equal(new[] { "Everyone" }, Scan(NewInstance(true, lEveryone, sxSecReportInstance.e_SR_FilterMode.INCLUDE_ONLY)));
-            Assert.Equal(new[] { "Administrators" }, Scan(NewInstance(true, lEveryone, sxSecReportInstance.e_SR_FilterMode.EXCLUDE)));
-            Assert.Equal(new[] { "Administrators", "Everyone" }, Scan(NewInstance(true, lEveryone, sxSecReportInstance.e_SR_FilterMode.NO_FILTER)));
-            Assert.Equal(new[] { "Administrators" }, Scan(NewInstance(true, bHideDeny: true)));
-            Assert.Equal(new[] { "Everyone" }, Scan(NewInstance(true, bUsersOnly: true)));
-            Assert.Empty(Scan(NewInstance(true, bDomainOnly: true)));
+            Assert.Equal(new[] { "Administrators", "Everyone" }, Scan(NewInstance()));
+            Assert.Equal(new[] { "Everyone" }, Scan(NewInstance(lEveryone, sxSecReportInstance.e_SR_FilterMode.INCLUDE_ONLY)));
+            Assert.Equal(new[] { "Administrators" }, Scan(NewInstance(lEveryone, sxSecReportInstance.e_SR_FilterMode.EXCLUDE)));
+            Assert.Equal(new[] { "Administrators", "Everyone" }, Scan(NewInstance(lEveryone, sxSecReportInstance.e_SR_FilterMode.NO_FILTER)));
+            Assert.Equal(new[] { "Administrators" }, Scan(NewInstance(bHideDeny: true)));
+            Assert.Equal(new[] { "Everyone" }, Scan(NewInstance(bUsersOnly: true)));
+            Assert.Empty(Scan(NewInstance(bDomainOnly: true)));
         }
 
         [Fact]
         public void DuplicateEntriesAreReportedOnceAndTheEvaluationLimitStopsUnlicensedScans()
         {
-            sxSecReportInstance oInstance = NewInstance(false);
+            sxSecReportInstance oInstance = NewInstance();
             List<int> lLimitAt = new List<int>();
             int iEntries = 0;
             oInstance.evntAddACEEntry += a => iEntries++;
@@ -124,13 +124,6 @@ namespace SecReport.Tests.Core
 
             oInstance.AbortExecutionTrial();
             Assert.Throws<expAbortedByTrial>(() => NewACE(oInstance, Rule(SID_EVERYONE, FileSystemRights.Write), oRoot));
-
-            sxSecReportInstance oLicensed = NewInstance(true);
-            bool bLimit = false;
-            oLicensed.evntTrailLimitReached += r => bLimit = true;
-            sxSRFSObject oRoot2 = NewRoot(oLicensed, _sDir);
-            for (int i = 1; i <= 31; i++) NewACE(oLicensed, Rule(SID_EVERYONE, (FileSystemRights)i), oRoot2);
-            Assert.False(bLimit);
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace SecReport.Tests.Core
             Registry.CurrentUser.DeleteSubKeyTree(REG_PATH_LAST_SETTINGS, false);
             try
             {
-                sxSecReportInstance oFirst = new sxSecReportInstance(true);
+                sxSecReportInstance oFirst = new sxSecReportInstance(false);
                 oFirst.LoadLastSettings(null);
                 Assert.True(oFirst.bIncludeSubFolders);
                 Assert.Equal(sxSecReportInstance.e_SR_FilterMode.NO_FILTER, oFirst.oFilter.eFilterMode);
@@ -27,7 +27,7 @@ namespace SecReport.Tests.Core
                 oFirst.sRootPath = "/data/b";
                 oFirst.SaveLastSettings();
 
-                sxSecReportInstance oSecond = new sxSecReportInstance(true);
+                sxSecReportInstance oSecond = new sxSecReportInstance(false);
                 oSecond.LoadLastSettings(null);
                 Assert.Equal("/data/a", oSecond.sRootPath);
                 Assert.Equal(new[] { "/data/a", "/data/b" }, oSecond.qLastSearch.ToArray());
@@ -41,7 +41,7 @@ namespace SecReport.Tests.Core
                 Assert.True(oSecond.bFilterChecked);
                 Assert.Equal(sxSecReportInstance.e_SR_FilterMode.EXCLUDE, oSecond.oFilter.eFilterMode);
 
-                sxSecReportInstance oThird = new sxSecReportInstance(true);
+                sxSecReportInstance oThird = new sxSecReportInstance(false);
                 oThird.LoadLastSettings("/given");
                 Assert.Equal("/given", oThird.sRootPath);
             }
@@ -55,7 +55,7 @@ namespace SecReport.Tests.Core
         [Fact]
         public void B3_ComposeSettingsLine()
         {
-            sxSecReportInstance oInstance = new sxSecReportInstance(true);
+            sxSecReportInstance oInstance = new sxSecReportInstance(false);
             oInstance.Init("/data", true, true, 2, false, "*.doc", true, false, false, new List<string>(), sxSecReportInstance.e_SR_FilterMode.NO_FILTER,
                 false, false, true, false, false, true, false, "", false, false);
             string[] arrLines = sxSharedFunc.ComposeSettingsLine(oInstance).Split('\n');

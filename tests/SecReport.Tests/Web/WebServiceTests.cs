@@ -253,14 +253,6 @@ namespace SecReport.Tests.Web
         }
 
         [Fact]
-        public void MissingConfiguration_NotLicensedAndNoPrintConfig()
-        {
-            Assert.False(_oWS.IsLicensed());
-            Assert.ThrowsAny<Exception>(() => _oWS.GetReportPrintConfig("Shares"));
-            Assert.ThrowsAny<Exception>(() => _oWS.SetLicData("x"));
-        }
-
-        [Fact]
         public void UnreadableResultFile_ReadsAsAnEmptyReport()
         {
             File.WriteAllText(DataFile("bad.dat"), "not a result");

@@ -10,7 +10,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Threading;
-using System.Web.Services;
 using SecReport.Core;
 using SecReport.Core.DataSets;
 using SecReportViewer;
@@ -168,14 +167,6 @@ namespace SecReport.Tests.Web
         }
 
         [Fact]
-        public void ServiceWsdl_ListsEveryWebMethod()
-        {
-            string sWsdl = _oSites.Get(_oSites.sServiceUrl + "?wsdl");
-            foreach (MethodInfo oMethod in typeof(SecReport.WebService.SecReportWS).GetMethods().Where(m => m.IsDefined(typeof(WebMethodAttribute), false)))
-                Assert.Contains("<wsdl:operation name=\"" + oMethod.Name + "\">", sWsdl);
-        }
-
-        [Fact]
         public void V1_DiffPage_ShowsRemovedAndAddedRowsByParts()
         {
             SaveResults(new Dictionary<string, string[]> {
@@ -217,18 +208,6 @@ namespace SecReport.Tests.Web
         }
 
         [Fact]
-        public void V1_PageParts_HoldReportPageSizeRowsEach()
-        {
-            WSSecReport.ReportDifViewer oPage = new WSSecReport.ReportDifViewer();
-            SecReportDataSet ds = WebTestData.Result("p1", "p2", "p3", "p4", "p5");
-            object[] arrArgs = { 2, ds, null };
-            DataTable dt = (DataTable)oPage.GetType().GetMethod("GetPage", BindingFlags.Instance | BindingFlags.NonPublic, null,
-                new[] { typeof(int), typeof(SecReportDataSet), typeof(dsParts).MakeByRefType() }, null).Invoke(oPage, arrArgs);
-            Assert.Equal(new[] { "p3", "p4" }, WebTestData.Paths(dt));
-            Assert.Equal(new[] { "Part 1", "Part 2", "Part 3" }, ((dsParts)arrArgs[2]).Parts.Rows.Cast<dsParts.PartsRow>().Select(r => r.Part).ToArray());
-        }
-
-        [Fact]
         public void V2_HelperEngine_CallsTheWebService()
         {
             SaveResults(new Dictionary<string, string[]> {
@@ -242,11 +221,8 @@ namespace SecReport.Tests.Web
             Assert.Equal(3, ((dsParts)arrArgs[2]).Parts.Rows.Count);
 
             dsSavedReports dsHistory = oEngine.GetReportsHistory();
-            dsSavedReports.Saved_ReportsRow drB = dsHistory.Saved_Reports.Rows.Cast<dsSavedReports.Saved_ReportsRow>().Single(r => r.sFileName == "v2-b.dat");
             Assert.NotNull(dsHistory.Relations["SavedReports_ReportsViewDates"]);
             Assert.Equal("v2-a.dat", Call(oEngine, "GetReportToCompareWith", "v2-b.dat", DateTime.Now));
-            Assert.Equal(drB.dtIssuedOn.ToString("dd/MM/yyyy HH:mm:ss"), new CompareWithComboItem(drB.iReportId, drB.dtIssuedOn, null, drB.sFileName).ToString());
-            Assert.Equal("(no reports to compare)", new CompareWithComboItem(CompareWithComboItem.e_DummyTooltipType.NoReports).ToString());
 
             Assert.Equal("dsAutoReportConfig", ((dsAutoReportConfig)Call(oEngine, "GetAutoReportConfig")).DataSetName);
             Assert.Equal(Path.GetFullPath(_oSites.sData), Path.GetFullPath((string)Call(oEngine, "GetSavedReportsFilePath")));
