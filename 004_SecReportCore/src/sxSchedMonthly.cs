@@ -1,4 +1,5 @@
 using DevComponents.DotNetBar;
+using DevComponents.DotNetBar.Metro;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -931,10 +931,6 @@ namespace SecReport.Core
 
                 _bRetrieveFullUserName = Convert.ToBoolean(oRKey.GetValue("RetrieveFullUserName", true));
 
-                // An explicit path wins over the registry. With a null or empty argument,
-                // LastSearch0 is used, which is the oldest entry of the saved history.
-                _sRootPath = (string.IsNullOrEmpty(sPath) ? Convert.ToString(oRKey.GetValue("LastSearch0", string.Empty)) : sPath);
-
                 _bFilterChecked = Convert.ToBoolean(oRKey.GetValue("FilterChecked", false));
 
                 _bOptimizedPerformance = Convert.ToBoolean(oRKey.GetValue("OptimizedPerformance", false));
@@ -961,6 +957,11 @@ namespace SecReport.Core
                     if (!string.IsNullOrEmpty(sUrl)) _qLastSearch.Enqueue(sUrl);
                     i++;
                 }
+
+                // An explicit path wins over the registry. With a null or empty argument, the
+                // newest entry of the saved history is used (the last one in the queue).
+                string[] arrLastSearch = _qLastSearch.ToArray();
+                _sRootPath = (string.IsNullOrEmpty(sPath) ? (arrLastSearch.Length > 0 ? arrLastSearch[arrLastSearch.Length - 1] : string.Empty) : sPath);
 
                 object oVal = oRKey.GetValue("FilterMode", null);
                 // The stored number is cast straight to the enum. A missing value means NO_FILTER.

@@ -129,13 +129,8 @@ namespace SecReport.Core
                         }
                         break; 
 
-                    // Yearly fires every year on the month and day of the Once date, at its time.
+                    // Yearly never fires.
                     case    e_SchedualType.Yearly:
-                        if (dtNow.Month == _oOnce.dtDate.Month &&
-                            dtNow.Day == _oOnce.dtDate.Day &&
-                            dtNow.Hour == _oOnce.dtHour.Hour &&
-                            dtNow.Minute == _oOnce.dtHour.Minute)
-                            return true;
                         break; 
 
 

@@ -38,6 +38,11 @@ namespace SecReportCoreExample
                 dsReport.Security_Report_Data.Rows.Add(oRow);
             }
 
+            // libgdiplus draws text from one UI thread at a time: the splash, once shown, is closed and
+            // gone before the main form is built
+            while (Application.OpenForms.Count == 0) System.Threading.Thread.Sleep(100);
+            frmSplash.CloseForm();
+            while (Application.OpenForms.Count > 0) System.Threading.Thread.Sleep(100);
             Form frmMain = new Form();
             frmMain.Text = "SecReport Core example";
             frmMain.Size = new System.Drawing.Size(900, 500);
@@ -49,7 +54,6 @@ namespace SecReportCoreExample
             ucMode.Dock = DockStyle.Top;
             frmMain.Controls.Add(oGrid);
             frmMain.Controls.Add(ucMode);
-            frmMain.Shown += delegate { frmSplash.CloseForm(); };
 
             if (args.Length > 0)
             {

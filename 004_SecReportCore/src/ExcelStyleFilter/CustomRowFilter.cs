@@ -63,25 +63,21 @@ namespace ExcelStyleFilter
         public FilterCompareOperator compareOperator1
         {
             get { return (FilterCompareOperator)cmbOperator1.SelectedItem; }
-            set { cmbOperator1.SelectedItem = value; }
         }
 
         public FilterCompareOperator compareOperator2
         {
             get { return (FilterCompareOperator)cmbOperator2.SelectedItem; }
-            set { cmbOperator2.SelectedItem = value; }
         }
 
         public string FilterString1
         {
             get { return txtValue1.Text; }
-            set { txtValue1.Text = value; }
         }
 
         public string FilterString2
         {
             get { return txtValue2.Text; }
-            set { txtValue2.Text = value; }
         }
 
         public bool IsAddFirstFilter
@@ -97,7 +93,6 @@ namespace ExcelStyleFilter
         public LogicalOperator logicalOperator
         {
             get { return optOr.Checked ? LogicalOperator.Or : LogicalOperator.And; }
-            set { optOr.Checked = (value == LogicalOperator.Or); optAnd.Checked = !optOr.Checked; }
         }
     }
 }

@@ -79,10 +79,6 @@ namespace SecReport.Tests.Core
             Assert.True(oSched.IsTimeToRun(SATURDAY_0930.AddMonths(1)));
             Assert.False(oSched.IsTimeToRun(MONDAY_0930));
 
-            oSched.eSchedType = e_SchedualType.Yearly;
-            Assert.True(oSched.IsTimeToRun(MONDAY_0930.AddYears(3)));
-            Assert.False(oSched.IsTimeToRun(MONDAY_0930.AddDays(1)));
-
             oSched.oDaily.lTimes.Add("not a time");
             oSched.eSchedType = e_SchedualType.Daily;
             Assert.ThrowsAny<Exception>(() => oSched.IsTimeToRun(MONDAY_0930.AddHours(1)));

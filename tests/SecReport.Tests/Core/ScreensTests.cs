@@ -99,8 +99,8 @@ namespace SecReport.Tests.Core
                     if (oDialog == null) return;
                     oTimer.Stop();
                     Assert.Equal("Account", oDialog.columnName);
-                    oDialog.compareOperator1 = FilterCompareOperator.NotEquals;
-                    oDialog.FilterString1 = "Users";
+                    oDialog.Controls.OfType<ComboBox>().First().SelectedItem = FilterCompareOperator.NotEquals;
+                    oDialog.Controls.OfType<TextBox>().First().Text = "Users";
                     oDialog.DialogResult = DialogResult.OK;
                 };
                 oTimer.Start();

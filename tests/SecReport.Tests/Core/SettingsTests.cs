@@ -29,7 +29,7 @@ namespace SecReport.Tests.Core
 
                 sxSecReportInstance oSecond = new sxSecReportInstance(false);
                 oSecond.LoadLastSettings(null);
-                Assert.Equal("/data/a", oSecond.sRootPath);
+                Assert.Equal("/data/b", oSecond.sRootPath);
                 Assert.Equal(new[] { "/data/a", "/data/b" }, oSecond.qLastSearch.ToArray());
                 Assert.False(oSecond.bIncludeSubFolders);
                 Assert.True(oSecond.bIncludeFiles);

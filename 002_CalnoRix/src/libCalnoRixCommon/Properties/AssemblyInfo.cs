@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 
 // The schedule editors (ucOnce, ucDay, ucWeekly, ucMonthly) and their members are internal; the
-// tests and the example program host them.
+// tests host them.
 [assembly: InternalsVisibleTo("SecReport.Tests")]
-[assembly: InternalsVisibleTo("CalnoRixExample")]

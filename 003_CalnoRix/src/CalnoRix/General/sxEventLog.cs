@@ -18,8 +18,6 @@ namespace CalnoRix.General
         public bool bEnableDebugView = true;
         public bool bEnableEventLog = true;
         public eLoggingLevel eLoggingLevel = eLoggingLevel.Information;
-        public string sSource = "SecReport";
-        public string sLogName = "Application";
 
         /// <summary>
         /// Debug output and event log, every level.
@@ -35,6 +33,8 @@ namespace CalnoRix.General
     /// </summary>
     public class sxEventLog
     {
+        private const string EVENT_SOURCE = "SecReport";
+        private const string EVENT_LOG_NAME = "Application";
         private LogOptions _oOptions;
 
         public sxEventLog(LogOptions oOptions)
@@ -53,16 +53,16 @@ namespace CalnoRix.General
             if (GetLevel(eType) < _oOptions.eLoggingLevel)
                 return;
             if (_oOptions.bEnableDebugView)
-                sxDebug.WriteLine(_oOptions.sSource + " " + eType + ": " + sMessage);
+                sxDebug.WriteLine(EVENT_SOURCE + " " + eType + ": " + sMessage);
             if (_oOptions.bEnableEventLog)
             {
                 try
                 {
                     // Creating a missing source needs administrative rights; a refused write is
                     // still shown in the debug output.
-                    if (!EventLog.SourceExists(_oOptions.sSource))
-                        EventLog.CreateEventSource(_oOptions.sSource, _oOptions.sLogName);
-                    EventLog.WriteEntry(_oOptions.sSource, sMessage, eType);
+                    if (!EventLog.SourceExists(EVENT_SOURCE))
+                        EventLog.CreateEventSource(EVENT_SOURCE, EVENT_LOG_NAME);
+                    EventLog.WriteEntry(EVENT_SOURCE, sMessage, eType);
                 }
                 catch (Exception ex)
                 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -12,23 +11,20 @@ using SecReport.Core.DataSets;
 namespace SecReport.Core
 {
     /// <summary>
-    /// Results grid of a report. In export mode it has no grid and only prepares the rows that
-    /// Export2File writes to an Excel (.XLS) or CSV file.
+    /// Results of a report in export mode: it prepares the rows that Export2File writes to an
+    /// Excel (.XLS) or CSV file.
     /// </summary>
     public class ucResults : UserControl
     {
         public enum e_ReportFormats
         {
-            VIEWER_GRID,
             VIEWER_GRID_HIDE_IMAGES,
             FILE_EXCEL,
             FILE_CSV
         }
 
-        private DataGridView _dgvResults = null;
         private DataView _dvResults = null;
         private bool _bHierarchialView = false;
-        private bool _bHideImages = false;
         private List<string> _lResultGridVisibleColumns = new List<string>();
         private string _sSettingsLine = null;
         private bool _bPrintSettingsFirstPage = false;
@@ -36,12 +32,6 @@ namespace SecReport.Core
 
         public ucResults(bool bExportMode)
         {
-            if (bExportMode) return;
-            _dgvResults = new DataGridView();
-            _dgvResults.Dock = DockStyle.Fill;
-            _dgvResults.ReadOnly = true;
-            _dgvResults.AllowUserToAddRows = false;
-            this.Controls.Add(_dgvResults);
         }
 
         /// <summary>
@@ -55,7 +45,7 @@ namespace SecReport.Core
         }
 
         /// <summary>
-        /// Columns shown and exported, in this order. Empty means every column.
+        /// Columns exported, in this order. Empty means every column.
         /// </summary>
         public List<string> lResultGridVisibleColumns
         {
@@ -64,7 +54,7 @@ namespace SecReport.Core
         }
 
         /// <summary>
-        /// Shows the report's rows sorted by sColumnsSortExpression (DataView sort syntax, e.g.
+        /// Takes the report's rows sorted by sColumnsSortExpression (DataView sort syntax, e.g.
         /// "Path ASC, Account DESC"). The settings line is printed before the rows, after them, or
         /// both, when exported.
         /// </summary>
@@ -72,7 +62,6 @@ namespace SecReport.Core
         {
             try
             {
-                _bHideImages = (eFormat == e_ReportFormats.VIEWER_GRID_HIDE_IMAGES);
                 _sSettingsLine = sSettingsLine;
                 _bPrintSettingsFirstPage = bPrintSettingsFirstPage;
                 _bPrintSettingsLastPage = bPrintSettingsLastPage;
@@ -80,16 +69,6 @@ namespace SecReport.Core
                 _dvResults = new DataView(dsReport.Security_Report_Data);
                 if (_bHierarchialView) _dvResults.RowFilter = "ParentGUID IS NULL OR ParentGUID = '" + Guid.Empty.ToString() + "'";
                 if (!string.IsNullOrEmpty(sColumnsSortExpression)) _dvResults.Sort = sColumnsSortExpression;
-
-                if (_dgvResults == null) return;
-                _dgvResults.DataSource = _dvResults;
-                List<string> lColumns = GetVisibleColumns();
-                foreach (DataGridViewColumn oColumn in _dgvResults.Columns)
-                {
-                    oColumn.Visible = lColumns.Contains(oColumn.DataPropertyName);
-                    if (oColumn.Visible) oColumn.DisplayIndex = lColumns.IndexOf(oColumn.DataPropertyName);
-                }
-                if (iFirstDisplayedRow > 0 && iFirstDisplayedRow < _dgvResults.Rows.Count) _dgvResults.FirstDisplayedScrollingRowIndex = iFirstDisplayedRow;
             }
             catch (Exception ex)
             {
@@ -98,8 +77,7 @@ namespace SecReport.Core
         }
 
         /// <summary>
-        /// Writes the shown rows to sFilePath (FILE_EXCEL or FILE_CSV) and opens the file with its
-        /// program when bOpenFile is set.
+        /// Writes the rows to sFilePath (FILE_EXCEL or FILE_CSV).
         /// </summary>
         public void Export2File(e_ReportFormats eFormat, string sFilePath, bool bOpenFile)
         {
@@ -117,8 +95,6 @@ namespace SecReport.Core
                     ExportToCSV(sFilePath, lColumns, lSettings);
                 else
                     throw new Exception("'" + eFormat.ToString() + "' is not a file format.");
-
-                if (bOpenFile) Process.Start(sFilePath);
             }
             catch (Exception ex)
             {
@@ -127,8 +103,7 @@ namespace SecReport.Core
         }
 
         /// <summary>
-        /// The chosen columns that exist in the report, or every column; image columns are left out
-        /// when images are hidden and always in files.
+        /// The chosen columns that exist in the report, or every column; image columns are left out.
         /// </summary>
         private List<string> GetVisibleColumns()
         {
@@ -143,7 +118,7 @@ namespace SecReport.Core
             {
                 foreach (DataColumn oColumn in dtReport.Columns) lColumns.Add(oColumn.ColumnName);
             }
-            lColumns.RemoveAll(delegate (string sColumn) { return (_bHideImages || _dgvResults == null) && dtReport.Columns[sColumn].DataType == typeof(byte[]); });
+            lColumns.RemoveAll(delegate (string sColumn) { return dtReport.Columns[sColumn].DataType == typeof(byte[]); });
             return lColumns;
         }
 
