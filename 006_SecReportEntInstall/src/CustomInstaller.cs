@@ -289,11 +289,11 @@ namespace SecReportEnt.Install
                     // Anonymous requests run as the wizard's account, the same one the pool uses
                     // below. "513" is passed through unchanged.
                     oIIs.ConfigVirtualDirectory(CONST_WebServiceName,
-                        new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AnonymousPasswordSyncronized, "true"),
+                        new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AnonymousPasswordSync, "true"),
                         new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserName, Config_IISUserName),
-                        new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserPassword, Config_IISUserPassword),
-                        new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AuthenticationAccess, "513"),
-                        new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AuthenticationAnonymous, "true"),
+                        new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserPass, Config_IISUserPassword),
+                        new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AccessFlags, "513"),
+                        new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AuthAnonymous, "true"),
                         new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AspEnableSessionState, "true"));
 
                     LogEntry("Creating : SecReportPool application pool.");

@@ -118,9 +118,9 @@ namespace SecReport.Tests.Library
                 Assert.True(oIIs.bIsConnected);
                 Assert.Equal(sxIISServer.enmIIsVersions.iisVer_7, oIIs.IIsVersion);
                 oIIs.ConfigVirtualDirectory("SecReport.WebService",
-                    new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AnonymousPasswordSyncronized, "true"),
+                    new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AnonymousPasswordSync, "true"),
                     new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserName, "svc"),
-                    new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AuthenticationAccess, "513"),
+                    new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AccessFlags, "513"),
                     new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AspEnableParentPaths, "false"));
             }
         }

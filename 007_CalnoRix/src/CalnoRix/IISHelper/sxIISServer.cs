@@ -15,18 +15,18 @@ namespace CalnoRix.IISHelper
     {
         public enum enmVDirPropertyNames
         {
-            AuthenticationAccess,
+            AccessFlags,
             AccessWrite,
             AccessScript,
             AuthFlags,
             AuthNTLM,
-            AuthenticationAnonymous,
+            AuthAnonymous,
             AnonymousUserName,
-            AnonymousUserPassword,
+            AnonymousUserPass,
             AuthAppPool,
             AspEnableParentPaths,
             AspEnableSessionState,
-            AnonymousPasswordSyncronized
+            AnonymousPasswordSync
         }
 
         private string _sPropValue;
@@ -46,9 +46,8 @@ namespace CalnoRix.IISHelper
         
 
         /// <summary>
-        /// The enum name is stored as text, for example AuthNTLM becomes "AuthNTLM". Version 6 writes
-        /// the metabase property of that name (spelt as GetMetabasePropertyName gives it), and IIS 7
-        /// compares against it.
+        /// The enum name is stored as text, for example AuthNTLM becomes "AuthNTLM". Version 6 uses
+        /// it as the metabase property name, and IIS 7 compares against it.
         /// </summary>
         public sxVDirConfigItem(enmVDirPropertyNames PropName, string PropValue)
         {
@@ -435,7 +434,7 @@ namespace CalnoRix.IISHelper
                             {
                                 if (oConfigItem.sPropName != Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthAppPool))
                                 {
-                                    oWebSite.Properties[GetMetabasePropertyName(oConfigItem.sPropName)][0] = oConfigItem.sPropValue;
+                                    oWebSite.Properties[oConfigItem.sPropName][0] = oConfigItem.sPropValue;
                                     if (!bCommit) bCommit = true;
                                 }
                             }
@@ -456,15 +455,11 @@ namespace CalnoRix.IISHelper
 
                                 // Values are assigned as the raw strings from the config item, for
                                 // example "true"/"false" for enabled.
-                                if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthenticationAnonymous)) authentication["enabled"] = oConfigItem.sPropValue;
+                                if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthAnonymous)) authentication["enabled"] = oConfigItem.sPropValue;
                                 else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthNTLM)) windowsAuthentication["enabled"] = oConfigItem.sPropValue;
                                 else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserName)) authentication["userName"] = oConfigItem.sPropValue;
-                                else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserPassword)) authentication["password"] = oConfigItem.sPropValue;
-                                else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AspEnableParentPaths)) oConfig.GetSection("system.webServer/asp", siteName + "/" + sVirtualDirName)["enableParentPaths"] = oConfigItem.sPropValue;
-                                // The metabase access flags (e.g. 513 = read and script) are the bits of accessPolicy.
-                                else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthenticationAccess)) oConfig.GetSection("system.webServer/handlers", siteName + "/" + sVirtualDirName)["accessPolicy"] = Convert.ToInt32(oConfigItem.sPropValue);
-                                // Password synchronisation: IIS 7 runs anonymous requests as the pool identity when the user is empty.
-                                else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AnonymousPasswordSyncronized))
+                                else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserPass)) authentication["password"] = oConfigItem.sPropValue;
+                                else if (oConfigItem.sPropName != Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthAppPool))
                                 {
                                     ((Microsoft.Web.Administration.ConfigurationElement)authentication)["enabled"] = true;
                                     ((Microsoft.Web.Administration.ConfigurationElement)authentication)["userName"] = string.Empty;
@@ -686,21 +681,6 @@ namespace CalnoRix.IISHelper
             catch (Exception ex)
             {
                 throw new Exception("An error occured while connecting to server " + _sServerName + ".", ex);
-            }
-        }
-
-        /// <summary>
-        /// The metabase name of a config item's property, where the enum name differs from it.
-        /// </summary>
-        private static string GetMetabasePropertyName(string sPropName)
-        {
-            switch ((sxVDirConfigItem.enmVDirPropertyNames)Enum.Parse(typeof(sxVDirConfigItem.enmVDirPropertyNames), sPropName))
-            {
-                case sxVDirConfigItem.enmVDirPropertyNames.AuthenticationAccess: return "AccessFlags";
-                case sxVDirConfigItem.enmVDirPropertyNames.AuthenticationAnonymous: return "AuthAnonymous";
-                case sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserPassword: return "AnonymousUserPass";
-                case sxVDirConfigItem.enmVDirPropertyNames.AnonymousPasswordSyncronized: return "AnonymousPasswordSync";
-                default: return sPropName;
             }
         }
 
