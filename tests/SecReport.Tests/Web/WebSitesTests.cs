@@ -124,20 +124,22 @@ namespace SecReport.Tests.Web
         }
     }
 
-    /// <summary>V1 and V2 against the web service and the viewer site started with xsp4; also the W jobs over SOAP.</summary>
+    /// <summary>
+    /// V1 and V2 against the web service and the viewer site started with xsp4 (results saved through
+    /// the service's own web methods, in process, into the started service's folder); also the W jobs over SOAP.
+    /// </summary>
     [Collection("AppSettings")]
     public class WebSitesTests : IClassFixture<WebSites>
     {
         private readonly WebSites _oSites;
-        private readonly SecReportViewer.SecReportWS.SecReportWS _oProxy;
+        private readonly SecReport.WebService.SecReportWS _oWS = new SecReport.WebService.SecReportWS();
 
         public WebSitesTests(WebSites oSites)
         {
             _oSites = oSites;
             WebTestData.SetAppSetting("WebServiceUrl", oSites.sServiceUrl);
             WebTestData.SetAppSetting("ReportPageSize", "2");
-            _oProxy = new SecReportViewer.SecReportWS.SecReportWS();
-            _oProxy.Url = oSites.sServiceUrl;
+            WebTestData.SetAppSetting("PathForSaving", oSites.sData);
         }
 
         private static object Call(object oTarget, string sMethod, params object[] arrArgs)
@@ -152,19 +154,19 @@ namespace SecReport.Tests.Web
             }
         }
 
-        /// <summary>Saves the results compressed over SOAP and adds them to the history, under one configuration.</summary>
+        /// <summary>Saves the results compressed and adds them to the history, under one configuration.</summary>
         private void SaveResults(Dictionary<string, string[]> dictResults)
         {
-            dsSavedReports dsHistory = _oProxy.GetReportsHistory();
+            dsSavedReports dsHistory = _oWS.GetReportsHistory();
             int iDay = dictResults.Count;
             foreach (KeyValuePair<string, string[]> kv in dictResults)
             {
-                _oProxy.SaveReportResultCompressed(sxCompress.GetCompressedByteArrayFromDataSet(WebTestData.Result(kv.Value)), kv.Key);
+                _oWS.SaveReportResultCompressed(sxCompress.GetCompressedByteArrayFromDataSet(WebTestData.Result(kv.Value)), kv.Key);
                 dsSavedReports.Saved_ReportsRow dr = dsHistory.Saved_Reports.NewSaved_ReportsRow();
                 dr.sName = "Shares"; dr.sConfigId = "cfg-" + dictResults.Keys.First(); dr.sFileName = kv.Key; dr.dtIssuedOn = DateTime.Now.AddDays(-iDay--);
                 dsHistory.Saved_Reports.Rows.Add(dr);
             }
-            _oProxy.SaveReportsHistory(dsHistory, null);
+            _oWS.SaveReportsHistory(dsHistory, null);
         }
 
         [Fact]
@@ -199,7 +201,7 @@ namespace SecReport.Tests.Web
             Assert.Contains(@"C:\new3", sPage);
             Assert.DoesNotContain(@"C:\new1", sPage);
 
-            dsSavedReports dsHistory = _oProxy.GetReportsHistory();
+            dsSavedReports dsHistory = _oWS.GetReportsHistory();
             int iNewer = dsHistory.Saved_Reports.Rows.Cast<dsSavedReports.Saved_ReportsRow>().Single(r => r.sFileName == "v1-new.dat").iReportId;
             Assert.Contains(dsHistory.Reports_View_Dates.Rows.Cast<dsSavedReports.Reports_View_DatesRow>(), r => r.iReportId == iNewer);
         }
@@ -251,7 +253,7 @@ namespace SecReport.Tests.Web
             Assert.Equal("dsAutoReportConfig", ((dsAutoReportConfig)Call(oEngine, "GetAutoReportConfig")).DataSetName);
             Assert.Equal(Path.GetFullPath(_oSites.sData), Path.GetFullPath((string)Call(oEngine, "GetSavedReportsFilePath")));
 
-            _oProxy.SetReportsConfiguration(WebTestData.Configuration("Shares", _oSites.sData));
+            _oWS.SetReportsConfiguration(WebTestData.Configuration("Shares", _oSites.sData));
             Assert.Equal("settings of Shares", ((SecReport.Core.WS.PrintConfigRetO)Call(oEngine, "GetReportPrintConfig", "Shares")).sSettingsLine);
         }
     }
