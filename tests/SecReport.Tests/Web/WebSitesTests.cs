@@ -42,7 +42,7 @@ namespace SecReport.Tests.Web
 
             string sService = Copy(sRepo, "001_SecReportWebService", "SecReportWebService", "SecReportWebSrv.asmx", Path.Combine(sWork, "ws"),
                 s => s.Replace("/tmp/SecReportData", sData));
-            string sSite = Copy(sRepo, "008_SecReportViewer", "SecReportViewer", "ReportDifViewer.aspx", Path.Combine(sWork, "site"),
+            string sSite = Copy(sRepo, "008_SecReportViewer", "SecReportViewer", "ReportDifViewer.aspx,ReportPage.aspx", Path.Combine(sWork, "site"),
                 s => s.Replace("http://127.0.0.1:8081/SecReportWebSrv.asmx", sServiceUrl).Replace("\"600\"", "\"2\""));
             Start(sRepo, sService, iServicePort);
             Start(sRepo, sSite, iSitePort);
@@ -71,7 +71,8 @@ namespace SecReport.Tests.Web
             Directory.CreateDirectory(Path.Combine(sTarget, "bin"));
             foreach (string sFile in Directory.GetFiles(sBin, "*.dll"))
                 File.Copy(sFile, Path.Combine(sTarget, "bin", Path.GetFileName(sFile)));
-            File.Copy(Path.Combine(sRepo, sFolder, sPage), Path.Combine(sTarget, sPage));
+            foreach (string sFile in sPage.Split(','))
+                File.Copy(Path.Combine(sRepo, sFolder, sFile), Path.Combine(sTarget, sFile));
             File.WriteAllText(Path.Combine(sTarget, "web.config"), fConfig(File.ReadAllText(Path.Combine(sRepo, sFolder, "web.config"))));
             return sTarget;
         }
@@ -125,7 +126,7 @@ namespace SecReport.Tests.Web
     }
 
     /// <summary>
-    /// V1 and V2 against the web service and the viewer site started with xsp4 (results saved through
+    /// V1, V1b and V2 against the web service and the viewer site started with xsp4 (results saved through
     /// the service's own web methods, in process, into the started service's folder); also the W jobs over SOAP.
     /// </summary>
     [Collection("AppSettings")]
@@ -204,6 +205,33 @@ namespace SecReport.Tests.Web
             dsSavedReports dsHistory = _oWS.GetReportsHistory();
             int iNewer = dsHistory.Saved_Reports.Rows.Cast<dsSavedReports.Saved_ReportsRow>().Single(r => r.sFileName == "v1-new.dat").iReportId;
             Assert.Contains(dsHistory.Reports_View_Dates.Rows.Cast<dsSavedReports.Reports_View_DatesRow>(), r => r.iReportId == iNewer);
+        }
+
+        [Fact]
+        public void V1b_ReportPage_ShowsRowsByPartsAndOpensTheChosenComparison()
+        {
+            SaveResults(new Dictionary<string, string[]> {
+                { "v1b-a.dat", new[] { @"C:\kept", @"C:\a1" } },
+                { "v1b-b.dat", new[] { @"C:\kept", @"C:\b1" } },
+                { "v1b-c.dat", new[] { @"C:\kept", @"C:\c1", @"C:\c2" } } });
+            string sUrl = _oSites.sSiteUrl.Replace("ReportDifViewer", "ReportPage") + "?ReportName=v1b-c.dat";
+
+            // Part 1 of 2 (ReportPageSize 2); the earlier results, GetReportToCompareWith's pick selected.
+            string sPage = _oSites.Get(sUrl);
+            Assert.Contains(@"C:\c1", sPage);
+            Assert.DoesNotContain(@"C:\c2", sPage);
+            Assert.Contains(">Part 2</option>", sPage);
+            Assert.Contains("selected=\"selected\" value=\"v1b-b.dat\"", sPage);
+            Assert.Contains("value=\"v1b-a.dat\"", sPage);
+
+            sPage = _oSites.Get(sUrl, PostBack(sPage, "lstParts", "", "lstParts", "Part 2", "cmbCompareWith", "v1b-b.dat"));
+            Assert.Contains(@"C:\c2", sPage);
+            Assert.DoesNotContain(@"C:\c1", sPage);
+
+            // Comparing with v1b-a opens the differences page: its removed rows, not this page's part 2.
+            sPage = _oSites.Get(sUrl, PostBack(sPage, "", "", "lstParts", "Part 2", "cmbCompareWith", "v1b-a.dat", "btnCompare", "Compare"));
+            Assert.Contains(@"C:\a1", sPage);
+            Assert.DoesNotContain(@"C:\c2", sPage);
         }
 
         private static Dictionary<string, string> PostBack(string sPage, string sTarget, string sArgument, params string[] arrFields)
