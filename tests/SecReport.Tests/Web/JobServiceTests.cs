@@ -8,6 +8,7 @@ using Xunit;
 namespace SecReport.Tests.Web
 {
     /// <summary>The job service under mono-service ticks the web service started with xsp4: the due report runs by itself.</summary>
+    [Collection("AppSettings")]
     public class JobServiceTests : IClassFixture<WebSites>
     {
         private readonly WebSites _oSites;
@@ -21,10 +22,10 @@ namespace SecReport.Tests.Web
         public void JobService_TicksTheWebService_DueReportSavesResultAndHistory()
         {
             string sRoot = WebTestData.NewFolder();
-            SecReportViewer.SecReportWS.SecReportWS oProxy = new SecReportViewer.SecReportWS.SecReportWS();
-            oProxy.Url = _oSites.sServiceUrl;
+            // the configuration written into the started service's folder through its own web method
+            WebTestData.SetAppSetting("PathForSaving", _oSites.sData);
             DateTime dtNow = DateTime.Now;
-            oProxy.SetReportsConfiguration(WebTestData.Configuration("Due now", sRoot, dtNow.ToString("HH:mm"), dtNow.AddMinutes(1).ToString("HH:mm")));
+            new SecReport.WebService.SecReportWS().SetReportsConfiguration(WebTestData.Configuration("Due now", sRoot, dtNow.ToString("HH:mm"), dtNow.AddMinutes(1).ToString("HH:mm")));
             RegistryKey oKey = Registry.LocalMachine.CreateSubKey(@"Software\CalnoRix\SecReportEnt");
             oKey.SetValue("WebServiceUrl", _oSites.sServiceUrl);
             oKey.SetValue("ServiceTimerInterval", 2);
