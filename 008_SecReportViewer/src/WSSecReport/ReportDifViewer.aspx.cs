@@ -202,8 +202,12 @@ namespace WSSecReport
             }
         }
 
-        private void UpdateReportViewDate(object reportName)
+        /// <summary>
+        /// Records that the current request viewed the report; ReportPage records its views here too.
+        /// </summary>
+        internal static void UpdateReportViewDate(object reportName)
         {
+            HttpRequest Request = HttpContext.Current.Request;
             wsHelperEngine wsHelperEngine = new wsHelperEngine(Request.Url.AbsoluteUri);
             string sUserName = null;
             sUserName = Convert.ToString(HttpContext.Current.User.Identity.Name);

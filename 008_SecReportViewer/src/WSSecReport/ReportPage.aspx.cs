@@ -31,7 +31,7 @@ namespace WSSecReport
                 // are driven by the part list and the compare button instead.
                 if (!string.IsNullOrEmpty(sReportName) && !IsPostBack)
                 {
-                    UpdateReportViewDate(sReportName);
+                    ReportDifViewer.UpdateReportViewDate(sReportName);
                     LoadPage(1);
                     LoadCompareWith();
                 }
@@ -79,15 +79,6 @@ namespace WSSecReport
                 cmbCompareWith.Items.Add(new CompareWithComboItem(CompareWithComboItem.e_DummyTooltipType.NoReports).ToString());
                 btnCompare.Enabled = false;
             }
-        }
-
-        private void UpdateReportViewDate(object reportName)
-        {
-            wsHelperEngine wsHelperEngine = new wsHelperEngine(Request.Url.AbsoluteUri);
-            string sUserName = Convert.ToString(HttpContext.Current.User.Identity.Name);
-            // An unauthenticated request is logged under "Anonymous" together with the client address.
-            if (string.IsNullOrEmpty(sUserName)) sUserName = "Anonymous";
-            wsHelperEngine.AddReportViewDateRecord(Convert.ToString(reportName), sUserName, Request.UserHostAddress);
         }
 
         #endregion
