@@ -45,12 +45,12 @@ namespace CalnoRix.Controls.DS
 		}
 		public void Abort() { _bAbort = true; }
 		/// <summary>
-		/// The finalizer disposes the search roots. Entries handed in through the array constructor
-		/// or arrDEs end up disposed here as well.
+		/// The finalizer disposes the search roots opened through arrDEPaths. Entries handed in
+		/// through the array constructor or arrDEs are left to the caller.
 		/// </summary>
 		~dsADSearcher()
 		{
-			if (_arrDEs != null)
+			if (_bOwnsDEs && _arrDEs != null)
 				foreach (DirectoryEntry oDE in _arrDEs)
 					if (oDE != null) oDE.Dispose();
 		}
@@ -213,6 +213,7 @@ namespace CalnoRix.Controls.DS
 		private string[] _arrAttributes;
 		private string[] _arrSearchTerms;
 		private DirectoryEntry[] _arrDEs;
+		private bool _bOwnsDEs = false;
 		private string _sLastError;
 		private System.Threading.Thread _tSearcher;
 
@@ -234,7 +235,7 @@ namespace CalnoRix.Controls.DS
 		public string sAttributes { get { return sxArrays.ConvertArrayToString(_arrAttributes, ';'); } set { _arrAttributes = value.Split(';'); } }
 
 		public e_ADType eObjectTypes { get { return _eObjectTypes; } set { _eObjectTypes = value; } }
-		public DirectoryEntry[] arrDEs { get { return _arrDEs; } set { _arrDEs = value; } }
+		public DirectoryEntry[] arrDEs { get { return _arrDEs; } set { _arrDEs = value; _bOwnsDEs = false; } }
 		public string[] arrDEPaths
 		{
 			get
@@ -265,11 +266,12 @@ namespace CalnoRix.Controls.DS
 				if (value == null) _arrDEs = null;
 				try
 				{
-					if (_arrDEs != null)
+					if (_bOwnsDEs && _arrDEs != null)
 						foreach (DirectoryEntry oDE in _arrDEs) oDE.Dispose();
 					int iCount = value.GetUpperBound(0) + 1;
 					_arrDEs = new DirectoryEntry[iCount];
 					for (int i = 0; i < iCount; i++) _arrDEs[i] = new DirectoryEntry(value[i]);
+					_bOwnsDEs = true;
 				}
 				catch (Exception ex)
 				{
