@@ -236,8 +236,19 @@ namespace CalnoRix.Controls.DS.dsTreeBrowser
                                 //wenn wir es noch nicht haben, dann halt hinzufügen...
                                 else
                                 {
+                                    sxADNode oOld = null;
                                     lock (dictChildrenByGuid)
                                     {
+                                        // A vanished entry whose name is taken by a new one leaves
+                                        // both indexes before the new entry goes in.
+                                        if (dictChildrenByName.TryGetValue(oChild._sName, out oOld) && dictNodesToRemove.ContainsKey(oOld._oGuid))
+                                        {
+                                            dictChildrenByGuid.Remove(oOld._oGuid);
+                                            dictChildrenByName.Remove(oOld._sName);
+                                            dictNodesToRemove.Remove(oOld._oGuid);
+                                        }
+                                        else
+                                            oOld = null;
                                         dictChildrenByGuid.Add(oChild._oGuid, oChild);
                                         // Both indexes are filled under the same lock, which keeps
                                         // them in step; two results with the same name but
@@ -245,6 +256,8 @@ namespace CalnoRix.Controls.DS.dsTreeBrowser
                                         // duplicate keys.
                                         dictChildrenByName.Add(oChild._sName, oChild);
                                     }
+                                    if (oOld != null)
+                                        FireADNodeRemoved(oOld);
                                     FireADNodeAdded(oChild);
                                     //...und die Kinder holen
                                     if (iLevels > 1
