@@ -34,6 +34,7 @@ namespace CalnoRix.Controls.DS
                         // Only an item built from a search result reaches this with _oDE null; the
                         // entry is opened on first use from the result path.
                         _oDE = new DirectoryEntry(_oSR.Path);
+                        _bOwnsDE = true;
                     }
                     catch (Exception ex)
                     {
@@ -89,6 +90,7 @@ namespace CalnoRix.Controls.DS
         public Image imgIcon { get { return _imgIcon; } }
 
         private DirectoryEntry _oDE;
+        private bool _bOwnsDE;
         private Image _imgIcon;
         private SearchResult _oSR;
 
@@ -170,6 +172,7 @@ namespace CalnoRix.Controls.DS
                 if (_imgIcon == null)
                 {
                     _oDE = new DirectoryEntry(oSR.Path);
+                    _bOwnsDE = true;
                     _imgIcon = dsHelper.GetImage(_oDE.SchemaClassName);
                 }
             }
@@ -214,14 +217,14 @@ namespace CalnoRix.Controls.DS
         }
 
         /// <summary>
-        /// The entry is disposed from the finalizer, so the connection is held until collection; an
-        /// entry passed in by the caller is disposed here too.
+        /// An entry this item opened itself is disposed from the finalizer, so the connection is held
+        /// until collection; an entry passed in by the caller is left to its owner.
         /// </summary>
         ~sxFlatBrowserItem()
         {
             try
             {
-                if (_oDE != null)
+                if (_bOwnsDE && _oDE != null)
                     _oDE.Dispose();
             }
             catch (Exception ex)
