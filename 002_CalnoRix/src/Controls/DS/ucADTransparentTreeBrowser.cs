@@ -474,7 +474,8 @@ namespace CalnoRix.Controls.DS
             try
             {
                 oNode = GetexistingNode(oDom.oDE);
-                if (oNode == null)
+                bool bNewNode = oNode == null;
+                if (bNewNode)
                 {
                     oNode = new sxADTreeNode(oDom.oDE, 1, _oFilter, this.AddNode);
 
@@ -501,7 +502,7 @@ namespace CalnoRix.Controls.DS
                     oNode.Checked = tvwBrowser.CheckBoxes && bAutoSelectNewNodes;
                 }
 
-                AddNode(null, oNode);
+                if (bNewNode) AddNode(null, oNode);
 
                 // Children are reloaded every time a domain is handled, which is how RefreshNodes
                 // refreshes the known domains.
