@@ -280,6 +280,7 @@ namespace CalnoRix.Controls.DS
                 _oSearcher.eObjectTypes = this.ucObjectTypesSelection1.eTypesChecked;
                 _oSearcher.bSearchExactTerm = this.chkExactTerm.Checked;
 
+                _bIsSearching = true;
                 this.sxSearchResultsGrid1.SearchNow(_oSearcher);
 
                 this.btnSearchNow.Text = "Abort";
@@ -290,16 +291,16 @@ namespace CalnoRix.Controls.DS
                 // Aborting resets the button here directly instead of waiting for the completion
                 // handler, which may not run on this path.
                 _oSearcher.Abort();
+                _bIsSearching = false;
                 SearchCompleted("Fetch", Resources.ADSearch_24);
 
                 if (evntSearchAborted != null)
                     evntSearchAborted();
             } // END IF ELSE
 
-            // Flips the state for both branches: a started search marks the control as searching,
-            // an abort clears it. The searcher's completion handler also clears it, so a completed
+            // A started search marks the control as searching before it begins, and an abort
+            // clears it. The searcher's completion handler also clears it, so a completed
             // search leaves it false before the next click.
-            _bIsSearching = !_bIsSearching;
         } // END btnSearchNow_Click
 
         #endregion
