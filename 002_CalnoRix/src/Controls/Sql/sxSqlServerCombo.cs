@@ -51,9 +51,9 @@ namespace CalnoRix.Controls.Sql
                     bool bExist = false;
                     foreach (SqlServerInfo sRefName in Items)
                     {
-                            // Only ServerName is compared, so a later instance on an already
-                            // listed host is dropped and the first one found is kept.
-                            if (sRefName.ServerName == sName.ServerName)
+                            // The full server\instance name is compared, so each instance on a
+                            // host is listed once.
+                            if (sRefName.ServerName + (sRefName.InstanceName == string.Empty ? string.Empty : "\\" + sRefName.InstanceName) == sTmp)
                                 bExist = true; 
                     }
                     if (!bExist)
