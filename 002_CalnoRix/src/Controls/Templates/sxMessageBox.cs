@@ -19,7 +19,7 @@ namespace CalnoRix.Controls.Templates
         private string _sRegistryVal;
         /// <summary>
         /// Written by the button click handlers and read after ShowDialog returns. Closing the box
-        /// any other way leaves the value from the previous box in place.
+        /// any other way leaves the Cancel set when the box was created.
         /// </summary>
         private static System.Windows.Forms.DialogResult _drPressed;
         private static sxMessageBox _oMessageBox;
@@ -35,6 +35,7 @@ namespace CalnoRix.Controls.Templates
         public sxMessageBox()
         {
             InitializeComponent();
+            _drPressed = System.Windows.Forms.DialogResult.Cancel;
         }
 
         #region "static MessageBox funcions"
