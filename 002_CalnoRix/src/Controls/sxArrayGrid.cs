@@ -158,8 +158,10 @@ namespace CalnoRix.Controls
             bool bFirstDone = false;
             Dictionary<String, Int32> dic = new Dictionary<String, Int32>();
 
-            foreach (String sVal in arr)
+            foreach (String sCellVal in arr)
             {
+                // An unfilled cell shows as empty in the grid, so it is compared as an empty string.
+                String sVal = sCellVal ?? String.Empty;
                 if (_bUseHeaderRow && !bFirstDone)
                 {
                     bFirstDone = true;
