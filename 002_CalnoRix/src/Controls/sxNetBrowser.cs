@@ -201,6 +201,7 @@ namespace CalnoRix.Controls
             _bIsTopLevel = false;
             lstItems.MultiSelect = true;
             lstItems.Items.Clear();
+            _SelectedComputers.Clear();
             // Clearing the items removes the reused back item as well, so it is added again as the
             // first entry of each domain view.
             lstItems.Items.Add(oBackToDomains);
