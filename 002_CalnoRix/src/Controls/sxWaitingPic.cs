@@ -77,6 +77,11 @@ namespace CalnoRix.Controls
 		{
 			StopAnimation(false);
 		}
+		protected override void Dispose(bool disposing)
+		{
+			_bAnimate = false;
+			base.Dispose(disposing);
+		}
 		public void StartAnimation()
 		{
 			if (_bAnimate)
@@ -152,7 +157,7 @@ namespace CalnoRix.Controls
 		}
 
 		/// <summary>
-		/// Runs on a background thread and sets Image directly. Each frame checks the flag, so a
+		/// Runs on a background thread and sets Image on the UI thread. Each frame checks the flag, so a
 		/// stop takes effect within one frame, about 500 ms.
 		/// </summary>
 		private void AnimateCountingHand()
@@ -161,27 +166,27 @@ namespace CalnoRix.Controls
 			{
 				try
 				{
-					this.Image = libCalnoRixCommon.Properties.Resources.CountingHand0;
+					SetFrame(libCalnoRixCommon.Properties.Resources.CountingHand0);
 					Thread.Sleep(LONG_FRAME_DURATION);
 					if (!_bAnimate)
 						return;
-					this.Image = libCalnoRixCommon.Properties.Resources.CountingHand1;
+					SetFrame(libCalnoRixCommon.Properties.Resources.CountingHand1);
 					Thread.Sleep(LONG_FRAME_DURATION);
 					if (!_bAnimate)
 						return;
-					this.Image = libCalnoRixCommon.Properties.Resources.CountingHand2;
+					SetFrame(libCalnoRixCommon.Properties.Resources.CountingHand2);
 					Thread.Sleep(LONG_FRAME_DURATION);
 					if (!_bAnimate)
 						return;
-					this.Image = libCalnoRixCommon.Properties.Resources.CountingHand3;
+					SetFrame(libCalnoRixCommon.Properties.Resources.CountingHand3);
 					Thread.Sleep(LONG_FRAME_DURATION);
 					if (!_bAnimate)
 						return;
-					this.Image = libCalnoRixCommon.Properties.Resources.CountingHand4;
+					SetFrame(libCalnoRixCommon.Properties.Resources.CountingHand4);
 					Thread.Sleep(LONG_FRAME_DURATION);
 					if (!_bAnimate)
 						return;
-					this.Image = libCalnoRixCommon.Properties.Resources.CountingHand5;
+					SetFrame(libCalnoRixCommon.Properties.Resources.CountingHand5);
 					Thread.Sleep(LONG_FRAME_DURATION);
 					if (!_bAnimate)
 						return;
@@ -194,6 +199,14 @@ namespace CalnoRix.Controls
 				}
 				catch { }
 			}
+		}
+
+		private void SetFrame(Image img)
+		{
+			if (this.InvokeRequired)
+				this.BeginInvoke(new MethodInvoker(delegate { if (_bAnimate) this.Image = img; }));
+			else
+				this.Image = img;
 		}
 
 
