@@ -157,6 +157,9 @@ namespace CalnoRix.Windows{
         [DllImport("User32.dll")]
         private static extern int SendMessageTimeout(nint hWnd, int uMsg, int wParam, int lParam, int fuFlags, int uTimeout, out int lpdwResult);
 
+        [DllImport("User32.dll", EntryPoint = "SendMessageTimeout")]
+        private static extern nint SendMessageTimeoutPtr(nint hWnd, int uMsg, nint wParam, nint lParam, int fuFlags, int uTimeout, out nint lpdwResult);
+
         /// <summary>
         /// Wrapper for WIN32 API function GetClassLong
         /// lib: user32.dll
@@ -409,9 +412,9 @@ namespace CalnoRix.Windows{
         /// </summary>
         /// <returns>returns window title if exists, module name otherwise.</returns>
         public override string ToString(){
-            // This throws if the title is null, which is what happens when the object was made
-            // with a zero handle.
-            if (_sWindowTitle.Length > 0){
+            // A null title, as when the object was made with a zero handle, falls back to the
+            // module name.
+            if (!string.IsNullOrEmpty(_sWindowTitle)){
                 return _sWindowTitle;
             }
             else{
@@ -480,8 +483,7 @@ namespace CalnoRix.Windows{
                 int hIcon;
                 // Each query times out after 1000 ms and gives up if the target window is hung, so
                 // a frozen application cannot block the UI for long.
-                SendMessageTimeout(hWnd, WM_GETICON, ICON_SMALL, 0, SMTO_ABORTIFHUNG, 1000, out hIcon);
-                nint ptr = new IntPtr(hIcon);
+                SendMessageTimeoutPtr(hWnd, WM_GETICON, ICON_SMALL, 0, SMTO_ABORTIFHUNG, 1000, out nint ptr);
 
                 // The lookups go from most to least specific: the icon set on the window, then the
                 // class small icon, then the drag icon.
@@ -491,8 +493,7 @@ namespace CalnoRix.Windows{
                     ptr = new IntPtr(hIcon);
                 }
                 if (ptr == IntPtr.Zero){
-                    SendMessageTimeout(hWnd, WM_QUERYDRAGICON, 0, 0, SMTO_ABORTIFHUNG, 1000, out hIcon);
-                    ptr = new IntPtr(hIcon);
+                    SendMessageTimeoutPtr(hWnd, WM_QUERYDRAGICON, 0, 0, SMTO_ABORTIFHUNG, 1000, out ptr);
                 }
                 if (ptr == IntPtr.Zero){
                     oico = null;
@@ -513,8 +514,7 @@ namespace CalnoRix.Windows{
             Icon oico;
             try{
                 int hIcon;
-                SendMessageTimeout(hWnd, WM_GETICON, ICON_BIG, 0, SMTO_ABORTIFHUNG, 1000, out hIcon);
-                nint ptr = new IntPtr(hIcon);
+                SendMessageTimeoutPtr(hWnd, WM_GETICON, ICON_BIG, 0, SMTO_ABORTIFHUNG, 1000, out nint ptr);
 
                 if (ptr == IntPtr.Zero){
                     // This uses the same fallback order as the small icon, with the class large
@@ -523,8 +523,7 @@ namespace CalnoRix.Windows{
                     ptr = new IntPtr(hIcon);
                 }
                 if (ptr == IntPtr.Zero){
-                    SendMessageTimeout(hWnd, WM_QUERYDRAGICON, 0, 0, SMTO_ABORTIFHUNG, 1000, out hIcon);
-                    ptr = new IntPtr(hIcon);
+                    SendMessageTimeoutPtr(hWnd, WM_QUERYDRAGICON, 0, 0, SMTO_ABORTIFHUNG, 1000, out ptr);
                 }
                 if (ptr == IntPtr.Zero){
                     oico = null;
