@@ -61,9 +61,8 @@ namespace CalnoRix.Windows
 		//IENumerable method returns an IEnumerator interface
 		public System.Collections.IEnumerator GetEnumerator()
 		{
-			// The enumerator is the collection itself, and it shares one position. A second
-			// foreach starts where the last one ended unless Reset is called first.
-			return (System.Collections.IEnumerator)this;
+			// Each call returns a new enumerator over the snapshot with its own position.
+			return wndArray.GetEnumerator();
 		} //end method
 		public bool MoveNext()
 		{
