@@ -138,6 +138,7 @@ namespace libCalnoRixCommon.CalnoRix.Controls.DS.dsObjectPicker
             {
                 _eTypesEnabled = value;
                 EnableDisable();
+                ShowHideDisabledTypes();
             }
             
         }
