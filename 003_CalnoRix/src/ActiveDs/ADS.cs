@@ -125,15 +125,15 @@ namespace ActiveDs
     public interface IADsAcl
     {
         /// <summary>
-        /// Each property declares the setter before the getter; that order is significant for slot
+        /// Each property declares the getter before the setter; that order is significant for slot
         /// layout and must not be swapped.
         /// </summary>
         [DispId(2)]
-        string ProtectedAttrName { [DispId(2), MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; [DispId(2), MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        string ProtectedAttrName { [DispId(2), MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; [DispId(2), MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
         [DispId(3)]
-        string SubjectName { [DispId(3), MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; [DispId(3), MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        string SubjectName { [DispId(3), MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; [DispId(3), MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
         [DispId(4)]
-        int Privileges { [DispId(4), MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; [DispId(4), MethodImpl(MethodImplOptions.InternalCall)] get; }
+        int Privileges { [DispId(4), MethodImpl(MethodImplOptions.InternalCall)] get; [DispId(4), MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
         [MethodImpl(MethodImplOptions.InternalCall), DispId(5)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
         object CopyAcl();
