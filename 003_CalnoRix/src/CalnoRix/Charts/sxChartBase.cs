@@ -42,7 +42,11 @@ namespace CalnoRix.Charts
                 if (_oDesign == value)
                     return;
 
+                if (_oDesign != null)
+                    _oDesign.evntDesignUpdated -= new sxChartBaseDesign.dlgDesignUpdated(ResizeControl);
                 _oDesign = value;
+                if (_oDesign != null)
+                    _oDesign.evntDesignUpdated += new sxChartBaseDesign.dlgDesignUpdated(ResizeControl);
                 Draw();
             }
         }
@@ -369,7 +373,7 @@ namespace CalnoRix.Charts
 
         /// <summary>
         /// Draws the formatted value over the bitmap. Failures are logged and swallowed so drawing
-        /// can continue. Graphics and brush are not disposed here.
+        /// can continue. Graphics and brush are disposed after drawing.
         /// </summary>
         protected void SetImage()
         {
@@ -379,14 +383,15 @@ namespace CalnoRix.Charts
                 {
                     if (_oDesign.bShowCurValue)
                     {
-                        Graphics oGraphics = Graphics.FromImage(_oBM);
-
-                        SolidBrush oSolidBrash = new SolidBrush(_oDesign.oTextBrashColor);
+                        using (Graphics oGraphics = Graphics.FromImage(_oBM))
+                        using (SolidBrush oSolidBrash = new SolidBrush(_oDesign.oTextBrashColor))
+                        {
                         // sNumberFormat must be a composite format such as "{0:F1}"; a string
                         // without {0} prints no value.
                         string stringToPaint = string.Format(_oDesign.sNumberFormat, _fCurValue) + _oDesign.sValueDisplaySuffix;
 
                         oGraphics.DrawString(stringToPaint, _oDesign.oTextFont, oSolidBrash, GetStringPostion(stringToPaint));
+                        }
 
                     }
                 }
