@@ -66,7 +66,7 @@ namespace CalnoRix.Collections
             }
             else
             {
-                result = xValue.ToString().CompareTo(yValue.ToString());
+                result = yValue == null ? 1 : xValue.ToString().CompareTo(yValue.ToString());
             }
             return result;
         }
