@@ -95,6 +95,16 @@ namespace CalnoRix.DS
         /// <summary>Refresh the configuration information from AD</summary>
         public void Refresh()
         {
+            // A configuration read from an XML file is read from that file again.
+            if (gbDataSavedInAD)
+            {
+                dsADGeneralConfig oFromFile = ImportFromXML(gsFileName);
+                if (oFromFile.sLastError == null)
+                    garrParams = oFromFile.garrParams;
+                else
+                    gsLastActionError = oFromFile.sLastError;
+                return;
+            }
             // Cleared first because Populate only grows garrParams and never resets it; without
             // this, a refresh would keep stale entries past the new count.
             garrParams = null;
