@@ -141,10 +141,10 @@ namespace CalnoRix.DS
             bool bTemp = false;
 
 
-            // The filter becomes "(Name=OU=X)"; this matches only if the Name attribute holds that
-            // exact text, and otherwise the caller treats the child as missing and tries to create
-            // it.
-            using (System.DirectoryServices.DirectorySearcher directorySearcher = new System.DirectoryServices.DirectorySearcher(oDE, String.Format("(Name={0})", filter), new string[] { "Name" }, System.DirectoryServices.SearchScope.OneLevel))
+            // A leading "OU=" is dropped, so "OU=X" becomes "(Name=X)"; when no child matches,
+            // the caller treats the child as missing and tries to create it.
+            string sName = filter.StartsWith("OU=", StringComparison.OrdinalIgnoreCase) ? filter.Substring(3) : filter;
+            using (System.DirectoryServices.DirectorySearcher directorySearcher = new System.DirectoryServices.DirectorySearcher(oDE, String.Format("(Name={0})", sName), new string[] { "Name" }, System.DirectoryServices.SearchScope.OneLevel))
             {
                 System.DirectoryServices.SearchResult res = directorySearcher.FindOne();
                 if (res != null)
