@@ -237,10 +237,8 @@ namespace CalnoRix.DS
 				// disposed, which _oDE_Disposed signals by setting _bDERefreshNeeded.
 				if (_oDE == null || _bDERefreshNeeded == true)
 				{
-					// The flag is cleared before the new entry is built; if GetDirectoryEntry
-					// throws, _oDE stays as it was and the next call tries again only if it is
-					// null.
-					_bDERefreshNeeded = false;
+					// The flag is cleared only after the new entry is built; if GetDirectoryEntry
+					// throws, the flag stays set and the next call tries again.
 
 					// The handler is detached from the old entry first so a later dispose of that
 					// stale object cannot flag the new entry for refresh.
@@ -249,6 +247,7 @@ namespace CalnoRix.DS
 
 					_oDE = (GetDomainObject().GetDirectoryEntry());
 					_oDE.Disposed += new EventHandler(_oDE_Disposed);
+					_bDERefreshNeeded = false;
 				}
 
 				return _oDE;
@@ -786,7 +785,8 @@ namespace CalnoRix.DS
                         CalnoRix_CL.Settings._Messages.sPNmTRBan(71732),
                         new string[] { CalnoRix_CL.Settings._Messages.sPNmTRBan(71786) }
 					);
-					// No PageSize is set here, unlike the other subtree searches in this class.
+					// THIS IS MANDATORY FOR ADPAGING SINCE WE OWN THE SEARCH
+					theMemberDomain.PageSize = 1000;
 					members = theMemberDomain.FindAll();
 
 					List<dsComputer> all = new List<dsComputer>();
