@@ -54,8 +54,8 @@ namespace CalnoRix.DS
                 if (oUKAccount == null)
                     throw new Exception("Input account was null");
 
-                // The cache is checked before the account type. A user returns null on its first
-                // call (ExpandUser) and the cached empty dictionary on later calls.
+                // The cache is checked before the account type. A user returns the cached empty
+                // dictionary (ExpandUser).
                 if (this.dicExpadGroups.ContainsKey(oUKAccount.oSID.ToString().ToLower()))
                     return this.dicExpadGroups[oUKAccount.oSID.ToString().ToLower()];
 
@@ -180,7 +180,7 @@ namespace CalnoRix.DS
         {
             // Add throws on an existing key; ExpandGroup only reaches this after its cache check.
             this.dicExpadGroups.Add(oUKAccount.oSID.ToString().ToLower(), new Dictionary<SecurityIdentifier, dsUnknownAccount>());
-            return null;
+            return this.dicExpadGroups[oUKAccount.oSID.ToString().ToLower()];
         }
     }
 }
