@@ -155,15 +155,17 @@ namespace CalnoRix.DataBase
                     oCommand.CommandType = CommandType.StoredProcedure;     // Set the command to see it as a SP
                     if (ListParams != null)
                         oCommand.Parameters.AddRange(ListParams.ToArray()); // Adds all the parameters that was passed
+                    if (RetParam != null && !oCommand.Parameters.Contains(RetParam.ParameterName))
+                        oCommand.Parameters.Add(RetParam);
 
                     if (_oTransaction != null)
                         oCommand.Transaction = _oTransaction;
 
                     OpenConnection();                                       // Open the connection to the DB
                     oCommand.ExecuteNonQuery();                             // Execute the SP
-                    // The value is looked up by name in the command's own parameters, so RetParam
-                    // must have the same name as one of ListParams. It is normally the same
-                    // object, created with an Output, InputOutput or ReturnValue direction.
+                    // The value is looked up by name in the command's own parameters, to which
+                    // RetParam is added when ListParams does not already hold it. It is created
+                    // with an Output, InputOutput or ReturnValue direction.
                     oResult = oCommand.Parameters[RetParam.ParameterName].Value;
                     CloseConnection();                                      // Close the connection with DB
                 }
@@ -590,9 +592,8 @@ namespace CalnoRix.DataBase
                     _eOleDbType = OleDbType.Char;
                     break;
                 case eDBFieldType.DateTime:
-                    // DateTime maps to DBDate, which carries only the date. Time parts may be
-                    // dropped, depending on the provider.
-                    _eOleDbType = OleDbType.DBDate;
+                    // DateTime maps to Date, which carries both the date and the time of day.
+                    _eOleDbType = OleDbType.Date;
                     break;
                 case eDBFieldType.Decimal:
                     _eOleDbType = OleDbType.Decimal;
