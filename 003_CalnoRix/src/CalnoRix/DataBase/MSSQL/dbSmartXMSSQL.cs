@@ -230,12 +230,14 @@ namespace CalnoRix.DataBase.MSSQL
                     cmd.CommandType = CommandType.StoredProcedure;
                     if (ListSqlParams != null)
                         cmd.Parameters.AddRange(ListSqlParams.ToArray());
+                    if (sqlOutParam != null && !cmd.Parameters.Contains(sqlOutParam.ParameterName))
+                        cmd.Parameters.Add(sqlOutParam);
                     if (SqlTrans != null)
                         cmd.Transaction = SqlTrans;
                     OpenConn();
                     cmd.ExecuteNonQuery();
                     // The output value is read back by name from the command's own collection, so
-                    // sqlOutParam must also be one of the parameters in ListSqlParams.
+                    // sqlOutParam is added to it when ListSqlParams does not already hold it.
                     oReturnValue = cmd.Parameters[sqlOutParam.ParameterName].Value;
                     CloseConn();
 
