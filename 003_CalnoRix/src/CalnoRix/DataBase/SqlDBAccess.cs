@@ -132,6 +132,8 @@ namespace CalnoRix.DataBase
                     // add all sql params to the command
                     if (ListSqlParams != null)
                         SqlCmd.Parameters.AddRange(ListSqlParams.ToArray());
+                    if (RetParam != null && !SqlCmd.Parameters.Contains(RetParam.ParameterName))
+                        SqlCmd.Parameters.Add(RetParam);
                     // if there is an open transaction, set it to the command's
                     if (_oTransaction != null)
                         SqlCmd.Transaction = _oTransaction;
@@ -343,10 +345,9 @@ namespace CalnoRix.DataBase
         {
             try
             {
-                // Splits at "GO" at the start of any line, ignoring case, like a script batch
-                // separator. The pattern also matches lines starting with words such as "GOTO" or
-                // "Go_", and whatever follows GO on that line stays in the next batch.
-                string[] arrCmds = Regex.Split(sCommandText, "^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+                // Splits at lines holding only "GO", ignoring case and surrounding blanks, like a
+                // script batch separator; the GO line itself is dropped.
+                string[] arrCmds = Regex.Split(sCommandText, @"^[ \t]*GO[ \t]*\r?$", RegexOptions.IgnoreCase | RegexOptions.Multiline);
 
                 ExecArrayCommand(arrCmds);
             }
