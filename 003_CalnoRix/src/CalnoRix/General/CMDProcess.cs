@@ -8,7 +8,7 @@ namespace CalnoRix.General
 {
     /// <summary>
     /// Runs a command with a hidden window and redirected stdout and stderr. Output lines come from
-    /// the reader thread and the exit status from the Exited handler, so neither arrives on the
+    /// the reader threads and the exit status from the Exited handler, so neither arrives on the
     /// caller's thread. Handlers touching Forms controls have to marshal.
     /// </summary>
     public class CMDProcess
@@ -218,6 +218,7 @@ namespace CalnoRix.General
                 {
                     StopReading();
                 }
+                bCancel = false;
                 oReader = new Thread(new ThreadStart(ThreadedReader));
                 oReader.Start();
             }
@@ -228,28 +229,39 @@ namespace CalnoRix.General
         /// </summary>
         private void ThreadedReader()
         {
-            // If nothing is subscribed when the thread starts, buffered data is discarded and
-            // nothing is read. Later subscribers then get only the exit status.
+            // If nothing is subscribed when the thread starts, output is read and discarded
+            // without being reported. Later subscribers then get only the exit status.
             if (oEvent == null)
             {
                 oProcess.StandardError.DiscardBufferedData();
                 oProcess.StandardOutput.DiscardBufferedData();
+                new Thread(new ThreadStart(delegate()
+                {
+                    try { oProcess.StandardError.ReadToEnd(); }
+                    catch { }
+                })).Start();
+                try { oProcess.StandardOutput.ReadToEnd(); }
+                catch { }
                 return;
             }
 
-            // stdout is read to its end before stderr, so all error lines arrive after all output
-            // lines.
-            try
+            // stdout and stderr are read on separate threads, so error lines and output lines
+            // may interleave.
+            Thread oOutputReader = new Thread(new ThreadStart(delegate()
             {
-                string data = "";
-                // bCancel is checked only between lines, so it does not interrupt a ReadLine that
-                // is blocked.
-                while (!bCancel && (data = oProcess.StandardOutput.ReadLine()) != null)
+                try
                 {
-                    TriggerEvent(data, false);
+                    string data = "";
+                    // bCancel is checked only between lines, so it does not interrupt a ReadLine that
+                    // is blocked.
+                    while (!bCancel && (data = oProcess.StandardOutput.ReadLine()) != null)
+                    {
+                        TriggerEvent(data, false);
+                    }
                 }
-            }
-            catch { }
+                catch { }
+            }));
+            oOutputReader.Start();
             try
             {
                 string data = "";
@@ -260,6 +272,7 @@ namespace CalnoRix.General
 
             }
             catch { }
+            oOutputReader.Join();
 
         }
         /// <summary>
