@@ -121,7 +121,7 @@ namespace CalnoRix.General
             {
                 foreach (string sValueName in oSource.GetValueNames())
                 {
-                    object oValue = oSource.GetValue(sValueName);
+                    object oValue = oSource.GetValue(sValueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
                     RegistryValueKind ValKind = oSource.GetValueKind(sValueName);
                     oTarget.SetValue(sValueName, oValue, ValKind);
                 }
