@@ -46,10 +46,10 @@ namespace CalnoRix.General
         {
             try
             {
-                // A null other gives false without calling ToString on it. If source is null, the
-                // exception from source.val is caught below and also gives false.
-                if(other == null && null != source)
-                    return false;
+                // A null other gives true only when source is also null, without calling ToString on it.
+                // If source is null and other is not, the exception from source.val is caught below and gives false.
+                if(other == null)
+                    return (object)source == null;
 
                 return source.val.ToLower() == other.ToString().ToLower();
             }
@@ -61,6 +61,9 @@ namespace CalnoRix.General
 
         public static bool operator !=(sxCaseInsensitiveString source, Object other)
         {
+            if ((object)source == null)
+                return other != null;
+
             if (other == null && (object)source != null)
                 return true;
 
