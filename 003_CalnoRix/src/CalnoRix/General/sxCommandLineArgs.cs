@@ -35,6 +35,9 @@ namespace CalnoRix.General
 				// Look for new parameters (-,/ or --) and a
 				// possible enclosed value (=,:)
 				Parts = Spliter.Split(Txt,3);
+				// A token without a switch prefix, or a negative number, is the value of a waiting switch.
+				if (Parameter != null && (Parts[0].Length > 0 || Regex.IsMatch(Txt, @"^-\d")))
+					Parts = new string[] { Txt };
 
 				switch (Parts.Length){
 					// Found a value (for the last parameter 
