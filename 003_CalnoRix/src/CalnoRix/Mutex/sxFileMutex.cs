@@ -346,7 +346,7 @@ namespace CalnoRix.Mutex
 
             public override string ToString()
             {
-                string str = string.Format("{0},{1}", this.GetTimeStamp().ToString("ddMMyyyyHHmmss"), this.GetMutexId());
+                string str = string.Format("{0},{1}", this.GetTimeStamp().ToString("ddMMyyyyHHmmss", CultureInfo.InvariantCulture), this.GetMutexId());
                 return str;
             }
 
