@@ -90,7 +90,17 @@ namespace CalnoRix.Performance
 		{
 			// Runs on a thread-pool thread, so evntInitDone and the property change fire on that
 			// thread; an exception thrown there is not caught by the caller.
-			ThreadPool.QueueUserWorkItem(new WaitCallback(InitInstance));
+			ThreadPool.QueueUserWorkItem(delegate(object oVoid)
+			{
+				try
+				{
+					InitInstance(oVoid);
+				}
+				catch (Exception ex)
+				{
+					Trace.WriteLine(ex.ToString());
+				}
+			});
 		}
 
 		private void InitInstance(object oVoid)
