@@ -359,7 +359,7 @@ namespace CalnoRix.Servers
             get
             {
                 if (_bAllUsers == true)
-                    return GetCommonApplicationData("Desktop");
+                    return GetCommonApplicationData("Common Desktop");
                 else
                     return GetCurrentUserData("Desktop");
                 
@@ -372,7 +372,7 @@ namespace CalnoRix.Servers
             get
             {
                 if (_bAllUsers == true)
-                    return GetCommonApplicationData("AppData") + @"\Microsoft\Internet Explorer\Quick Launch";
+                    return GetCommonApplicationData("Common AppData") + @"\Microsoft\Internet Explorer\Quick Launch";
                 else
                     return GetCurrentUserData("AppData") + @"\Microsoft\Internet Explorer\Quick Launch";
             }
@@ -385,7 +385,7 @@ namespace CalnoRix.Servers
             get
             {
                 if (_bAllUsers == true)
-                    return GetCommonApplicationData("Programs") + @"\";
+                    return GetCommonApplicationData("Common Programs") + @"\";
                 else
                     return GetCurrentUserData("Programs") + @"\";
             }
@@ -682,7 +682,7 @@ namespace CalnoRix.Servers
             RegistryKey oSubKey = regKey.OpenSubKey(sKey);
             string sResult = Convert.ToString(oSubKey.GetValue(sFolderName, null));
 
-            if (sResult == null)
+            if (string.IsNullOrEmpty(sResult))
                 throw new Exception(String.Format(Resources.ErrorResolve, sFolderName, oProtocol.sServerName));
 
             string sPath = @"\\" + oProtocol.sServerName + @"\" + sResult.Replace(':', '$');
