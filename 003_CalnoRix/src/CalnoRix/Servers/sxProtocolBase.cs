@@ -90,6 +90,7 @@ namespace CalnoRix.Servers
             if (_iAvailabilityUpdateInterval>0)
             {
                 _oAvailabilityUpdateThread = new Thread(new ThreadStart(_fAvailabilityThread));
+                _oAvailabilityUpdateThread.IsBackground = true;
                 _oAvailabilityUpdateThread.Start();
             }
         }
