@@ -357,7 +357,7 @@ namespace CalnoRix.Servers
         {
             try
             {
-                object oRegVal = baseKey.GetValue(sValueName);
+                object oRegVal = baseKey.GetValue(sValueName, null, Microsoft.Win32.RegistryValueOptions.DoNotExpandEnvironmentNames);
                 Microsoft.Win32.RegistryValueKind regValKind = baseKey.GetValueKind(sValueName);
                 // The value is written under the new name with its original kind before the old
                 // one is deleted, so a failure leaves at least the original.
@@ -416,7 +416,7 @@ namespace CalnoRix.Servers
                      // unchanged.
                      throw new MissingRegistryKeyException(Resources.ErrorCopyRegKeyMissing);
                 }
-                RegistryKey newKey = baseKey.OpenSubKey(newKeyName);
+                RegistryKey newKey = baseKey.OpenSubKey(newKeyName, true);
 
                 //key exist
                 if (newKey != null)
@@ -464,7 +464,7 @@ namespace CalnoRix.Servers
                  String[] valueNames = oSourceKey.GetValueNames();
                  foreach (string sValueName in valueNames)
                  {
-                    object oRegVal = oSourceKey.GetValue(sValueName);
+                    object oRegVal = oSourceKey.GetValue(sValueName, null, Microsoft.Win32.RegistryValueOptions.DoNotExpandEnvironmentNames);
                     Microsoft.Win32.RegistryValueKind regValKind = oSourceKey.GetValueKind(sValueName);
                     oTargetKey.SetValue(sValueName, oRegVal, regValKind);
                  }
@@ -604,7 +604,7 @@ namespace CalnoRix.Servers
         { 
             try
             {
-                object oRegVal = baseKey.GetValue(sValueName);
+                object oRegVal = baseKey.GetValue(sValueName, null, Microsoft.Win32.RegistryValueOptions.DoNotExpandEnvironmentNames);
                 Microsoft.Win32.RegistryValueKind regValKind = baseKey.GetValueKind(sValueName);
                 newKey.SetValue(sValueName, oRegVal, regValKind);
                 if (del == true)
