@@ -51,9 +51,12 @@ namespace CalnoRix.Servers
         {
             base.Init();
 
-            // If the protocol is not online, loading stops here and the callback is never raised.
+            // If the protocol is not online, loading stops here and the callback is raised at once.
             if (CheckAvailabilityReturnValue() == false)
+            {
+                NotifyInitFinisehd();
                 return;
+            }
 
             CalnoRix.WTS.wtsSession[] oSessionArray = null;
 
@@ -63,10 +66,16 @@ namespace CalnoRix.Servers
             {
                 oSessionArray = CalnoRix.WTS.wtsHelperFunctions.ListSessions(this.s_MachineName);
             }
-            catch { }
+            catch (Exception e_ex)
+            {
+                this._sLastError = e_ex.Message;
+            }
 
             if (oSessionArray == null)
+            {
+                NotifyInitFinisehd();
                 return;
+            }
 
             for (int i = 0; i < oSessionArray.Length; i++)
             {
