@@ -26,6 +26,7 @@ namespace CalnoRix.Servers
         protected System.Threading.Thread _tBlinking;
 
         protected bool _bBlink = false;
+        private readonly object _oBlinkLock = new object();
         protected string _sFQDN;
         protected string _sNETBIOSName;
         protected IPAddress[] _arrIPs;
@@ -95,6 +96,7 @@ namespace CalnoRix.Servers
         public virtual void Dispose()
         {
             sxDebug.WriteLine("Disposing blinking thread");
+            _bBlink = false;
 
             if (__oRPCProtocol != null)
             {
@@ -113,10 +115,17 @@ namespace CalnoRix.Servers
 
         public void StopBlinking()
         {
-            // Requires oServerBLinkingIcons to be set, either by a constructor or by
-            // default_icons. The blink thread sees the cleared flag only at its next loop check.
-            _bBlink = false;
-            _imgBlinkingIcon = oServerBLinkingIcons._imgServerBlinkingStopped;
+            // Installs the default set through default_icons when no set is present. The blink
+            // thread checks the cleared flag before each icon change.
+            if (oServerBLinkingIcons == null)
+            {
+                default_icons();
+            }
+            lock (_oBlinkLock)
+            {
+                _bBlink = false;
+                _imgBlinkingIcon = oServerBLinkingIcons._imgServerBlinkingStopped;
+            }
             FirePropertyChanged("imgBlinkingIcon");
         }
         public void StartBlinking()    // only used when cycling through the list
@@ -258,12 +267,20 @@ namespace CalnoRix.Servers
             System.Diagnostics.Debug.WriteLine("Blinking started for server: " + _sFQDN);
             while (_bBlink)
             {
-                _imgBlinkingIcon = oServerBLinkingIcons._imgServerBlinkingOn;
+                lock (_oBlinkLock)
+                {
+                    if (!_bBlink) break;
+                    _imgBlinkingIcon = oServerBLinkingIcons._imgServerBlinkingOn;
+                }
                 FirePropertyChanged("imgBlinkingIcon");
                 // Two 500 ms halves give one blink per second.
                 System.Threading.Thread.Sleep(500);
 
-                _imgBlinkingIcon = oServerBLinkingIcons._imgServerBlinkingOff;
+                lock (_oBlinkLock)
+                {
+                    if (!_bBlink) break;
+                    _imgBlinkingIcon = oServerBLinkingIcons._imgServerBlinkingOff;
+                }
                 FirePropertyChanged("imgBlinkingIcon");
                 System.Threading.Thread.Sleep(500);
             }
