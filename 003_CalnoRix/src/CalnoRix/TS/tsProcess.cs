@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Collections;
+using System.ComponentModel;
 using System.Management;
 using CalnoRix.WTS;
 using CalnoRix.API;
@@ -174,7 +175,7 @@ namespace CalnoRix.TS
                     {
                         // Process.GetProcessById is used only for local machines; remote start
                         // times go through WMI instead.
-                        m_dtStartTime = Process.GetProcessById(m_oProcess.iPID, m_oProcess.sMachine).StartTime;
+                        m_dtStartTime = Process.GetProcessById(m_oProcess.iPID).StartTime;
                     }
 
                     else
@@ -241,13 +242,14 @@ namespace CalnoRix.TS
 
             wtsProcess[] wtsProcesses = wtsHelperFunctions.ListProcesses(sServerName);
 
+            // The WMI collection is kept for GetFirstProcessCreationTime, which reads creation
+            // dates from it in remote mode.
+            this.wmiObjectCollection = wmiMOCProcesses;
+
             if (wtsProcesses == null)
                 return;
 
             bLocal = false;
-            // The WMI collection is kept for GetFirstProcessCreationTime, which reads creation
-            // dates from it in remote mode.
-            this.wmiObjectCollection = wmiMOCProcesses;
 
             //If a blank collection is requested
             if (bStartBlank == true)
@@ -345,9 +347,24 @@ namespace CalnoRix.TS
                 {
                     // Reading dtStartTime may trigger a lookup per process on the first pass, and
                     // the value is then cached.
-                    if (process.dtStartTime < dtTime)
+                    try
                     {
-                        dtTime = process.dtStartTime;
+                        if (process.dtStartTime < dtTime)
+                        {
+                            dtTime = process.dtStartTime;
+                        }
+                    }
+                    catch (Win32Exception)
+                    {
+                        // Processes whose start time cannot be read are skipped.
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The process has exited; skip it.
+                    }
+                    catch (ArgumentException)
+                    {
+                        // The process is no longer running; skip it.
                     }
                 }
             }
