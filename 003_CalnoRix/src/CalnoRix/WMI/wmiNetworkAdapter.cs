@@ -170,7 +170,7 @@ namespace CalnoRix.WMI
             }
             catch (Exception ex)
             {
-                throw new Exception("Unable to get value for " + sPropName + " for " + this.ToString(), ex);
+                throw new Exception("Unable to get value for " + sPropName + " for " + base.ToString(), ex);
             }
         }
 
