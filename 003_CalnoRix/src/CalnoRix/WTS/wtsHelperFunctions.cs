@@ -330,7 +330,7 @@ namespace CalnoRix.WTS
                 // A FILETIME is split into two 32-bit halves, and the high half is shifted up by
                 // 32 bits. For example, high = 1 and low = 0 gives 4294967296 ticks of 100 ns,
                 // about 429.5 seconds after 1 January 1601 UTC.
-                long ticks = ((long)fileTime.dwHighDateTime << 32) + fileTime.dwLowDateTime;
+                long ticks = ((long)fileTime.dwHighDateTime << 32) + (uint)fileTime.dwLowDateTime;
                 // FromFileTime converts the value to local time, so the times read here are local,
                 // not UTC.
                 return DateTime.FromFileTime(ticks);
@@ -377,7 +377,7 @@ namespace CalnoRix.WTS
             phServer = OpenServer(sServerName);
             // A zero handle means the connection failed. The Win32 error must be read right after
             // the open call, before any other call that sets the last error.
-            if (phServer.ToInt32() == 0)
+            if (phServer == IntPtr.Zero)
             {
                 throw new Exception("Error connecting server: ", new Win32Exception(Marshal.GetLastWin32Error()));
 			}
@@ -482,7 +482,7 @@ namespace CalnoRix.WTS
             try
             {
                 server = OpenServer(ServerName);
-                if (server.ToInt32() == 0)
+                if (server == IntPtr.Zero)
                 {
                     sxDebug.WriteLine("Can not connect to server >> " + ServerName);
                     return null;
@@ -495,7 +495,7 @@ namespace CalnoRix.WTS
                 dataSize = Marshal.SizeOf(typeof(WTS_SESSION_INFO));
                 // The records lie back to back, each Marshal.SizeOf(WTS_SESSION_INFO) bytes apart,
                 // so the cursor moves forward by dataSize after each read.
-                long current1 = (int)ppSessionInfo;
+                long current1 = ppSessionInfo.ToInt64();
                 if (retval != 0)
                 {
                     for (int i = 0; i < count; i++)
@@ -572,7 +572,7 @@ namespace CalnoRix.WTS
                 // must close it.
                 int iRes = WTSEnumerateSessions(hServer, 0, 1, ref npSessions, ref processCount);
                 int dataSize = Marshal.SizeOf(typeof(WTS_SESSION_INFO));
-                System.UInt32 current = (uint)(int)npSessions;
+                long current = npSessions.ToInt64();
                 // A zero return means failure; the Win32Exception with no argument picks up the
                 // last Win32 error.
                 if (iRes == 0)
@@ -615,7 +615,7 @@ namespace CalnoRix.WTS
             }
             catch (Exception e)
             {
-                throw new Exception("Unable to get Session List on Server: " + hServer.ToInt32().ToString() + " due to: ", e);
+                throw new Exception("Unable to get Session List on Server: " + hServer.ToString() + " due to: ", e);
             }
             finally
             {
@@ -664,7 +664,7 @@ namespace CalnoRix.WTS
                          ref tempHandle, ref processCount);
                 // check the return value
                 int dataSize = Marshal.SizeOf(typeof(WTS_SESSION_INFO));
-                UInt32 current = (uint)(int)tempHandle;
+                long current = tempHandle.ToInt64();
                 if (terminalServicesReturn == 0)
                 {
                     throw new Win32Exception();
@@ -756,7 +756,7 @@ namespace CalnoRix.WTS
             try
             {
                 server = OpenServer(ServerName);
-                if (server.ToInt32() == 0)
+                if (server == IntPtr.Zero)
                 {
                     sxDebug.WriteLine("Can not connect to server >> " + ServerName);
                     return null;
@@ -769,7 +769,7 @@ namespace CalnoRix.WTS
                 retval = WTSEnumerateProcesses(server, 0, 1, ref ppProcessInfo, ref count);
                 dataSize = Marshal.SizeOf(typeof(WTS_PROCESS_INFO));
 
-                long current = (int)ppProcessInfo;
+                long current = ppProcessInfo.ToInt64();
 
                 if (retval != 0)
                 {
@@ -823,7 +823,7 @@ namespace CalnoRix.WTS
             try
             {
                 server = OpenServer(ServerName);
-                if (server.ToInt32() == 0)
+                if (server == IntPtr.Zero)
                 {
                     sxDebug.WriteLine("Can not connect to server >> " + ServerName);
                     return null;
@@ -834,7 +834,7 @@ namespace CalnoRix.WTS
                 retval = WTSEnumerateProcesses(server, 0, 1, ref ppProcessInfo, ref count);
                 dataSize = Marshal.SizeOf(typeof(WTS_PROCESS_INFO));
 
-                long current = (int)ppProcessInfo;
+                long current = ppProcessInfo.ToInt64();
 
                 if (retval != 0)
                 {
@@ -891,7 +891,7 @@ namespace CalnoRix.WTS
             {
                 // A zero handle is rejected before the native call; this overload never opens or
                 // closes the handle.
-                if (hServer.ToInt32() == 0)
+                if (hServer == IntPtr.Zero)
                 {
                     throw new Exception("Not connected to any server");
                 }
@@ -899,7 +899,7 @@ namespace CalnoRix.WTS
                 if (iRes != 0)
                 {
                     int dataSize = Marshal.SizeOf(typeof(WTS_PROCESS_INFO));
-                    uint current = (uint)(int)npProcess;
+                    long current = npProcess.ToInt64();
 
                     for (int i = 0; i < count; i++)
                     {
@@ -960,7 +960,7 @@ namespace CalnoRix.WTS
 
                     // construct the support structures
                     int dataSize = Marshal.SizeOf(typeof(WTS_PROCESS_INFO));
-                    uint current = (uint)(int)phProcess;
+                    long current = phProcess.ToInt64();
 
                     for (int loopCounter = 0; loopCounter < count; loopCounter++)
                     {
@@ -1033,7 +1033,7 @@ namespace CalnoRix.WTS
                     throw new Exception("Server name not specified");
                 }
                 server = OpenServer(sServerName);
-                if (server.ToInt32() == 0)
+                if (server == IntPtr.Zero)
                 {
                     // The last error is read right after the failed open, before anything else can
                     // overwrite it.
@@ -1132,7 +1132,7 @@ namespace CalnoRix.WTS
                     throw new Exception("Server name not specified");
                 }
                 server = OpenServer(sServerName);
-                if (server.ToInt32() == 0)
+                if (server == IntPtr.Zero)
                 {
                     throw new Exception("Error connecting to server: ", new Win32Exception(Marshal.GetLastWin32Error()));
                 }
@@ -1192,7 +1192,7 @@ namespace CalnoRix.WTS
                     throw new Exception("Server name not specified");
                 }
                 server = OpenServer(sServerName);
-                if (server.ToInt32() == 0)
+                if (server == IntPtr.Zero)
                 {
                     throw new Exception("Error connecting to server: ", new Win32Exception(Marshal.GetLastWin32Error()));
                 }
