@@ -146,8 +146,8 @@ namespace b29hwhQ3eUgc9k3AfS
 
         /// <summary>
         /// Returns the value of the output parameter after execution, looked up by its
-        /// ParameterName. The output parameter must also be in ListParams, otherwise the indexer
-        /// throws and the call fails.
+        /// ParameterName. The output parameter is added to the command when ListParams does not
+        /// already hold it.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object ExecSPNonQuery(string procedureName, List<DbParameter> ListParams, DbParameter output)
@@ -164,6 +164,10 @@ namespace b29hwhQ3eUgc9k3AfS
                         OleDbCommand oleDbCommand1 = oleDbCommand;
                         object[] array = ListParams.ToArray();
                         oleDbCommand1.Parameters.AddRange(array);
+                    }
+                    if (output != null && !oleDbCommand.Parameters.Contains(output.ParameterName))
+                    {
+                        oleDbCommand.Parameters.Add(output);
                     }
                     if (this.transaction != null)
                     {
@@ -250,11 +254,10 @@ namespace b29hwhQ3eUgc9k3AfS
                         oleDbCommand.Transaction = this.transaction;
                     }
                     this.OpenConnection();
-                    // The reader is returned after CloseConnection and after the command is
-                    // disposed. Outside a transaction the connection is closed by then, so the
-                    // caller gets a reader whose source connection is no longer open.
-                    OleDbDataReader oleDbDataReader1 = oleDbCommand.ExecuteReader();
-                    this.CloseConnection();
+                    // The reader is returned after the command is disposed. Outside a transaction
+                    // the connection stays open until the caller closes the reader, which then
+                    // closes the connection.
+                    OleDbDataReader oleDbDataReader1 = oleDbCommand.ExecuteReader(this.transaction == null ? CommandBehavior.CloseConnection : CommandBehavior.Default);
                     oleDbDataReader = oleDbDataReader1;
                 }
             }
@@ -617,8 +620,8 @@ namespace b29hwhQ3eUgc9k3AfS
         }
 
         /// <summary>
-        /// Maps the application field type onto an OleDbType. DateTime maps to DBDate, which
-        /// carries only the date part. Any enum value not listed falls back to VarChar.
+        /// Maps the application field type onto an OleDbType. DateTime maps to Date, which
+        /// carries both the date and the time of day. Any enum value not listed falls back to VarChar.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetOleDbType(CalnoRix.DataBase.eDBFieldType DataBaseFieldType)
@@ -634,7 +637,7 @@ namespace b29hwhQ3eUgc9k3AfS
                     return;
 
                 case CalnoRix.DataBase.eDBFieldType.DateTime:
-                    this.oleDbType = OleDbType.DBDate;
+                    this.oleDbType = OleDbType.Date;
                     return;
 
                 case CalnoRix.DataBase.eDBFieldType.Decimal:
