@@ -16,6 +16,8 @@ namespace SecReport.Core.GUI
         /// </summary>
         private static frmSplash _oSplash = null;
         private static Thread _tFormLunchThread = null;
+        private static readonly object _oSyncRoot = new object();
+        private static readonly AutoResetEvent _evtSplashCreated = new AutoResetEvent(false);
         private delegate void _dlgCloseForm();
         private int DotesNumber;
         /// <summary>
@@ -24,19 +26,32 @@ namespace SecReport.Core.GUI
         /// </summary>
         private static void ShowForm()
         {
-          _oSplash = new frmSplash();
-          _oSplash.ShowDialog();
+          frmSplash oSplash = null;
+          try
+          {
+              oSplash = new frmSplash();
+              _oSplash = oSplash;
+          }
+          finally
+          {
+              _evtSplashCreated.Set();
+          }
+          oSplash.ShowDialog();
         }
 
         public static void ShowLoading()
         {
            
+            lock (_oSyncRoot)
+            {
             if(_oSplash!=null)
                 return;
             _tFormLunchThread = new Thread(new ThreadStart(ShowForm));
             // Windows Forms needs an STA thread to host a form.
             _tFormLunchThread.SetApartmentState(ApartmentState.STA);
             _tFormLunchThread.Start();
+            _evtSplashCreated.WaitOne();
+            }
             
         }
 
@@ -51,7 +66,7 @@ namespace SecReport.Core.GUI
                     // close is marshalled with BeginInvoke. That needs the window handle, hence
                     // the wait of up to 5 for it. If the handle never appears, the catch aborts
                     // the splash thread instead.
-                    if (!_oSplash.InvokeRequired)
+                    if (_oSplash.IsHandleCreated && !_oSplash.InvokeRequired)
                     {
                         _oSplash.Close();
                         _oSplash = null;
