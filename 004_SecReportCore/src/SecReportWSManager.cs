@@ -237,8 +237,8 @@ namespace SecReport.Core
         }
         
         /// <summary>
-        /// Pops and runs one queued report. GenerateNextReport and FinishedReportGeneration both
-        /// call back here in their finally blocks, which is how the rest of the queue is reached.
+        /// Pops and runs one queued report. GenerateNextReport calls back here in its finally
+        /// block, which is how the rest of the queue is reached.
         /// </summary>
         private void StartAllReportsGeneration()
         {
@@ -272,10 +272,10 @@ namespace SecReport.Core
 
         private void GenerateNextReport(sxSecReportInstance oReport)
         {
+            sxImpersonator _oImpersonator = null;
             try
             {
                 LogEntry("Starting report " + oReport.sReportName + " generation...");
-                sxImpersonator _oImpersonator = null;
                 LogEntry(string.Format("Trying to generate report {0}...", oReport.sReportName));
                 if (oReport.bImpersonated)
                 {
@@ -313,6 +313,7 @@ namespace SecReport.Core
                 {
                     LogEntry("Trying to undo impersonation... Report:" + oReport.sReportName);
                     _oImpersonator.UndoImpersonation();
+                    _oImpersonator = null;
                     LogEntry("Impersonation undo succesully... Report:" + oReport.sReportName);
                 }
             }
@@ -331,6 +332,11 @@ namespace SecReport.Core
             }
             finally
             {
+                if (_oImpersonator != null)
+                {
+                    try { _oImpersonator.UndoImpersonation(); }
+                    catch { }
+                }
                 // The next queued report is started even when this one threw.
                 StartAllReportsGeneration();
             }
@@ -480,10 +486,6 @@ namespace SecReport.Core
             {
                 LogEntry("Error Occured during FinishedReportGeneration for '" + oReport.sReportName + "\n" + sxDebug.GetRecursiveException(e));
                 throw new Exception("An unexpected error during finishing report generation. Report name: " + oReport.sReportName, e);
-            }
-            finally
-            {
-                StartAllReportsGeneration();
             }
         }
 
