@@ -94,7 +94,10 @@ public static class sxCompress
                 ms.Position = 0;
                 using (System.IO.Compression.GZipStream zip = new System.IO.Compression.GZipStream(ms, System.IO.Compression.CompressionMode.Decompress))
                 {
-                    zip.Read(buff, 0, buff.Length);
+                    int offset = 0;
+                    int read;
+                    while (offset < buff.Length && (read = zip.Read(buff, offset, buff.Length - offset)) > 0)
+                        offset += read;
                 }
 
                 return System.Text.Encoding.UTF8.GetString(buff);
@@ -121,7 +124,10 @@ public static class sxCompress
                 ms.Position = 0;
                 using (System.IO.Compression.GZipStream zip = new System.IO.Compression.GZipStream(ms, System.IO.Compression.CompressionMode.Decompress))
                 {
-                    zip.Read(buff, 0, buff.Length);
+                    int offset = 0;
+                    int read;
+                    while (offset < buff.Length && (read = zip.Read(buff, offset, buff.Length - offset)) > 0)
+                        offset += read;
                 }
 
                 return System.Text.Encoding.UTF8.GetString(buff);
