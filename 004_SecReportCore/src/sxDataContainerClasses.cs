@@ -391,12 +391,29 @@ namespace SecReport.Core
                 oReportResult oData = new oReportResult(dsReportDataSet, sFileName);
                 oData.arrFileContent = sxCompress.GetCompressedByteArrayFromDataSet(dsReportDataSet);
 
-                System.Threading.Thread th = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(SaveReportResultCompressed));
+                System.Threading.Thread th = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(SaveReportResultCompressedWorker));
                 th.Start(oData);
             }
             catch (Exception ex)
             {
                 throw ex;
+            }
+        }
+        private void SaveReportResultCompressedWorker(object oReportResult)
+        {
+            try
+            {
+                SaveReportResultCompressed(oReportResult);
+            }
+            catch (Exception ex)
+            {
+                try
+                {
+                    EventLog.WriteEntry("SecReport", "An unexpected error occurred while trying to save compressed report." + Environment.NewLine + sxDebug.GetRecursiveException(ex), EventLogEntryType.Error, 1);
+                }
+                catch (Exception)
+                {
+                }
             }
         }
         private void SaveReportResult(object oReportResult)
