@@ -32,12 +32,20 @@ namespace SecReportEnt.Install
                 myFolderBrowser = new FolderBrowser();
                 myFolderBrowser.Style = FolderNameEditor.FolderBrowserStyles.ShowTextBox;
                 myFolderBrowser.Description = title; // setting the INPUT BOx title.
-                // This changes the working directory for the whole process, and the change stays
-                // after the method returns.
+                // This changes the working directory for the whole process while the dialog is
+                // shown, and it is restored before the method returns.
+                string previousDirectory = System.IO.Directory.GetCurrentDirectory();
                 if (!string.IsNullOrEmpty(sDirectoryPath))
                     System.IO.Directory.SetCurrentDirectory(sDirectoryPath);
-                myFolderBrowser.ShowDialog(owner);
-                retVal = myFolderBrowser.DirectoryPath;
+                try
+                {
+                    myFolderBrowser.ShowDialog(owner);
+                    retVal = myFolderBrowser.DirectoryPath;
+                }
+                finally
+                {
+                    System.IO.Directory.SetCurrentDirectory(previousDirectory);
+                }
             }
             catch {}
 
