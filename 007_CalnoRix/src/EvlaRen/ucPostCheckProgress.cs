@@ -12,6 +12,7 @@ namespace EvlaRen
         /// Created lazily; ClearChecks resets it to null so each run starts with no failures.
         /// </summary>
         private List<sxPostCheck> _lFailedChecks = null;
+        private readonly object _oFailedChecksLock = new object();
         public List<sxPostCheck> lFailedChecks
         {
             get
@@ -93,24 +94,26 @@ namespace EvlaRen
         private void WaitAllThreads(object oArrEvents)
         {
             ManualResetEvent[] arrEvents = oArrEvents as ManualResetEvent[];
-            // WaitAll throws for more than 64 handles and for an empty array, so InitChecks with
-            // zero checks or more than 64 fails on this thread, not in the caller.
-            ManualResetEvent.WaitAll(arrEvents);
+            // Each handle is waited on in turn, so any number of checks, including none, is supported.
+            foreach (ManualResetEvent oEvent in arrEvents) oEvent.WaitOne();
             dlgChecksFinished handler = evtChecksFinished;
             if (handler != null) handler(lFailedChecks.Count == 0 ? e_ChecksStatus.Success : e_ChecksStatus.Fail);
         }
 
         private void check_evtOnPropertyChanged(sxPostCheck oPostCheck)
         {
-            // May be called concurrently from several check threads; the list is not locked.
-            if (_lFailedChecks == null) _lFailedChecks = new List<sxPostCheck>();
-            if (oPostCheck.eCheckResult == sxPostCheck.e_CheckResult.Success)
+            // May be called concurrently from several check threads; list updates are locked.
+            lock (_oFailedChecksLock)
             {
-                if (_lFailedChecks.Contains(oPostCheck)) _lFailedChecks.Remove(oPostCheck);
-            }
-            else
-            {
-                if (!_lFailedChecks.Contains(oPostCheck)) _lFailedChecks.Add(oPostCheck);
+                if (_lFailedChecks == null) _lFailedChecks = new List<sxPostCheck>();
+                if (oPostCheck.eCheckResult == sxPostCheck.e_CheckResult.Success)
+                {
+                    if (_lFailedChecks.Contains(oPostCheck)) _lFailedChecks.Remove(oPostCheck);
+                }
+                else
+                {
+                    if (!_lFailedChecks.Contains(oPostCheck)) _lFailedChecks.Add(oPostCheck);
+                }
             }
             // Check events arrive from worker threads; BeginInvoke moves the repaint onto the UI
             // thread, and before the handle exists the update is dropped.
