@@ -191,6 +191,7 @@ namespace CalnoRix.Controls.Schedule.SubControls
             this.dateTimeInputTime.TabIndex = 5;
             this.dateTimeInputTime.Value = new System.DateTime(2009, 5, 28, 9, 38, 52, 862);
             this.dateTimeInputTime.ValueChanged += new System.EventHandler(this.dateTimeInputTime_ValueChanged);
+            this.dateTimeInputTime.Validating += new System.ComponentModel.CancelEventHandler(this.dateTimeInputTime_Validating);
             // 
             // dateTimeInputDate
             // 
