@@ -67,6 +67,7 @@ namespace CalnoRix.Controls.Schedule.SubControls
             this.dateTimeInput1.TabIndex = 4;
             this.dateTimeInput1.Value = new System.DateTime(2009, 5, 28, 9, 38, 52, 862);
             this.dateTimeInput1.ValueChanged += new System.EventHandler(this.dateTimeInput1_ValueChanged);
+            this.dateTimeInput1.Validating += new System.ComponentModel.CancelEventHandler(this.dateTimeInput1_Validating);
             // 
             // chkDay
             // 
