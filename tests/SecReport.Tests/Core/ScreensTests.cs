@@ -35,6 +35,11 @@ namespace SecReport.Tests.Core
             Assert.True(WaitFor(() => Application.OpenForms.OfType<frmSplash>().Any(f => f.Visible)));
             frmSplash.CloseForm();
             Assert.True(WaitFor(() => !Application.OpenForms.OfType<frmSplash>().Any()));
+            // Closed at once, before the splash has a window, it still goes.
+            frmSplash.ShowLoading();
+            frmSplash.CloseForm();
+            Thread.Sleep(1000);
+            Assert.True(WaitFor(() => !Application.OpenForms.OfType<frmSplash>().Any()));
 
             using (Form oHost = new Form())
             {

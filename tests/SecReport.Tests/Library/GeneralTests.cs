@@ -13,12 +13,13 @@ namespace SecReport.Tests.Library
         [Fact]
         public void CommandLineArgs_KeepValuesWithoutEnclosingQuotes()
         {
-            sxCommandLineArgs oArgs = new sxCommandLineArgs(new[] { "-a", "1", "/b:two", "--c='x y'", "-flag", "/D=\"q\"" });
+            sxCommandLineArgs oArgs = new sxCommandLineArgs(new[] { "-a", "1", "/b:two", "--c='x y'", "-flag", "/D=\"q\"", "-path", @"C:\data" });
             Assert.Equal("1", oArgs["a"]);
             Assert.Equal("two", oArgs["b"]);
             Assert.Equal("x y", oArgs["c"]);
             Assert.Equal("true", oArgs["flag"]);
             Assert.Equal("q", oArgs["d"]);
+            Assert.Equal(@"C:\data", oArgs["path"]);
             Assert.Null(oArgs["missing"]);
         }
 
@@ -41,6 +42,20 @@ namespace SecReport.Tests.Library
                 Assert.Contains("O:hello", lstLines);
                 Assert.Contains("E:" + CalnoRix.General.Localization.LocalizationManager.tr_CMDPROC_EXIT_ERROR + "3", lstLines);
             }
+
+            // More error output than a pipe holds, before the last output line, still runs to the end.
+            lstLines.Clear();
+            oExited.Reset();
+            oProc = new CMDProcess("/bin/sh", "-c \"yes error | head -c 200000 >&2; echo done; exit 3\"");
+            oProc.evntProcessOutput += (sText, bError) =>
+            {
+                lock (lstLines) lstLines.Add((bError ? "E:" : "O:") + sText);
+                if (sText.StartsWith(CalnoRix.General.Localization.LocalizationManager.tr_CMDPROC_EXIT_ERROR)) oExited.Set();
+            };
+            oProc.Start();
+            Assert.True(oExited.WaitOne(10000));
+            Thread.Sleep(200);
+            lock (lstLines) Assert.Contains("O:done", lstLines);
         }
 
         [Fact]
