@@ -158,7 +158,7 @@ namespace CalnoRix.General
                  String[] valueNames = oSourceKey.GetValueNames();
                  foreach (string sValueName in valueNames)
                  {
-                    object oRegVal = oSourceKey.GetValue(sValueName);
+                    object oRegVal = oSourceKey.GetValue(sValueName, null, Microsoft.Win32.RegistryValueOptions.DoNotExpandEnvironmentNames);
                     Microsoft.Win32.RegistryValueKind regValKind = oSourceKey.GetValueKind(sValueName);
                     oTargetKey.SetValue(sValueName, oRegVal, regValKind);
                  }
