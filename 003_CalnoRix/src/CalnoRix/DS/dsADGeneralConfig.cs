@@ -32,7 +32,7 @@ namespace CalnoRix.DS
         /// When true, every change is written to the XML file named by gsFileName instead of the
         /// directory; only ImportFromXML sets it.
         /// </summary>
-        private bool gbDataSavedInAD;
+        private bool gbDataSavedInXML;
         #endregion
 
         #region public properties
@@ -56,7 +56,7 @@ namespace CalnoRix.DS
             garrParams = null;            
             goDirEntry = null;
             gsFileName = null;
-            gbDataSavedInAD = false;
+            gbDataSavedInXML = false;
         }
         /// <summary>Constructor for this class</summary>
         /// <param name="oDE">DirectoryEntry to populate this instance with</param>
@@ -66,7 +66,7 @@ namespace CalnoRix.DS
             garrParams = null;            
             goDirEntry = null;
             gsFileName = null;
-            gbDataSavedInAD = false;
+            gbDataSavedInXML = false;
             Populate(oDE);
         }
         /// <summary>Constructor for this class</summary>
@@ -80,7 +80,7 @@ namespace CalnoRix.DS
             garrParams = null;            
             goDirEntry = null;
             gsFileName = null;
-            gbDataSavedInAD = false;
+            gbDataSavedInXML = false;
 
             string sErr;
             // On any failure the instance stays empty with the reason in sLastError; callers must
@@ -96,7 +96,7 @@ namespace CalnoRix.DS
         public void Refresh()
         {
             // A configuration read from an XML file is read from that file again.
-            if (gbDataSavedInAD)
+            if (gbDataSavedInXML)
             {
                 dsADGeneralConfig oFromFile = ImportFromXML(gsFileName);
                 if (oFromFile.sLastError == null)
@@ -298,7 +298,7 @@ namespace CalnoRix.DS
                 fs.Close();
                 // Marks the instance as file-backed so later changes are saved back to this same
                 // file rather than to the directory.
-                res.gbDataSavedInAD = true;
+                res.gbDataSavedInXML = true;
                 res.gsFileName = sFileName;
             }
             catch(Exception ex)
@@ -456,7 +456,7 @@ namespace CalnoRix.DS
             gsLastActionError = null;
             // A file-backed instance has no directory entry, so changes are saved by rewriting the
             // XML file.
-            if (gbDataSavedInAD)
+            if (gbDataSavedInXML)
             {
                 return ExportToXML(gsFileName);
             }
