@@ -112,9 +112,7 @@ namespace b29hwhQ3eUgc9k3AfS
                     // are added by reference, so one parameter cannot sit in two commands at once.
                     if (ListParams != null)
                     {
-                        OleDbCommand oleDbCommand1 = oleDbCommand;
-                        object[] array = ListParams.ToArray();
-                        oleDbCommand1.Parameters.AddRange(array);
+                        oleDbCommand.Parameters.AddRange(ListParams.ToArray());
                     }
                     // A command on a connection with a pending transaction must be enlisted in it
                     // explicitly, otherwise OleDb rejects it.
@@ -161,9 +159,7 @@ namespace b29hwhQ3eUgc9k3AfS
                     oleDbCommand.CommandType = CommandType.StoredProcedure;
                     if (ListParams != null)
                     {
-                        OleDbCommand oleDbCommand1 = oleDbCommand;
-                        object[] array = ListParams.ToArray();
-                        oleDbCommand1.Parameters.AddRange(array);
+                        oleDbCommand.Parameters.AddRange(ListParams.ToArray());
                     }
                     if (output != null && !oleDbCommand.Parameters.Contains(output.ParameterName))
                     {
@@ -205,9 +201,7 @@ namespace b29hwhQ3eUgc9k3AfS
                     oleDbCommand.CommandType = CommandType.StoredProcedure;
                     if (ListParams != null)
                     {
-                        OleDbCommand oleDbCommand1 = oleDbCommand;
-                        object[] array = ListParams.ToArray();
-                        oleDbCommand1.Parameters.AddRange(array);
+                        oleDbCommand.Parameters.AddRange(ListParams.ToArray());
                     }
                     if (this.transaction != null)
                     {
@@ -245,9 +239,7 @@ namespace b29hwhQ3eUgc9k3AfS
                     oleDbCommand.CommandType = CommandType.StoredProcedure;
                     if (ListParams != null)
                     {
-                        OleDbCommand oleDbCommand1 = oleDbCommand;
-                        object[] array = ListParams.ToArray();
-                        oleDbCommand1.Parameters.AddRange(array);
+                        oleDbCommand.Parameters.AddRange(ListParams.ToArray());
                     }
                     if (this.transaction != null)
                     {
@@ -257,8 +249,7 @@ namespace b29hwhQ3eUgc9k3AfS
                     // The reader is returned after the command is disposed. Outside a transaction
                     // the connection stays open until the caller closes the reader, which then
                     // closes the connection.
-                    OleDbDataReader oleDbDataReader1 = oleDbCommand.ExecuteReader(this.transaction == null ? CommandBehavior.CloseConnection : CommandBehavior.Default);
-                    oleDbDataReader = oleDbDataReader1;
+                    oleDbDataReader = oleDbCommand.ExecuteReader(this.transaction == null ? CommandBehavior.CloseConnection : CommandBehavior.Default);
                 }
             }
             catch (OleDbException oleDbException)
@@ -289,9 +280,7 @@ namespace b29hwhQ3eUgc9k3AfS
                     oleDbCommand.CommandType = cType;
                     if (ListParams != null)
                     {
-                        OleDbCommand oleDbCommand1 = oleDbCommand;
-                        object[] array = ListParams.ToArray();
-                        oleDbCommand1.Parameters.AddRange(array);
+                        oleDbCommand.Parameters.AddRange(ListParams.ToArray());
                     }
                     if (this.transaction != null)
                     {
@@ -419,9 +408,7 @@ namespace b29hwhQ3eUgc9k3AfS
                     {
                         throw new Exception("Список параметров не инициализирован");
                     }
-                    OleDbCommand oleDbCommand1 = oleDbCommand;
-                    object[] array = lParams.ToArray();
-                    oleDbCommand1.Parameters.AddRange(array);
+                    oleDbCommand.Parameters.AddRange(lParams.ToArray());
                     if (this.transaction != null)
                     {
                         oleDbCommand.Transaction = this.transaction;
