@@ -19,6 +19,17 @@ namespace SecReport.Tests.Controls
                 Assert.Equal(DialogResult.No, sxMessageBox.ShowMessage("Delete?", "Test", sValue, eMessageButton.YesNoCancel, eDefaultButton.Yes, eMessageIcon.Question));
             using (WinFormsHost.Answer<sxMessageBox>("OK"))
                 Assert.Equal(DialogResult.OK, sxMessageBox.ShowMessage("Done", "Test", sValue, eMessageButton.OkCancel, eMessageIcon.Information));
+            // Closed by its title bar instead of a button, the box answers Cancel, not the last box's answer.
+            using (Timer oCloser = new Timer { Interval = 100 })
+            {
+                oCloser.Tick += delegate
+                {
+                    sxMessageBox oBox = Application.OpenForms.OfType<sxMessageBox>().FirstOrDefault();
+                    if (oBox != null && oBox.Visible) { oCloser.Stop(); oBox.Close(); }
+                };
+                oCloser.Start();
+                Assert.Equal(DialogResult.Cancel, sxMessageBox.ShowMessage("Delete?", "Test", sValue, eMessageButton.YesNoCancel, eDefaultButton.Yes, eMessageIcon.Question));
+            }
         }
 
         [Fact]
