@@ -247,33 +247,29 @@ namespace CalnoRix.General
 
             // stdout and stderr are read on separate threads, so error lines and output lines
             // may interleave.
-            Thread oOutputReader = new Thread(new ThreadStart(delegate()
-            {
-                try
-                {
-                    string data = "";
-                    // bCancel is checked only between lines, so it does not interrupt a ReadLine that
-                    // is blocked.
-                    while (!bCancel && (data = oProcess.StandardOutput.ReadLine()) != null)
-                    {
-                        TriggerEvent(data, false);
-                    }
-                }
-                catch { }
-            }));
+            Thread oOutputReader = new Thread(new ThreadStart(delegate() { ReadLines(oProcess.StandardOutput, false); }));
             oOutputReader.Start();
+            ReadLines(oProcess.StandardError, true);
+            oOutputReader.Join();
+
+        }
+        /// <summary>
+        /// Reports each line of one of the process's streams until it ends or reading is stopped
+        /// </summary>
+        private void ReadLines(System.IO.StreamReader oStream, bool bError)
+        {
             try
             {
                 string data = "";
-                while (!bCancel && (data = oProcess.StandardError.ReadLine()) != null)
+                // bCancel is checked only between lines, so it does not interrupt a ReadLine that
+                // is blocked.
+                while (!bCancel && (data = oStream.ReadLine()) != null)
                 {
-                    TriggerEvent(data, true);
+                    TriggerEvent(data, bError);
                 }
 
             }
             catch { }
-            oOutputReader.Join();
-
         }
         /// <summary>
         /// Stops the output reader thread
