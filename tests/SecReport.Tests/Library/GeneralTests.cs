@@ -26,36 +26,30 @@ namespace SecReport.Tests.Library
         [Fact]
         public void CMDProcess_ReportsOutputAndExitText()
         {
-            List<string> lstLines = new List<string>();
-            ManualResetEvent oExited = new ManualResetEvent(false);
-            CMDProcess oProc = new CMDProcess("/bin/sh", "-c \"echo hello; exit 3\"");
-            oProc.evntProcessOutput += (sText, bError) =>
+            // Runs sh -c with the script, which ends with exit 3, and returns the lines reported
+            // until a little after the exit text.
+            List<string> Run(string sScript)
             {
-                lock (lstLines) lstLines.Add((bError ? "E:" : "O:") + sText);
-                if (sText.StartsWith(CalnoRix.General.Localization.LocalizationManager.tr_CMDPROC_EXIT_ERROR)) oExited.Set();
-            };
-            oProc.Start();
-            Assert.True(oExited.WaitOne(10000));
-            Thread.Sleep(200);
-            lock (lstLines)
-            {
-                Assert.Contains("O:hello", lstLines);
-                Assert.Contains("E:" + CalnoRix.General.Localization.LocalizationManager.tr_CMDPROC_EXIT_ERROR + "3", lstLines);
+                List<string> lstLines = new List<string>();
+                ManualResetEvent oExited = new ManualResetEvent(false);
+                CMDProcess oProc = new CMDProcess("/bin/sh", "-c \"" + sScript + "\"");
+                oProc.evntProcessOutput += (sText, bError) =>
+                {
+                    lock (lstLines) lstLines.Add((bError ? "E:" : "O:") + sText);
+                    if (sText.StartsWith(CalnoRix.General.Localization.LocalizationManager.tr_CMDPROC_EXIT_ERROR)) oExited.Set();
+                };
+                oProc.Start();
+                Assert.True(oExited.WaitOne(10000));
+                Thread.Sleep(200);
+                lock (lstLines) return new List<string>(lstLines);
             }
 
+            List<string> lstHello = Run("echo hello; exit 3");
+            Assert.Contains("O:hello", lstHello);
+            Assert.Contains("E:" + CalnoRix.General.Localization.LocalizationManager.tr_CMDPROC_EXIT_ERROR + "3", lstHello);
+
             // More error output than a pipe holds, before the last output line, still runs to the end.
-            lstLines.Clear();
-            oExited.Reset();
-            oProc = new CMDProcess("/bin/sh", "-c \"yes error | head -c 200000 >&2; echo done; exit 3\"");
-            oProc.evntProcessOutput += (sText, bError) =>
-            {
-                lock (lstLines) lstLines.Add((bError ? "E:" : "O:") + sText);
-                if (sText.StartsWith(CalnoRix.General.Localization.LocalizationManager.tr_CMDPROC_EXIT_ERROR)) oExited.Set();
-            };
-            oProc.Start();
-            Assert.True(oExited.WaitOne(10000));
-            Thread.Sleep(200);
-            lock (lstLines) Assert.Contains("O:done", lstLines);
+            Assert.Contains("O:done", Run("yes error | head -c 200000 >&2; echo done; exit 3"));
         }
 
         [Fact]
