@@ -166,9 +166,10 @@ namespace CalnoRix.General
             if (sRow == null || sRow=="") return null;
             // The flags track the state across characters. _bIsQuoted means the previous character
             // was a quote, so a doubled quote toggles the quote state back. _bConfParse means a
-            // comma just closed a field, so a quote that follows opens a qualified field.
+            // field starts here (row start or after a comma), so a quote that follows opens a
+            // qualified field.
             bool _bInQuote = false;
-            bool _bConfParse = false;
+            bool _bConfParse = true;
             bool _bIsQuoted = false;
             // The array grows by one slot for each unquoted comma, so "a,b,c" gives three cells
             // and a trailing comma gives an empty last cell.

@@ -42,6 +42,10 @@ namespace SecReport.Tests.Controls
                 string[,] arrRow = new sxCSVFile(WriteCsv("abc, \"abc\", abc, abc, \"a,cb\"\r\n"), 0, null).arrFile;
                 Assert.Equal(5, arrRow.GetLength(1));
                 Assert.Equal(" a,cb", arrRow[0, 4]);
+                // a quoted first field keeps its comma too
+                arrRow = new sxCSVFile(WriteCsv("\"a,b\",c\r\n"), 0, null).arrFile;
+                Assert.Equal(2, arrRow.GetLength(1));
+                Assert.Equal("a,b", arrRow[0, 0]);
             }
             finally { File.Delete(sPath); }
         }
