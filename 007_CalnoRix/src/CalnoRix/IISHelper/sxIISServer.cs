@@ -194,9 +194,9 @@ namespace CalnoRix.IISHelper
             {
                 try
                 {
-                    // The feature query applies only to version 6. Any other version counts as
-                    // installed.
-                    if (_curIIsVersion != enmIIsVersions.iisVer_6) return true;
+                    // IIS 6 is its own metabase, so only later versions query the compatibility
+                    // feature.
+                    if (_curIIsVersion == enmIIsVersions.iisVer_6) return true;
 
                     // A single returned row means the feature is present. Any WMI failure also
                     // counts as installed.
