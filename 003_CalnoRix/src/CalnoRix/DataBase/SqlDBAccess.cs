@@ -407,14 +407,14 @@ namespace CalnoRix.DataBase
         }
 
         /// <summary>
-        /// The database name is formatted into SQL text from a resource rather than passed as a
-        /// parameter.
+        /// The database name is formatted into the quoted literal of the resource's SQL text, with
+        /// its single quotes doubled.
         /// </summary>
         public bool IsExists(string sDBName)
         {
             try
             {
-                using (SqlCommand SqlCmd = new SqlCommand(string.Format(libCalnoRixCommon.Properties.Resources.dbIsDataBaseExist, sDBName), _oConnection))
+                using (SqlCommand SqlCmd = new SqlCommand(string.Format(libCalnoRixCommon.Properties.Resources.dbIsDataBaseExist, sDBName == null ? null : sDBName.Replace("'", "''")), _oConnection))
                 {
                     // open connection
                     OpenConnection();
