@@ -157,7 +157,7 @@ namespace CalnoRix.Controls.DS
                 if (this.InvokeRequired)
                 {
                     // From another thread the items are added only if the containing form already
-                    // has a handle; otherwise they are dropped, though bInitialized is still set.
+                    // has a handle; otherwise they are dropped and bInitialized stays unchanged.
                     // A control with no form makes FindForm return null, and the exception is
                     // swallowed below.
                     if (this.FindForm().IsHandleCreated)
@@ -167,12 +167,14 @@ namespace CalnoRix.Controls.DS
                         // BeginInvoke queues the add and returns, so the nodes may appear after
                         // FillList has finished.
                         this.BeginInvoke(_dlg, new object[] { _arrMatchingAttributes });
+                        _bInitialized = true;
                     }
                 }
                 else
+                {
                     this.AddItems(_arrMatchingAttributes);
-
-                _bInitialized = true;
+                    _bInitialized = true;
+                }
             }
             catch
             {
