@@ -117,8 +117,8 @@ namespace CalnoRix.Servers
         {
             string sFile = sFullPath.Substring(m_SourceFile.Length);
             // Relative directory of the file under the source root. It is empty for files that sit
-            // directly in the root.
-            string sPathLeft = sFile.Substring(0, sFile.LastIndexOf(@"\"));
+            // directly in the root, with or without a backslash after the root.
+            string sPathLeft = sFile.Substring(0, Math.Max(0, sFile.LastIndexOf(@"\")));
 
             if (sPathLeft != "" && !System.IO.Directory.Exists(m_TargetFile + sPathLeft))
             {
