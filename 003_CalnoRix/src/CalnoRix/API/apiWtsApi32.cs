@@ -149,7 +149,12 @@ namespace CalnoRix.API
         [DllImport("wtsapi32.dll", EntryPoint = "WTSQueryUserConfigA")]
         static extern bool WTSQueryUserConfig(string pServer,
             string pUserName, enWTSClass WTSConfigClass,
-            ref string ppBuffer, ref Int64 pBytesReturned);
+            out IntPtr ppBuffer, ref Int64 pBytesReturned);
+        /// <summary>
+        /// Frees the memory that the WTS functions allocate.
+        /// </summary>
+        [DllImport("wtsapi32.dll")]
+        static extern void WTSFreeMemory(IntPtr pMemory);
         /// <summary>
         /// This function retrieves a domain controller name
         /// </summary>
@@ -213,7 +218,7 @@ namespace CalnoRix.API
         /// <returns>Users terminal server profile path OR empty string</returns>
         public static string GetTerminalServerProfilePath(string sUserName, string sDomain)
         {
-            string ppBuffer = string.Empty;
+            IntPtr ppBuffer = IntPtr.Zero;
             long pBytesReturned = 0;
             string sReturn = string.Empty;
             bool bResult;
@@ -225,11 +230,16 @@ namespace CalnoRix.API
                 // ANSI variant, so the server and user names are marshalled as ANSI strings.
                 bResult = WTSQueryUserConfig(NetGetDCName(sDomain), sUserName,
                     enWTSClass.WTSUserConfigTerminalServerProfilePath,
-                    ref ppBuffer,
+                    out ppBuffer,
                     ref pBytesReturned);
                 // A false result gives an empty string, the same as an unset path. Callers cannot
-                // tell a failed query from an empty profile path.
-                if (bResult) sReturn = ppBuffer;
+                // tell a failed query from an empty profile path. The buffer belongs to the WTS
+                // API and is released with WTSFreeMemory after it is copied.
+                if (bResult)
+                {
+                    sReturn = Marshal.PtrToStringAnsi(ppBuffer);
+                    WTSFreeMemory(ppBuffer);
+                }
             }
             catch (Exception e)
             {
