@@ -289,8 +289,9 @@ namespace SecReport.Core
 
         #region Merge FSA Methods
         /// <summary>
-        /// Collapses pairs of rules for the same identity and allow or deny type, where one gives
-        /// specific rights and the other the equivalent generic or standard form, into one rule.
+        /// Collapses pairs of rules for the same identity, allow or deny type and inheritance, where
+        /// one gives specific rights and the other the equivalent generic or standard form, into
+        /// one rule.
         /// </summary>
         private void FixLSA()
         {
@@ -336,14 +337,15 @@ namespace SecReport.Core
         }
 
         /// <summary>
-        /// True when the identity and type match and either rule's specific rights equal the
-        /// other's rights string. Only the three cases in IsFSREquivilentToGenericOrStandard can
-        /// match.
+        /// True when the identity, type and inheritance match and either rule's specific rights
+        /// equal the other's rights string. Only the three cases in
+        /// IsFSREquivilentToGenericOrStandard can match.
         /// </summary>
         private bool ShouldBeMerged(FileSystemAccessRule oFSA1, FileSystemAccessRule oFSA2)
         {
             if (oFSA1.IdentityReference != oFSA2.IdentityReference) return false;
             if (oFSA1.AccessControlType != oFSA2.AccessControlType) return false;
+            if (oFSA1.IsInherited != oFSA2.IsInherited) return false;
             string sFSA1Str = sxSRACE.GetFileSystemRightString(oFSA1);
             string sFSA2Str = sxSRACE.GetFileSystemRightString(oFSA2);
             return IsFSREquivilentToGenericOrStandard(oFSA1.FileSystemRights, sFSA2Str) || IsFSREquivilentToGenericOrStandard(oFSA2.FileSystemRights, sFSA1Str);
@@ -364,7 +366,8 @@ namespace SecReport.Core
                 PropagationFlags o4 = oFSA1.PropagationFlags & oFSA2.PropagationFlags;
                 AccessControlType o5 = oFSA1.AccessControlType;
 
-                return new FileSystemAccessRule(o1, o2, o3, o4, o5);
+                // The factory keeps IsInherited, which the public constructors always set to false.
+                return (FileSystemAccessRule)new FileSecurity().AccessRuleFactory(o1, (int)o2, oFSA1.IsInherited, o3, o4, o5);
             }
             catch (Exception ex)
             {

@@ -127,6 +127,32 @@ namespace SecReport.Tests.Core
         }
 
         [Fact]
+        public void FixLSA_MergesOnlyRulesOfTheSameInheritance()
+        {
+            sxSRFSObject oRoot = NewRoot(NewInstance(), _sDir);
+            List<FileSystemAccessRule> lRules = (List<FileSystemAccessRule>)typeof(sxSRFSObject).GetField("_lstFSA", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oRoot);
+            Action FixLSA = () => typeof(sxSRFSObject).GetMethod("FixLSA", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oRoot, null);
+            Func<InheritanceFlags, FileSystemAccessRule> Inherited = eInherit => (FileSystemAccessRule)new FileSecurity().AccessRuleFactory(
+                new SecurityIdentifier(SID_ADMINISTRATORS), (int)FileSystemRights.FullControl, true, eInherit, PropagationFlags.None, AccessControlType.Allow);
+
+            // an explicit and an inherited full control rule stay two rules
+            lRules.Clear();
+            lRules.Add(Rule(SID_ADMINISTRATORS, FileSystemRights.FullControl));
+            lRules.Add(Inherited(InheritanceFlags.None));
+            FixLSA();
+            Assert.Equal(new[] { false, true }, lRules.ConvertAll(r => r.IsInherited));
+
+            // two inherited ones become one inherited rule
+            lRules.Clear();
+            lRules.Add(Inherited(InheritanceFlags.ContainerInherit));
+            lRules.Add(Inherited(InheritanceFlags.ObjectInherit));
+            FixLSA();
+            FileSystemAccessRule oMerged = Assert.Single(lRules);
+            Assert.True(oMerged.IsInherited);
+            Assert.Equal(InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, oMerged.InheritanceFlags);
+        }
+
+        [Fact]
         public void RightsAndApplyToStrings()
         {
             // standard rights: READ_CONTROL reads, WRITE_DAC writes the permissions
