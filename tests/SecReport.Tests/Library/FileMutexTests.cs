@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using CalnoRix.Mutex;
 using Xunit;
 
@@ -33,6 +35,28 @@ namespace SecReport.Tests.Library
             oFirst.ReleaseMutex();
             Assert.False(File.Exists(sFile));
             Assert.True(oSecond.CanRun());
+        }
+
+        [Fact]
+        public void OfTwoHoldersStartingTogetherOnlyOneRuns()
+        {
+            string sFile = Path.Combine(_sDir, "job.mtx");
+            for (int i = 0; i < 200; i++)
+            {
+                sxFileMutex oFirst = new sxFileMutex(sFile, "first", 10), oSecond = new sxFileMutex(sFile, "second", 10);
+                File.Delete(sFile);
+                bool[] arrRuns = new bool[2];
+                using (Barrier oBarrier = new Barrier(2))
+                {
+                    Thread oThread = new Thread(() => { oBarrier.SignalAndWait(); arrRuns[1] = oSecond.CanRun(); });
+                    oThread.Start();
+                    oBarrier.SignalAndWait();
+                    arrRuns[0] = oFirst.CanRun();
+                    oThread.Join();
+                }
+                Assert.Equal(1, arrRuns.Count(b => b));
+                Assert.Equal(arrRuns[0] ? "first" : "second", File.ReadAllText(sFile).Split(',')[1].Trim());
+            }
         }
 
         [Fact]

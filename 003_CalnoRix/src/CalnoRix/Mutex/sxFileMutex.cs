@@ -126,11 +126,11 @@ namespace CalnoRix.Mutex
         {
             try
             {
-                // Between this check and the write, another process can create the file; both
-                // would then write, and the last writer holds the mutex.
-                if (!File.Exists(this.GetMutexFilename()))
+                // The file is created only if it does not exist yet, so of two callers only one
+                // creates it; the other goes on to the take-over check below.
+                if (!File.Exists(this.GetMutexFilename()) && MutexInfo.CreateMutex(this.sMutexId, this.GetMutexFilename()))
                 {
-                    return this.ForceMutex();
+                    return true;
                 }
                 return this.TryTakeMutex();
             }
@@ -365,6 +365,37 @@ namespace CalnoRix.Mutex
                 catch (Exception ex)
                 {
                     throw new Exception("Failed to force mutex", ex);
+                }
+            }
+
+            /// <summary>
+            /// Writes the file only if it does not exist. Returns false when another caller has
+            /// created it first; the file stays locked until its line is written.
+            /// </summary>
+            public static bool CreateMutex(string mutexId, string mutexFileName)
+            {
+                FileStream oStream;
+                try
+                {
+                    oStream = new FileStream(mutexFileName, FileMode.CreateNew, FileAccess.Write, FileShare.None);
+                }
+                catch (IOException ex)
+                {
+                    if (File.Exists(mutexFileName)) return false;
+                    throw new Exception("Failed to create mutex", ex);
+                }
+                try
+                {
+                    using (StreamWriter writer = new StreamWriter(oStream))
+                    {
+                        writer.WriteLine(new MutexInfo(DateTime.Now, mutexId).ToString());
+                        writer.Close();
+                    }
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    throw new Exception("Failed to create mutex", ex);
                 }
             }
 
