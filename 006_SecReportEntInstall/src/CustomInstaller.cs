@@ -169,7 +169,8 @@ namespace SecReportEnt.Install
                     RijndaelCryptography rc = new RijndaelCryptography();
                     rc.GenKey();
                     // The "key" entry is the marker Commit checks. It is added only after OK, so a
-                    // state without it makes Commit do nothing.
+                    // state without it makes Commit do nothing. Key and IV also decrypt the
+                    // password below.
                     stateSaver.Add("key", rc.Key);
                     stateSaver.Add("IV", rc.IV);
 
@@ -181,7 +182,8 @@ namespace SecReportEnt.Install
                     // Commit reads these entries back to set up anonymous access and the pool
                     // identity.
                     stateSaver.Add("Config_IISUserName", cw.Config_IISUserName);
-                    stateSaver.Add("Config_IISUserPassword", cw.Config_IISUserPassword);
+                    // The state is saved to a file, so the password is kept there only encrypted.
+                    stateSaver.Add("Config_IISUserPassword", rc.Encrypt(cw.Config_IISUserPassword));
                     stateSaver.Add("Config_PathForSaving", cw.Config_PathForSaving);
                     stateSaver.Add("Config_ServiceTimerInterval", cw.Config_ServiceTimerInterval);
                     stateSaver.Add("Config_WebServiceURL", cw.Config_WebServiceURL);
@@ -242,7 +244,7 @@ namespace SecReportEnt.Install
     
                     //On Setup2
                     string Config_IISUserName = savedState["Config_IISUserName"].ToString();
-                    string Config_IISUserPassword = savedState["Config_IISUserPassword"].ToString();
+                    string Config_IISUserPassword = new RijndaelCryptography((byte[])savedState["key"], (byte[])savedState["IV"]).Decrypt(savedState["Config_IISUserPassword"].ToString());
                     string Config_PathForSaving = savedState["Config_PathForSaving"].ToString();
                     string Config_ServiceTimerInterval = savedState["Config_ServiceTimerInterval"].ToString();
                     string Config_WebServiceURL = savedState["Config_WebServiceURL"].ToString();

@@ -90,9 +90,16 @@ namespace SecReport.Tests.Install
             // without the wizard's "key" Commit does nothing
             Assert.Empty(Run(() => oInstaller.Commit(oState)));
 
-            oState.Add("key", new byte[] { 1 });
+            // the state as Install leaves it: the password encrypted with the saved key and IV, which Commit decrypts
+            RijndaelCryptography oCrypto = new RijndaelCryptography();
+            oCrypto.GenKey();
+            oState.Add("key", oCrypto.Key);
+            oState.Add("IV", oCrypto.IV);
+            oState.Add("Config_IISUserPassword", oCrypto.Encrypt("pw"));
+            Assert.NotEqual("pw", oState["Config_IISUserPassword"]);
+            Assert.Equal("pw", new RijndaelCryptography((byte[])oState["key"], (byte[])oState["IV"]).Decrypt((string)oState["Config_IISUserPassword"]));
             foreach (string sName in new[] { "targetSite", "targetVDir", "targetDir_WebSite", "targetDir_WebService", "Config_IISUserName",
-                "Config_IISUserPassword", "Config_PathForSaving", "Config_ServiceTimerInterval", "Config_WebServiceURL" })
+                "Config_PathForSaving", "Config_ServiceTimerInterval", "Config_WebServiceURL" })
                 oState.Add(sName, "v");
             // IIS is not on this machine: its step shows its message, the service start is only logged, Commit ends
             Assert.StartsWith("Error occured during iis configuration.", Assert.Single(Run(() => oInstaller.Commit(oState))));
