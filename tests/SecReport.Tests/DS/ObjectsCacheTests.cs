@@ -68,6 +68,7 @@ namespace SecReport.Tests.DS
             dsObjectsCache oCache = NewCache("reindex-" + Guid.NewGuid(), "Max", "Bob");
             dsCache.AddObjectsCacheInstance(oCache);
             List<dsObjectCacheChangedEventArgs> lstEvents = new List<dsObjectCacheChangedEventArgs>();
+            List<Exception> lstErrors = new List<Exception>();
             dsObjectsCache.dlgObjectsCachesChanged oHandler = e => { if (e.oObjectCache == oCache) lstEvents.Add(e); };
             dsCache.evntObjectsCacheChanged += oHandler;
             try
@@ -89,6 +90,13 @@ namespace SecReport.Tests.DS
                 oCache.RevertChanges();
                 Assert.Equal(new[] { "Bob" }, oCache["bob"]["cn"].lstValues.ToArray());
                 Assert.False(oCache["bob"].bHasChaned);
+
+                // A new index value that is already cached cannot be reindexed: that is reported.
+                oCache.AddRecord(new dsCachedObject("cn", new DirectoryEntry("LDAP://localhost:1/CN=Eve,DC=test"), null, "Eve"));
+                oCache.evntErrorOccured += (c, e) => lstErrors.Add(e);
+                oCache["eve"]["cn"].SetValue("Bob");
+                Assert.Single(lstErrors);
+                Assert.Contains("CN=Eve,DC=test", lstErrors[0].Message);
             }
             finally
             {

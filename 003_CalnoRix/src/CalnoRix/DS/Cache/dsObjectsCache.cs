@@ -610,8 +610,13 @@ namespace CalnoRix.DS.Cache
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception oExp)
             {
+                // E.g. the new index value is already cached: the object is then in the cache under
+                // no key, which is reported like the errors of the load.
+                if (this.evntErrorOccured != null)
+                    this.evntErrorOccured(this,
+                        new Exception("Cache für AD-Objekte: Fehler beim Reindizieren des Objektes:\n\t" + oArgs.oCachedObject, oExp));
             }
         }
 
