@@ -38,6 +38,21 @@ namespace SecReport.Tests.DS
                 oAdmin["memberOf"].Remove(oAdmin["memberOf"].lstValues[0]);
                 Assert.Empty(oCache.SecondaryIndexes["memberOf"][sOldKey]);
                 Assert.Same(oAdmin, oCache.SecondaryIndexes["memberOf"][oAdmin["memberOf"].GetValueAsString()].Single());
+
+                // A removed object, or two objects with one index value, leave the secondary
+                // indexes too.
+                oCache.Remove(oCache["bob"]);
+                Assert.Equal("alice", oCache.Select("(memberOf=CN=Researchers,OU=Research,DC=corp,DC=example)").Single().sIndexValue);
+                dsObjectsCache oDupes = new dsObjectsCache("dc-dupes");
+                oDupes.oRootDE = oRoot;
+                oDupes.sIndexProp = "userAccountControl";
+                oDupes.sFilter = "(|(sAMAccountName=alice)(sAMAccountName=bob))";
+                oDupes.colSecondaryIndexes = new[] { "sAMAccountName" };
+                oDupes.Init();
+                Assert.True(oDupes.ExistsInDuplicates("512"));
+                Assert.Empty(oDupes.dictObjectsCache);
+                Assert.Empty(oDupes.Select("(sAMAccountName=alice)"));
+                Assert.Empty(oDupes.Select("(sAMAccountName=bob)"));
             }
 
             // An entry the caller binds itself (Mono's search results lose their connection once

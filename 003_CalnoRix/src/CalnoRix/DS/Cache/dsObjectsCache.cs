@@ -501,7 +501,13 @@ namespace CalnoRix.DS.Cache
                 foreach (var sKeyDuplicate in this._dictDuplicateObjects.Keys)
                 {
                     if (this._dictObjectsCache.ContainsKey(sKeyDuplicate))
+                    {
+                        foreach (dsSeconderyIndex oSI in _dicSecondaryIndexes)
+                        {
+                            oSI.RemoveValue(this._dictObjectsCache[sKeyDuplicate]);
+                        }
                         this._dictObjectsCache.Remove(sKeyDuplicate);
+                    }
                 }
 
                 // The completion event fires only when the search itself succeeded. bWithErrors
@@ -744,6 +750,10 @@ namespace CalnoRix.DS.Cache
             if (!this._dictObjectsCache.ContainsKey(oCachedObject.sIndexValue.ToLower())) return;
 
             this._dictObjectsCache.Remove(oCachedObject.sIndexValue.ToLower());
+            foreach (dsSeconderyIndex oSI in this._dicSecondaryIndexes)
+            {
+                oSI.RemoveValue(oCachedObject);
+            }
             oCachedObject.evntCacheObjectChanged -= oCO_evntCacheObjectChanged;
         }
 
@@ -930,6 +940,18 @@ namespace CalnoRix.DS.Cache
                     this._dictSeconderyIndex.Remove(sOldValue);
 
                 AddValue(oCachedObject);
+            }
+
+            /// <summary>
+            /// Takes the object out of the entry of its current value; an emptied entry is dropped.
+            /// </summary>
+            internal void RemoveValue(dsCachedObject oCachedObject)
+            {
+                if (oCachedObject[_sIndexName.ToString()] == null) return;
+
+                string sPropValue = oCachedObject[_sIndexName.ToString()].GetValueAsString();
+                if (this[sPropValue].Remove(oCachedObject) && this[sPropValue].Count == 0)
+                    this._dictSeconderyIndex.Remove(sPropValue);
             }
 
 
