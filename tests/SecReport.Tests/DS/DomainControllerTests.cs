@@ -80,6 +80,11 @@ namespace SecReport.Tests.DS
                 Assert.NotEqual(DateTime.MinValue, oAlice["givenName"].dtLastFlushed);
                 using (DirectoryEntry oCheck = new DirectoryEntry(oAliceDE.Path, ADMIN, ADMIN_PASSWORD))
                     Assert.Equal("Alicia", Convert.ToString(oCheck.Properties["givenName"].Value));
+
+                // After the flush, Revert returns to the flushed values, not to those of the load.
+                oAlice["givenName"].SetValue("Ally");
+                oAlice.Revert();
+                Assert.Equal("Alicia", oAlice["givenName"].GetValueAsString());
             }
             finally
             {

@@ -8,8 +8,9 @@ namespace CalnoRix.DS.Cache
 
     /// <summary>
     /// Local copy of one attribute's values. lstValues is the editable current set and
-    /// lstOriginalValues the read-only snapshot taken at load. Every edit raises PropertyChanged
-    /// and sets bHasChanged, and a flush of the owning cached object clears bHasChanged again.
+    /// lstOriginalValues the read-only snapshot taken at load and at each flush. Every edit raises
+    /// PropertyChanged and sets bHasChanged, and a flush of the owning cached object clears
+    /// bHasChanged again.
     /// </summary>
     public class dsCachedProperty
     {
@@ -225,7 +226,7 @@ namespace CalnoRix.DS.Cache
         {
             if (this.PropertyChanged != null) {
                 // The new values are a read-only view over the live list, so handlers see any
-                // later edits, while the old values are the load-time snapshot.
+                // later edits, while the old values are the snapshot of the load or last flush.
                 this.PropertyChanged(new dsCachedPropertyChangedEventArgs(this, eOperation, this._lstOriginalValues, this.lstValues));
             }
             // The flag is set after handlers run, so during the event bHasChanged still holds its
@@ -237,8 +238,10 @@ namespace CalnoRix.DS.Cache
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnCachedObjectFlushed(dsChachedObjectFlushedEventArgs e)
         {
-            // The flush means the current values are saved, so the change marker resets.
+            // The flush means the current values are saved, so the change marker resets and
+            // they become the values Revert returns to.
             this._bHasChanged = false;
+            this._lstOriginalValues = new List<string>(this._lstValues).AsReadOnly();
             this._dtLastFlushed = DateTime.Now;
         }
 

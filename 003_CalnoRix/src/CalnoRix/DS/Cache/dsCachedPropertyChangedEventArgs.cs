@@ -12,7 +12,8 @@ namespace CalnoRix.DS.Cache
         private dsCachedProperty _oProperty;
         private e_PropertyOperation _eOperation;
         /// <summary>
-        /// This holds the load-time snapshot, not the values just before this particular edit.
+        /// This holds the snapshot of the load or last flush, not the values just before this
+        /// particular edit.
         /// </summary>
         private ReadOnlyCollection<string> _lstOldValue;
         /// <summary>
