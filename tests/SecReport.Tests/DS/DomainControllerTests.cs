@@ -38,6 +38,11 @@ namespace SecReport.Tests.DS
                 oAdmin["memberOf"].Remove(oAdmin["memberOf"].lstValues[0]);
                 Assert.Empty(oCache.SecondaryIndexes["memberOf"][sOldKey]);
                 Assert.Same(oAdmin, oCache.SecondaryIndexes["memberOf"][oAdmin["memberOf"].GetValueAsString()].Single());
+                // A second edit moves it on from the key of the first.
+                string sFirstKey = oAdmin["memberOf"].GetValueAsString();
+                oAdmin["memberOf"].Remove(oAdmin["memberOf"].lstValues[0]);
+                Assert.Empty(oCache.SecondaryIndexes["memberOf"][sFirstKey]);
+                Assert.Same(oAdmin, oCache.SecondaryIndexes["memberOf"][oAdmin["memberOf"].GetValueAsString()].Single());
 
                 // A removed object, or two objects with one index value, leave the secondary
                 // indexes too.

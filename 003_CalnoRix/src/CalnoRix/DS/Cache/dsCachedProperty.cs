@@ -17,6 +17,7 @@ namespace CalnoRix.DS.Cache
         private string _sName;
         private List<string> _lstValues;
         private ReadOnlyCollection<string> _lstOriginalValues;
+        private ReadOnlyCollection<string> _lstLastValues;
         private bool _bIsIndex;
         private bool _bHasChanged;
         private DateTime _dtLastFlushed;
@@ -224,10 +225,14 @@ namespace CalnoRix.DS.Cache
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnPropertyChanged(e_PropertyOperation eOperation)
         {
+            // The old values are those of the previous edit (or of the load), so a handler sees
+            // the values just before this edit, e.g. the key the cache filed the object under.
+            ReadOnlyCollection<string> lstOldValues = this._lstLastValues ?? this._lstOriginalValues;
+            this._lstLastValues = new List<string>(this._lstValues).AsReadOnly();
             if (this.PropertyChanged != null) {
                 // The new values are a read-only view over the live list, so handlers see any
-                // later edits, while the old values are the snapshot of the load or last flush.
-                this.PropertyChanged(new dsCachedPropertyChangedEventArgs(this, eOperation, this._lstOriginalValues, this.lstValues));
+                // later edits.
+                this.PropertyChanged(new dsCachedPropertyChangedEventArgs(this, eOperation, lstOldValues, this.lstValues));
             }
             // The flag is set after handlers run, so during the event bHasChanged still holds its
             // previous value.

@@ -12,8 +12,7 @@ namespace CalnoRix.DS.Cache
         private dsCachedProperty _oProperty;
         private e_PropertyOperation _eOperation;
         /// <summary>
-        /// This holds the snapshot of the load or last flush, not the values just before this
-        /// particular edit.
+        /// This holds the values just before this particular edit.
         /// </summary>
         private ReadOnlyCollection<string> _lstOldValue;
         /// <summary>
