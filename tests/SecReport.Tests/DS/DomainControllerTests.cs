@@ -43,6 +43,10 @@ namespace SecReport.Tests.DS
                 oAdmin["memberOf"].Remove(oAdmin["memberOf"].lstValues[0]);
                 Assert.Empty(oCache.SecondaryIndexes["memberOf"][sFirstKey]);
                 Assert.Same(oAdmin, oCache.SecondaryIndexes["memberOf"][oAdmin["memberOf"].GetValueAsString()].Single());
+                // A value set after the property was emptied is filed again.
+                oAdmin["memberOf"].ClearValues();
+                oAdmin["memberOf"].SetValue("CN=Test");
+                Assert.Same(oAdmin, oCache.Select("(memberOf=CN=Test)").Single());
 
                 // A removed object, or two objects with one index value, leave the secondary
                 // indexes too.

@@ -932,12 +932,14 @@ namespace CalnoRix.DS.Cache
 
             internal void UpdateValue(string sOldValue, dsCachedObject oCachedObject)
             {
-                if (!this._dictSeconderyIndex.ContainsKey(sOldValue)) return;
-
-                var lstCachedObjects = this[sOldValue];
-                // An empty bucket is dropped, so the index never keeps keys that have no objects.
-                if (lstCachedObjects.Remove(oCachedObject) && lstCachedObjects.Count == 0)
-                    this._dictSeconderyIndex.Remove(sOldValue);
+                // An object that had no value is not filed yet, but is filed under its new one.
+                if (this._dictSeconderyIndex.ContainsKey(sOldValue))
+                {
+                    var lstCachedObjects = this[sOldValue];
+                    // An empty bucket is dropped, so the index never keeps keys that have no objects.
+                    if (lstCachedObjects.Remove(oCachedObject) && lstCachedObjects.Count == 0)
+                        this._dictSeconderyIndex.Remove(sOldValue);
+                }
 
                 AddValue(oCachedObject);
             }
