@@ -38,6 +38,30 @@ namespace SecReport.Tests.DS
                 oAdmin["memberOf"].Remove(oAdmin["memberOf"].lstValues[0]);
                 Assert.Empty(oCache.SecondaryIndexes["memberOf"][sOldKey]);
                 Assert.Same(oAdmin, oCache.SecondaryIndexes["memberOf"][oAdmin["memberOf"].GetValueAsString()].Single());
+                // A second edit moves it on from the key of the first.
+                string sFirstKey = oAdmin["memberOf"].GetValueAsString();
+                oAdmin["memberOf"].Remove(oAdmin["memberOf"].lstValues[0]);
+                Assert.Empty(oCache.SecondaryIndexes["memberOf"][sFirstKey]);
+                Assert.Same(oAdmin, oCache.SecondaryIndexes["memberOf"][oAdmin["memberOf"].GetValueAsString()].Single());
+                // A value set after the property was emptied is filed again.
+                oAdmin["memberOf"].ClearValues();
+                oAdmin["memberOf"].SetValue("CN=Test");
+                Assert.Same(oAdmin, oCache.Select("(memberOf=CN=Test)").Single());
+
+                // A removed object, or two objects with one index value, leave the secondary
+                // indexes too.
+                oCache.Remove(oCache["bob"]);
+                Assert.Equal("alice", oCache.Select("(memberOf=CN=Researchers,OU=Research,DC=corp,DC=example)").Single().sIndexValue);
+                dsObjectsCache oDupes = new dsObjectsCache("dc-dupes");
+                oDupes.oRootDE = oRoot;
+                oDupes.sIndexProp = "userAccountControl";
+                oDupes.sFilter = "(|(sAMAccountName=alice)(sAMAccountName=bob))";
+                oDupes.colSecondaryIndexes = new[] { "sAMAccountName" };
+                oDupes.Init();
+                Assert.True(oDupes.ExistsInDuplicates("512"));
+                Assert.Empty(oDupes.dictObjectsCache);
+                Assert.Empty(oDupes.Select("(sAMAccountName=alice)"));
+                Assert.Empty(oDupes.Select("(sAMAccountName=bob)"));
             }
 
             // An entry the caller binds itself (Mono's search results lose their connection once
@@ -65,6 +89,11 @@ namespace SecReport.Tests.DS
                 Assert.NotEqual(DateTime.MinValue, oAlice["givenName"].dtLastFlushed);
                 using (DirectoryEntry oCheck = new DirectoryEntry(oAliceDE.Path, ADMIN, ADMIN_PASSWORD))
                     Assert.Equal("Alicia", Convert.ToString(oCheck.Properties["givenName"].Value));
+
+                // After the flush, Revert returns to the flushed values, not to those of the load.
+                oAlice["givenName"].SetValue("Ally");
+                oAlice.Revert();
+                Assert.Equal("Alicia", oAlice["givenName"].GetValueAsString());
             }
             finally
             {

@@ -8,14 +8,16 @@ namespace CalnoRix.DS.Cache
 
     /// <summary>
     /// Local copy of one attribute's values. lstValues is the editable current set and
-    /// lstOriginalValues the read-only snapshot taken at load. Every edit raises PropertyChanged
-    /// and sets bHasChanged, and a flush of the owning cached object clears bHasChanged again.
+    /// lstOriginalValues the read-only snapshot taken at load and at each flush. Every edit raises
+    /// PropertyChanged and sets bHasChanged, and a flush of the owning cached object clears
+    /// bHasChanged again.
     /// </summary>
     public class dsCachedProperty
     {
         private string _sName;
         private List<string> _lstValues;
         private ReadOnlyCollection<string> _lstOriginalValues;
+        private ReadOnlyCollection<string> _lstLastValues;
         private bool _bIsIndex;
         private bool _bHasChanged;
         private DateTime _dtLastFlushed;
@@ -223,10 +225,14 @@ namespace CalnoRix.DS.Cache
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnPropertyChanged(e_PropertyOperation eOperation)
         {
+            // The old values are those of the previous edit (or of the load), so a handler sees
+            // the values just before this edit, e.g. the key the cache filed the object under.
+            ReadOnlyCollection<string> lstOldValues = this._lstLastValues ?? this._lstOriginalValues;
+            this._lstLastValues = new List<string>(this._lstValues).AsReadOnly();
             if (this.PropertyChanged != null) {
                 // The new values are a read-only view over the live list, so handlers see any
-                // later edits, while the old values are the load-time snapshot.
-                this.PropertyChanged(new dsCachedPropertyChangedEventArgs(this, eOperation, this._lstOriginalValues, this.lstValues));
+                // later edits.
+                this.PropertyChanged(new dsCachedPropertyChangedEventArgs(this, eOperation, lstOldValues, this.lstValues));
             }
             // The flag is set after handlers run, so during the event bHasChanged still holds its
             // previous value.
@@ -237,8 +243,10 @@ namespace CalnoRix.DS.Cache
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnCachedObjectFlushed(dsChachedObjectFlushedEventArgs e)
         {
-            // The flush means the current values are saved, so the change marker resets.
+            // The flush means the current values are saved, so the change marker resets and
+            // they become the values Revert returns to.
             this._bHasChanged = false;
+            this._lstOriginalValues = new List<string>(this._lstValues).AsReadOnly();
             this._dtLastFlushed = DateTime.Now;
         }
 

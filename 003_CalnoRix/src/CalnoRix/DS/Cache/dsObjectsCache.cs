@@ -501,7 +501,13 @@ namespace CalnoRix.DS.Cache
                 foreach (var sKeyDuplicate in this._dictDuplicateObjects.Keys)
                 {
                     if (this._dictObjectsCache.ContainsKey(sKeyDuplicate))
+                    {
+                        foreach (dsSeconderyIndex oSI in _dicSecondaryIndexes)
+                        {
+                            oSI.RemoveValue(this._dictObjectsCache[sKeyDuplicate]);
+                        }
                         this._dictObjectsCache.Remove(sKeyDuplicate);
+                    }
                 }
 
                 // The completion event fires only when the search itself succeeded. bWithErrors
@@ -610,8 +616,13 @@ namespace CalnoRix.DS.Cache
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception oExp)
             {
+                // E.g. the new index value is already cached: the object is then in the cache under
+                // no key, which is reported like the errors of the load.
+                if (this.evntErrorOccured != null)
+                    this.evntErrorOccured(this,
+                        new Exception("Cache für AD-Objekte: Fehler beim Reindizieren des Objektes:\n\t" + oArgs.oCachedObject, oExp));
             }
         }
 
@@ -739,6 +750,10 @@ namespace CalnoRix.DS.Cache
             if (!this._dictObjectsCache.ContainsKey(oCachedObject.sIndexValue.ToLower())) return;
 
             this._dictObjectsCache.Remove(oCachedObject.sIndexValue.ToLower());
+            foreach (dsSeconderyIndex oSI in this._dicSecondaryIndexes)
+            {
+                oSI.RemoveValue(oCachedObject);
+            }
             oCachedObject.evntCacheObjectChanged -= oCO_evntCacheObjectChanged;
         }
 
@@ -917,14 +932,28 @@ namespace CalnoRix.DS.Cache
 
             internal void UpdateValue(string sOldValue, dsCachedObject oCachedObject)
             {
-                if (!this._dictSeconderyIndex.ContainsKey(sOldValue)) return;
-
-                var lstCachedObjects = this[sOldValue];
-                // An empty bucket is dropped, so the index never keeps keys that have no objects.
-                if (lstCachedObjects.Remove(oCachedObject) && lstCachedObjects.Count == 0)
-                    this._dictSeconderyIndex.Remove(sOldValue);
+                // An object that had no value is not filed yet, but is filed under its new one.
+                if (this._dictSeconderyIndex.ContainsKey(sOldValue))
+                {
+                    var lstCachedObjects = this[sOldValue];
+                    // An empty bucket is dropped, so the index never keeps keys that have no objects.
+                    if (lstCachedObjects.Remove(oCachedObject) && lstCachedObjects.Count == 0)
+                        this._dictSeconderyIndex.Remove(sOldValue);
+                }
 
                 AddValue(oCachedObject);
+            }
+
+            /// <summary>
+            /// Takes the object out of the entry of its current value; an emptied entry is dropped.
+            /// </summary>
+            internal void RemoveValue(dsCachedObject oCachedObject)
+            {
+                if (oCachedObject[_sIndexName.ToString()] == null) return;
+
+                string sPropValue = oCachedObject[_sIndexName.ToString()].GetValueAsString();
+                if (this[sPropValue].Remove(oCachedObject) && this[sPropValue].Count == 0)
+                    this._dictSeconderyIndex.Remove(sPropValue);
             }
 
 
