@@ -47,6 +47,12 @@ namespace SecReport.Tests.DS
             Assert.Equal(oUsers.sAccountName, oExp.Message);
             Assert.Empty(dsCache.GroupExpander.ExpandGroup(oUsers, true, true));
             dsCache.GroupExpander.ClearCache();
+            // Not expanding the local group does not stop a later call from expanding it, and the
+            // show-self flag gives its own cache entry.
+            Assert.Empty(dsCache.GroupExpander.ExpandGroup(oUsers, false, true));
+            Assert.ThrowsAny<Exception>(() => dsCache.GroupExpander.ExpandGroup(oUsers, true, true));
+            Assert.ThrowsAny<Exception>(() => dsCache.GroupExpander.ExpandGroup(oUsers, true, true, true));
+            dsCache.GroupExpander.ClearCache();
             Assert.Contains("Input account cannot be null", Assert.ThrowsAny<Exception>(() => dsCache.GroupExpander.ExpandGroup(null, true, true)).Message);
         }
 

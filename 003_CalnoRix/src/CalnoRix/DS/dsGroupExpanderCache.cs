@@ -17,8 +17,9 @@ namespace CalnoRix.DS
         public event dlgNonCriticalErrorOccured evntNonCriticalErrorOccured;
 
         /// <summary>
-        /// Cache of flattened memberships, keyed by the group's SID string in lower case. A user or
-        /// non-expanded local group maps to an empty dictionary.
+        /// Cache of flattened memberships, keyed by the group's SID string in lower case together with
+        /// the primary and show-self flags (GetCacheKey). A user maps to an empty dictionary; a
+        /// non-expanded local group is not cached.
         /// </summary>
         private Dictionary<string, Dictionary<SecurityIdentifier, dsUnknownAccount>> dicExpadGroups;
 
@@ -56,11 +57,12 @@ namespace CalnoRix.DS
 
                 // The cache is checked before the account type. A user returns the cached empty
                 // dictionary (ExpandUser).
-                if (this.dicExpadGroups.ContainsKey(oUKAccount.oSID.ToString().ToLower()))
-                    return this.dicExpadGroups[oUKAccount.oSID.ToString().ToLower()];
+                string sKey = GetCacheKey(oUKAccount, bExpandprimary, bShowSelf);
+                if (this.dicExpadGroups.ContainsKey(sKey))
+                    return this.dicExpadGroups[sKey];
 
                 if (!oUKAccount.bIsGroupOrAlias)
-                    return this.ExpandUser(oUKAccount);
+                    return this.ExpandUser(sKey);
 
                 if (oUKAccount.bIsDomainMember)
                     return this.ExpandDomainGroup(oUKAccount, bExpandprimary, bShowSelf);
@@ -68,7 +70,8 @@ namespace CalnoRix.DS
                 if (bExapndIfLocal)
                     return this.ExpandLocalGroup(oUKAccount, bExpandprimary, bShowSelf);
 
-                return this.ExpandUser(oUKAccount);
+                // Not cached, so a later call that asks for local expansion still expands it.
+                return new Dictionary<SecurityIdentifier, dsUnknownAccount>();
             }
             catch (Exception e)
             {
@@ -87,18 +90,24 @@ namespace CalnoRix.DS
             this.dicExpadGroups.Clear();
         }
 
+        private static string GetCacheKey(dsUnknownAccount oUKAccount, bool bExpandPrimary, bool bShowSelf)
+        {
+            return oUKAccount.oSID.ToString().ToLower() + "|" + bExpandPrimary.ToString() + "|" + bShowSelf.ToString();
+        }
+
         private Dictionary<SecurityIdentifier, dsUnknownAccount> ExpandDomainGroup(dsUnknownAccount oUKAccount, bool bExpandPrimary, bool bShowSelf)
         {
-            if (!this.dicExpadGroups.ContainsKey(oUKAccount.oSID.ToString().ToLower()))
+            string sKey = GetCacheKey(oUKAccount, bExpandPrimary, bShowSelf);
+            if (!this.dicExpadGroups.ContainsKey(sKey))
             {
                 dsGroup oADGroup = oUKAccount.ToGroup();
                 // The handler is attached before GetMembers so that errors raised while reading
                 // members reach this cache's events.
                 oADGroup.evntNonCriticalErrorEvent += new dlgNonCriticalErrorEvent(oADGroup_evntNonCriticalErrorEvent);
-                this.dicExpadGroups.Add(oUKAccount.oSID.ToString().ToLower(), oADGroup.GetMembers(bExpandPrimary, true, false, bShowSelf));
+                this.dicExpadGroups.Add(sKey, oADGroup.GetMembers(bExpandPrimary, true, false, bShowSelf));
             }
 
-            return this.dicExpadGroups[oUKAccount.oSID.ToString().ToLower()];
+            return this.dicExpadGroups[sKey];
         }
 
         private void oADGroup_evntNonCriticalErrorEvent(Exception exp)
@@ -122,16 +131,16 @@ namespace CalnoRix.DS
 
         private Dictionary<SecurityIdentifier, dsUnknownAccount> ExpandLocalGroup(dsUnknownAccount oUKAccount, bool bExpandPrimary, bool bShowSelf)
         {
-            if (!this.dicExpadGroups.ContainsKey(oUKAccount.oSID.ToString().ToLower()))
+            string sKey = GetCacheKey(oUKAccount, bExpandPrimary, bShowSelf);
+            if (!this.dicExpadGroups.ContainsKey(sKey))
             {
                 DirectoryEntry oDE = new DirectoryEntry(oUKAccount.sIADSConnectionString);
                 Dictionary<SecurityIdentifier, dsUnknownAccount> dicMembers = new Dictionary<SecurityIdentifier, dsUnknownAccount>();
 
-                string sOSID = oUKAccount.oSID.ToString().ToLower();
                 // The still-empty list is cached before the members are read. If nested local
                 // groups lead back to this group, the check at the top returns the partial list
                 // instead of recursing without end.
-                this.dicExpadGroups.Add(sOSID, dicMembers);
+                this.dicExpadGroups.Add(sKey, dicMembers);
 
                 IADsMembers oMembers = oDE.Invoke("Members", new object[0]) as IADsMembers;
                 foreach (Object oMember in oMembers)
@@ -173,14 +182,14 @@ namespace CalnoRix.DS
                 }
             }
 
-            return this.dicExpadGroups[oUKAccount.oSID.ToString().ToLower()];
+            return this.dicExpadGroups[sKey];
         }
 
-        private Dictionary<SecurityIdentifier, dsUnknownAccount> ExpandUser(dsUnknownAccount oUKAccount)
+        private Dictionary<SecurityIdentifier, dsUnknownAccount> ExpandUser(string sKey)
         {
             // Add throws on an existing key; ExpandGroup only reaches this after its cache check.
-            this.dicExpadGroups.Add(oUKAccount.oSID.ToString().ToLower(), new Dictionary<SecurityIdentifier, dsUnknownAccount>());
-            return this.dicExpadGroups[oUKAccount.oSID.ToString().ToLower()];
+            this.dicExpadGroups.Add(sKey, new Dictionary<SecurityIdentifier, dsUnknownAccount>());
+            return this.dicExpadGroups[sKey];
         }
     }
 }
