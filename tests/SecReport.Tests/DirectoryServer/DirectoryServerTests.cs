@@ -77,6 +77,12 @@ namespace SecReport.Tests.DirectoryServer
             Assert.Equal("SRT-" + _oDC.sId, oTop.sName);
             Assert.Equal("corp.example/SRT-" + _oDC.sId, oTop.sReadableDN);
             Assert.Equal(new[] { "Alpha", "Beta" }, oTop.arrChildContainers.Select(o => o.sName).OrderBy(s => s).ToArray());
+            // disposing a wrapper of the caller's entry leaves that entry usable
+            DirectoryEntry oEntry = new DirectoryEntry(DirectoryServerFixture.LDAP + _oDC.sOUDN);
+            oEntry.RefreshCache();
+            new dsOU(oEntry).Dispose(true);
+            oEntry.RefreshCache();
+            Assert.Equal("SRT-" + _oDC.sId, oEntry.Properties["ou"].Value);
 
             _oDC.Add("OU=Alpha," + _oDC.sOUDN, "OU=Gamma", "organizationalUnit");
             dsOU oGamma = new dsOU(DirectoryServerFixture.LDAP + "OU=Gamma,OU=Alpha," + _oDC.sOUDN);

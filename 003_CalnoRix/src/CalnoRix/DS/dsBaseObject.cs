@@ -56,7 +56,8 @@ namespace CalnoRix.DS
         private dsDomain moDom;
 
         /// <summary>
-        /// True: the object was created from <see cref="DirectoryEntry"/>.
+        /// True: the object was created from a <see cref="DirectoryEntry"/> of the caller or of an
+        /// unknown account, which stays theirs and is not disposed here.
         /// </summary>
         private bool mbCreatedExternaly;
 
@@ -418,8 +419,9 @@ namespace CalnoRix.DS
             {
                 _eAccountType = AccountType;
                 // This object shares the same DirectoryEntry instance as the unknown account
-                // rather than opening a new one.
+                // rather than opening a new one, so the entry stays the unknown account's.
                 _oDE = oUKA.oDE;
+                mbCreatedExternaly = true;
             }
             catch (Exception exp)
             {
@@ -517,7 +519,7 @@ namespace CalnoRix.DS
         ~dsBaseObject()
         {
             // The disposing argument is ignored, so the finalizer also disposes the wrapped
-            // DirectoryEntry unless SuppressDispose or Dispose ran first.
+            // DirectoryEntry unless SuppressDispose or Dispose ran first or the entry is not ours.
             Dispose(false);
         }
 
@@ -655,7 +657,7 @@ namespace CalnoRix.DS
         /// <summary>
         /// Dispose the Account.
         /// </summary>
-        /// <param name="disposing">Not used; the entry is disposed either way.</param>
+        /// <param name="disposing">Not used; the entry is disposed either way, unless created externally.</param>
         public void Dispose(bool disposing)
         {
             try
@@ -670,7 +672,7 @@ namespace CalnoRix.DS
                 // during disposal is swallowed, so Dispose never throws.
                 GC.SuppressFinalize(this);
 
-                if (_oDE != null)
+                if (_oDE != null && !mbCreatedExternaly)
                     _oDE.Dispose();
             }
             catch
@@ -744,13 +746,14 @@ namespace CalnoRix.DS
             {
                 // An entry bound through a path containing "/CN=" is rebound to a new entry built
                 // from the domain LDAP string and the cached DN before moving. The old entry is
-                // disposed and this object now owns the new one.
+                // disposed unless created externally, and this object now owns the new one.
                 if (oDE.Path.ToUpper().Contains(@"/CN="))
                 {
                     DirectoryEntry de =
                         new DirectoryEntry(oDom.sDomainLDAPString + sDistinguishedName);
-                    oDE.Dispose();
+                    if (!mbCreatedExternaly) oDE.Dispose();
                     _oDE = de;
+                    mbCreatedExternaly = false;
                 }
 
                 _oDE.MoveTo(oTargetContainer);
@@ -789,8 +792,9 @@ namespace CalnoRix.DS
                 {
                     DirectoryEntry de =
                         new DirectoryEntry(oDom.sDomainLDAPString + sDistinguishedName);
-                    oDE.Dispose();
+                    if (!mbCreatedExternaly) oDE.Dispose();
                     _oDE = de;
+                    mbCreatedExternaly = false;
                 }
 
                 _oDE.MoveTo(oTargetContainer);
