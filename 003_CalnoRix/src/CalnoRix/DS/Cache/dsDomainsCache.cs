@@ -161,15 +161,17 @@ namespace CalnoRix.DS.Cache {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void RefreshDomainsCache() {
 
-      dictDomainsByKey.Clear();
-      dictDomainsByDns.Clear();
-      dictFailedDomains.Clear();
+      lock (oGetLock) {
+        dictDomainsByKey.Clear();
+        dictDomainsByDns.Clear();
+        dictFailedDomains.Clear();
 
-      dictTrusts.Clear();
-      dictDnsTrusts.Clear();
-      arrDomainsCache = null;
+        dictTrusts.Clear();
+        dictDnsTrusts.Clear();
+        arrDomainsCache = null;
 
-      InitData();
+        InitData();
+      }//lock
 
     }//RefreshDomainsCache
 
@@ -257,25 +259,28 @@ namespace CalnoRix.DS.Cache {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public Dictionary<string, dsDomain> EnumTrustedDomains() {
 
-      foreach (DomainLister.DS_DOMAIN_TRUSTS oDT in dictDnsTrusts.Values) {
-        try {
+      // Under the same lock as GetDomain, which the threads of EnumTrustedDomainsAsync run.
+      lock (oGetLock) {
+        foreach (DomainLister.DS_DOMAIN_TRUSTS oDT in dictDnsTrusts.Values) {
+          try {
 
-          if (string.IsNullOrEmpty(oDT.DnsDomainName)) continue;
+            if (string.IsNullOrEmpty(oDT.DnsDomainName)) continue;
 
-          if (!dictDomainsByKey.ContainsKey(oDT.NetbiosDomainName.ToLower()) &&
-          !dictFailedDomains.ContainsKey(oDT.NetbiosDomainName.ToLower()))
-            AddDomain(new dsDomain(oDT));
-        }
-        catch (Exception ex) {
-          string sDomain = oDT.NetbiosDomainName.ToLower();
-
-          lock (dictFailedDomains) {
-
-            if (!dictFailedDomains.ContainsKey(sDomain)) dictFailedDomains.Add(sDomain, sxDebug.GetRecursiveException(ex, "Exception caught in [EnumTrustedDomains] trying to instantiate domain"));
+            if (!dictDomainsByKey.ContainsKey(oDT.NetbiosDomainName.ToLower()) &&
+            !dictFailedDomains.ContainsKey(oDT.NetbiosDomainName.ToLower()))
+              AddDomain(new dsDomain(oDT));
           }
-        }//catch
+          catch (Exception ex) {
+            string sDomain = oDT.NetbiosDomainName.ToLower();
 
-      }//foreach
+            lock (dictFailedDomains) {
+
+              if (!dictFailedDomains.ContainsKey(sDomain)) dictFailedDomains.Add(sDomain, sxDebug.GetRecursiveException(ex, "Exception caught in [EnumTrustedDomains] trying to instantiate domain"));
+            }
+          }//catch
+
+        }//foreach
+      }//lock
 
       return dictDomains;
 
@@ -288,7 +293,8 @@ namespace CalnoRix.DS.Cache {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool ExistsInCache(string sDomain) {
 
-      bool retVal = dictDomainsByKey.ContainsKey(sDomain.ToLower());
+      bool retVal;
+      lock (oGetLock) retVal = dictDomainsByKey.ContainsKey(sDomain.ToLower());
       if (retVal) return retVal;
 
     return false;
@@ -303,7 +309,8 @@ namespace CalnoRix.DS.Cache {
       if (string.IsNullOrEmpty(sDomain)) throw new Exception("Invalid domain! Null domain object passed");
 
       EnumTrustedDomains();
-      bool retVal = dictDomainsByKey.ContainsKey(sDomain.ToLower());
+      bool retVal;
+      lock (oGetLock) retVal = dictDomainsByKey.ContainsKey(sDomain.ToLower());
 
       return retVal;
     }//IsDomainExists
@@ -358,21 +365,23 @@ namespace CalnoRix.DS.Cache {
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
 
-        if (arrDomainsCache == null) {
-          
-          EnumTrustedDomains();
+        lock (oGetLock) {
+          if (arrDomainsCache == null) {
+            
+            EnumTrustedDomains();
 
-          arrDomainsCache = new dsDomain[dictDomains.Count];
+            arrDomainsCache = new dsDomain[dictDomains.Count];
 
-          int i = 0;
-          foreach (dsDomain oDomain in dictDomains.Values) {
-            arrDomainsCache[i] = oDomain;
-            i++;
-          }//foreach
+            int i = 0;
+            foreach (dsDomain oDomain in dictDomains.Values) {
+              arrDomainsCache[i] = oDomain;
+              i++;
+            }//foreach
 
-        }//if 
+          }//if 
 
-        return arrDomainsCache;
+          return arrDomainsCache;
+        }//lock
 
 
       }//get
