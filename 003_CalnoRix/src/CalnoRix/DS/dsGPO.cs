@@ -118,13 +118,14 @@ namespace CalnoRix.DS
             {
                 dsDomain oDomain;
 
-                if (m_oGUID.ToString() == "")
+                if (m_oGUID == Guid.Empty)
                     return null;
 
                 oDomain = GetDomain();
 
-                // Ends with a backslash so file names can be appended directly.
-                return "\\\\" + oDomain.sDNSName + "\\SYSVOL\\" + oDomain.sDNSName + "\\Policies\\" + m_oGUID.ToString() + "\\";
+                // The policy folder is named by the braced GUID. Ends with a backslash so file names
+                // can be appended directly.
+                return "\\\\" + oDomain.sDNSName + "\\SYSVOL\\" + oDomain.sDNSName + "\\Policies\\" + m_oGUID.ToString("B").ToUpper() + "\\";
             }
         }
 
