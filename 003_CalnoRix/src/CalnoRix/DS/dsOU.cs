@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using System.DirectoryServices;
+using System.Text.RegularExpressions;
 
 namespace CalnoRix.DS
 {
@@ -230,9 +231,9 @@ namespace CalnoRix.DS
                 // "OU=b,OU=a,DC=x,DC=y" minus ",DC=x,DC=y"... leaves "OU=b,OU=a," to split.
                 sDN = sDN.Substring(0, sDN.Length - oDom.sDistinguishedName.Length);
                 // OU= markers become NUL separators so names can be split. CN= is dropped, so a CN
-                // component is treated as a unit name. Names are lower-cased, and the commas
-                // between the pieces are dropped.
-                sDN = sDN.ToLower().Replace(",ou=", '\0'.ToString()).Replace("ou=", '\0'.ToString()).Replace("cn=", "").TrimEnd(',');
+                // component is treated as a unit name. Markers match in any case and names keep
+                // theirs, and the commas between the pieces are dropped.
+                sDN = Regex.Replace(Regex.Replace(sDN, ",?ou=", '\0'.ToString(), RegexOptions.IgnoreCase), "cn=", "", RegexOptions.IgnoreCase).TrimEnd(',');
                 string[] arrOUs = sDN.Split(new char[]{'\0'},StringSplitOptions.RemoveEmptyEntries);
                 
                 oDEAdmRoot = new DirectoryEntry(oDom.oDE.Path);
