@@ -86,6 +86,7 @@ namespace SecReport.Tests.DirectoryServer
 
             _oDC.Add("OU=Alpha," + _oDC.sOUDN, "OU=Gamma", "organizationalUnit");
             dsOU oGamma = new dsOU(DirectoryServerFixture.LDAP + "OU=Gamma,OU=Alpha," + _oDC.sOUDN);
+            Assert.Equal(("OU=Alpha," + _oDC.sOUDN).ToLower(), oGamma.sOUDN);
             dsOU oBeta = new dsOU(DirectoryServerFixture.LDAP + "OU=Beta," + _oDC.sOUDN);
             oGamma.MoveTo(new DirectoryEntry(oBeta.oDE.Path));
             Assert.True(oGamma.IsDirectoryEntryExists);

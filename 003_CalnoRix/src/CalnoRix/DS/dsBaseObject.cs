@@ -319,7 +319,7 @@ namespace CalnoRix.DS
 
 
         /// <summary>
-        /// Get the account's OU DistinguishedName without the domain part.
+        /// Get the DistinguishedName (lower-cased) of the account's parent OU or container.
         /// </summary>
         public string sOUDN
         {
@@ -333,13 +333,13 @@ namespace CalnoRix.DS
                 sReturn = sReturn.Substring(iStart);
 
                 // Both searches run on the lower-cased text, so "CN=" and "OU=" in any case are
-                // found.
-                int iCN = sReturn.IndexOf(@"cn=");
-                int iOU = sReturn.IndexOf(@"ou=");
+                // found. Each looks for the comma that opens a parent component.
+                int iCN = sReturn.IndexOf(@",cn=");
+                int iOU = sReturn.IndexOf(@",ou=");
 
-                // The cut point is the first "ou=" unless a "cn=" appears after position 0 and
-                // either comes before the "ou=" or no "ou=" exists. The text is then returned from
-                // one character past that point.
+                // The cut point is the first ",ou=" unless a ",cn=" comes before it or no ",ou="
+                // exists. The text is then returned from just past that comma, so
+                // "cn=john,ou=sales,dc=x" gives "ou=sales,dc=x".
                 int iEnd = iOU;
                 if (!(iCN <= 0 || (iCN >= iEnd && iOU >= 0)))
                     iEnd = iCN;
