@@ -87,6 +87,7 @@ namespace SecReport.Tests.DirectoryServer
             _oDC.Add("OU=Alpha," + _oDC.sOUDN, "OU=Gamma", "organizationalUnit");
             dsOU oGamma = new dsOU(DirectoryServerFixture.LDAP + "OU=Gamma,OU=Alpha," + _oDC.sOUDN);
             Assert.Equal(("OU=Alpha," + _oDC.sOUDN).ToLower(), oGamma.sOUDN);
+            Assert.Equal(new[] { "corp.example", "corp.example/SRT-" + _oDC.sId, "corp.example/SRT-" + _oDC.sId + "/Alpha" }, oGamma.OUs);
             dsOU oBeta = new dsOU(DirectoryServerFixture.LDAP + "OU=Beta," + _oDC.sOUDN);
             oGamma.MoveTo(new DirectoryEntry(oBeta.oDE.Path));
             Assert.True(oGamma.IsDirectoryEntryExists);

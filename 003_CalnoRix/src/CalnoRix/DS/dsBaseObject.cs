@@ -220,16 +220,16 @@ namespace CalnoRix.DS
             {
                 try
                 {
-                    // Only DistinguishedName is reloaded from the server before it is read from
-                    // the property cache.
-                    oDE.RefreshCache(new[] {"DistinguishedName"});
+                    // Only canonicalName ("domain/OU/.../name") is reloaded from the server before
+                    // it is read from the property cache.
+                    oDE.RefreshCache(new[] {"canonicalName"});
 
                     ArrayList arrCollection = new ArrayList();
                     PropertyValueCollection dnElements;
                     dnElements = null;
 
                     string[] arrPaths = null;
-                    dnElements = _oDE.Properties["DistinguishedName"];
+                    dnElements = _oDE.Properties["canonicalName"];
                     string[] retValue;
 
                     // Each prefix element is joined with the one before it, so "a/b/c" becomes
