@@ -56,7 +56,8 @@ namespace CalnoRix.DS
         private dsDomain moDom;
 
         /// <summary>
-        /// True: the object was created from <see cref="DirectoryEntry"/>.
+        /// True: the object was created from a <see cref="DirectoryEntry"/> of the caller or of an
+        /// unknown account, which stays theirs and is not disposed here.
         /// </summary>
         private bool mbCreatedExternaly;
 
@@ -219,16 +220,16 @@ namespace CalnoRix.DS
             {
                 try
                 {
-                    // Only DistinguishedName is reloaded from the server before it is read from
-                    // the property cache.
-                    oDE.RefreshCache(new[] {"DistinguishedName"});
+                    // Only canonicalName ("domain/OU/.../name") is reloaded from the server before
+                    // it is read from the property cache.
+                    oDE.RefreshCache(new[] {"canonicalName"});
 
                     ArrayList arrCollection = new ArrayList();
                     PropertyValueCollection dnElements;
                     dnElements = null;
 
                     string[] arrPaths = null;
-                    dnElements = _oDE.Properties["DistinguishedName"];
+                    dnElements = _oDE.Properties["canonicalName"];
                     string[] retValue;
 
                     // Each prefix element is joined with the one before it, so "a/b/c" becomes
@@ -318,7 +319,7 @@ namespace CalnoRix.DS
 
 
         /// <summary>
-        /// Get the account's OU DistinguishedName without the domain part.
+        /// Get the DistinguishedName (lower-cased) of the account's parent OU or container.
         /// </summary>
         public string sOUDN
         {
@@ -332,13 +333,13 @@ namespace CalnoRix.DS
                 sReturn = sReturn.Substring(iStart);
 
                 // Both searches run on the lower-cased text, so "CN=" and "OU=" in any case are
-                // found.
-                int iCN = sReturn.IndexOf(@"cn=");
-                int iOU = sReturn.IndexOf(@"ou=");
+                // found. Each looks for the comma that opens a parent component.
+                int iCN = sReturn.IndexOf(@",cn=");
+                int iOU = sReturn.IndexOf(@",ou=");
 
-                // The cut point is the first "ou=" unless a "cn=" appears after position 0 and
-                // either comes before the "ou=" or no "ou=" exists. The text is then returned from
-                // one character past that point.
+                // The cut point is the first ",ou=" unless a ",cn=" comes before it or no ",ou="
+                // exists. The text is then returned from just past that comma, so
+                // "cn=john,ou=sales,dc=x" gives "ou=sales,dc=x".
                 int iEnd = iOU;
                 if (!(iCN <= 0 || (iCN >= iEnd && iOU >= 0)))
                     iEnd = iCN;
@@ -418,8 +419,9 @@ namespace CalnoRix.DS
             {
                 _eAccountType = AccountType;
                 // This object shares the same DirectoryEntry instance as the unknown account
-                // rather than opening a new one.
+                // rather than opening a new one, so the entry stays the unknown account's.
                 _oDE = oUKA.oDE;
+                mbCreatedExternaly = true;
             }
             catch (Exception exp)
             {
@@ -517,7 +519,7 @@ namespace CalnoRix.DS
         ~dsBaseObject()
         {
             // The disposing argument is ignored, so the finalizer also disposes the wrapped
-            // DirectoryEntry unless SuppressDispose or Dispose ran first.
+            // DirectoryEntry unless SuppressDispose or Dispose ran first or the entry is not ours.
             Dispose(false);
         }
 
@@ -655,7 +657,7 @@ namespace CalnoRix.DS
         /// <summary>
         /// Dispose the Account.
         /// </summary>
-        /// <param name="disposing">Not used; the entry is disposed either way.</param>
+        /// <param name="disposing">Not used; the entry is disposed either way, unless created externally.</param>
         public void Dispose(bool disposing)
         {
             try
@@ -670,7 +672,7 @@ namespace CalnoRix.DS
                 // during disposal is swallowed, so Dispose never throws.
                 GC.SuppressFinalize(this);
 
-                if (_oDE != null)
+                if (_oDE != null && !mbCreatedExternaly)
                     _oDE.Dispose();
             }
             catch
@@ -744,13 +746,14 @@ namespace CalnoRix.DS
             {
                 // An entry bound through a path containing "/CN=" is rebound to a new entry built
                 // from the domain LDAP string and the cached DN before moving. The old entry is
-                // disposed and this object now owns the new one.
+                // disposed unless created externally, and this object now owns the new one.
                 if (oDE.Path.ToUpper().Contains(@"/CN="))
                 {
                     DirectoryEntry de =
                         new DirectoryEntry(oDom.sDomainLDAPString + sDistinguishedName);
-                    oDE.Dispose();
+                    if (!mbCreatedExternaly) oDE.Dispose();
                     _oDE = de;
+                    mbCreatedExternaly = false;
                 }
 
                 _oDE.MoveTo(oTargetContainer);
@@ -789,8 +792,9 @@ namespace CalnoRix.DS
                 {
                     DirectoryEntry de =
                         new DirectoryEntry(oDom.sDomainLDAPString + sDistinguishedName);
-                    oDE.Dispose();
+                    if (!mbCreatedExternaly) oDE.Dispose();
                     _oDE = de;
+                    mbCreatedExternaly = false;
                 }
 
                 _oDE.MoveTo(oTargetContainer);
