@@ -1,6 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
+using CalnoRix.Crypto;
 
 namespace SecReportEnt.Install
 {
@@ -52,12 +53,7 @@ namespace SecReportEnt.Install
         /// </summary>
         public string Encrypt(string sText)
         {
-            using (Rijndael oRijndael = Rijndael.Create())
-            using (ICryptoTransform oEncryptor = oRijndael.CreateEncryptor(_arrKey, _arrIV))
-            {
-                byte[] arrData = Encoding.UTF8.GetBytes(sText);
-                return Convert.ToBase64String(oEncryptor.TransformFinalBlock(arrData, 0, arrData.Length));
-            }
+            return Convert.ToBase64String(new Encryptor(EncryptionAlgorithm.Rijndael).Encrypt(Encoding.UTF8.GetBytes(sText), _arrKey, _arrIV));
         }
 
         /// <summary>
@@ -65,12 +61,7 @@ namespace SecReportEnt.Install
         /// </summary>
         public string Decrypt(string sEncrypted)
         {
-            using (Rijndael oRijndael = Rijndael.Create())
-            using (ICryptoTransform oDecryptor = oRijndael.CreateDecryptor(_arrKey, _arrIV))
-            {
-                byte[] arrData = Convert.FromBase64String(sEncrypted);
-                return Encoding.UTF8.GetString(oDecryptor.TransformFinalBlock(arrData, 0, arrData.Length));
-            }
+            return Encoding.UTF8.GetString(new Decryptor(EncryptionAlgorithm.Rijndael).Decrypt(Convert.FromBase64String(sEncrypted), _arrKey, _arrIV));
         }
     }
 }
