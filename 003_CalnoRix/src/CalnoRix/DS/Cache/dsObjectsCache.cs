@@ -933,27 +933,29 @@ namespace CalnoRix.DS.Cache
             internal void UpdateValue(string sOldValue, dsCachedObject oCachedObject)
             {
                 // An object that had no value is not filed yet, but is filed under its new one.
-                if (this._dictSeconderyIndex.ContainsKey(sOldValue))
-                {
-                    var lstCachedObjects = this[sOldValue];
-                    // An empty bucket is dropped, so the index never keeps keys that have no objects.
-                    if (lstCachedObjects.Remove(oCachedObject) && lstCachedObjects.Count == 0)
-                        this._dictSeconderyIndex.Remove(sOldValue);
-                }
+                RemoveValue(sOldValue, oCachedObject);
 
                 AddValue(oCachedObject);
             }
 
             /// <summary>
-            /// Takes the object out of the entry of its current value; an emptied entry is dropped.
+            /// Takes the object out of the entry of its current value.
             /// </summary>
             internal void RemoveValue(dsCachedObject oCachedObject)
             {
                 if (oCachedObject[_sIndexName.ToString()] == null) return;
 
-                string sPropValue = oCachedObject[_sIndexName.ToString()].GetValueAsString();
-                if (this[sPropValue].Remove(oCachedObject) && this[sPropValue].Count == 0)
-                    this._dictSeconderyIndex.Remove(sPropValue);
+                RemoveValue(oCachedObject[_sIndexName.ToString()].GetValueAsString(), oCachedObject);
+            }
+
+            private void RemoveValue(string sValue, dsCachedObject oCachedObject)
+            {
+                if (!this._dictSeconderyIndex.ContainsKey(sValue)) return;
+
+                var lstCachedObjects = this[sValue];
+                // An empty bucket is dropped, so the index never keeps keys that have no objects.
+                if (lstCachedObjects.Remove(oCachedObject) && lstCachedObjects.Count == 0)
+                    this._dictSeconderyIndex.Remove(sValue);
             }
 
 
