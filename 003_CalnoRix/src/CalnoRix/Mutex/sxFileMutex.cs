@@ -127,10 +127,10 @@ namespace CalnoRix.Mutex
             try
             {
                 // The file is created only if it does not exist yet, so of two callers only one
-                // creates it; the other goes on to the take-over check below.
-                if (!File.Exists(this.GetMutexFilename()) && MutexInfo.CreateMutex(this.sMutexId, this.GetMutexFilename()))
+                // creates it and runs; the other has just met a new holder and does not run.
+                if (!File.Exists(this.GetMutexFilename()))
                 {
-                    return true;
+                    return MutexInfo.CreateMutex(this.sMutexId, this.GetMutexFilename());
                 }
                 return this.TryTakeMutex();
             }
