@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.DirectoryServices;
 using System.Linq;
+using System.Threading;
 using CalnoRix.DS.Cache;
 using CalnoRix.General;
 using Xunit;
@@ -103,6 +104,23 @@ namespace SecReport.Tests.DS
                 dsCache.evntObjectsCacheChanged -= oHandler;
                 dsCache.RemoveCacheInstance(oCache.sCacheName);
             }
+        }
+
+        [Fact]
+        public void AsyncInit_ReportsAFailedSearch()
+        {
+            dsObjectsCache oCache = new dsObjectsCache("async-" + Guid.NewGuid());
+            oCache.sIndexProp = "cn";
+            oCache.oRootDE = new DirectoryEntry("LDAP://localhost:1/DC=test");
+            Exception oError = null;
+            ManualResetEvent oReported = new ManualResetEvent(false);
+            oCache.evntErrorOccured += (c, e) => { oError = e; oReported.Set(); };
+
+            // No directory listens there: the search fails on the load's own thread.
+            oCache.StartInit(true);
+
+            Assert.True(oReported.WaitOne(10000));
+            Assert.Contains("LDAP://localhost:1/DC=test", oError.Message);
         }
 
         [Fact]

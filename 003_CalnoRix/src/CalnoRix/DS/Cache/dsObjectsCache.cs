@@ -375,7 +375,16 @@ namespace CalnoRix.DS.Cache
             }
             else
             {
-                var oThreadObjectCacheInit = new Thread(Init);
+                // On its own thread a failed load has no caller to throw to: it is reported.
+                var oThreadObjectCacheInit = new Thread(() =>
+                {
+                    try { Init(); }
+                    catch (Exception exp)
+                    {
+                        if (this.evntErrorOccured != null)
+                            this.evntErrorOccured(this, exp);
+                    }
+                });
                 oThreadObjectCacheInit.Start();
             }
         }
