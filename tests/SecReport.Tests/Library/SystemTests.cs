@@ -122,6 +122,12 @@ namespace SecReport.Tests.Library
                     new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserName, "svc"),
                     new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AccessFlags, "513"),
                     new sxVDirConfigItem(sxVDirConfigItem.enmVDirPropertyNames.AspEnableParentPaths, "false"));
+
+                // The access and ASP items leave the anonymous user as it was set.
+                Microsoft.Web.Administration.ServerManager oSM = (Microsoft.Web.Administration.ServerManager)typeof(sxIISServer)
+                    .GetField("_oSM", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(oIIs);
+                Assert.Equal("svc", oSM.GetApplicationHostConfiguration().GetSection(
+                    "system.webServer/security/authentication/anonymousAuthentication", "Default Web Site/SecReport.WebService")["userName"]);
             }
         }
     }

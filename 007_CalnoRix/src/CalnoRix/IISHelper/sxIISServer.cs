@@ -459,7 +459,8 @@ namespace CalnoRix.IISHelper
                                 else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthNTLM)) windowsAuthentication["enabled"] = oConfigItem.sPropValue;
                                 else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserName)) authentication["userName"] = oConfigItem.sPropValue;
                                 else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AnonymousUserPass)) authentication["password"] = oConfigItem.sPropValue;
-                                else if (oConfigItem.sPropName != Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthAppPool))
+                                // With no user, IIS 7 runs anonymous requests as the pool identity.
+                                else if (oConfigItem.sPropName == Convert.ToString(sxVDirConfigItem.enmVDirPropertyNames.AuthAppPool))
                                 {
                                     ((Microsoft.Web.Administration.ConfigurationElement)authentication)["enabled"] = true;
                                     ((Microsoft.Web.Administration.ConfigurationElement)authentication)["userName"] = string.Empty;
@@ -500,10 +501,8 @@ namespace CalnoRix.IISHelper
                 {
                     oMngObjSer = new ManagementObjectSearcher(@"\\" + _sServerName + @"\root\microsoftiisv2", "SELECT * FROM IIsWebVirtualDirSetting WHERE AppFriendlyName=\"" + EscapeWqlValue(sAppFriendlyName) + "\"");
 
-                    // Only the last matching row counts: each row overwrites the result, and the
-                    // loop stops at the first Name ending with the directory name. If no row
-                    // matches, the last Name read is returned unparsed rather than falling back to
-                    // "1".
+                    // The loop stops at the first Name ending with the directory name whose site
+                    // id can be read. If no row gives one, the default "1" is returned.
                     foreach (ManagementObject disk in oMngObjSer.Get())
                     {
                         // App Name string  e.g.: "W3SVC/1/ROOT/VirtualDirName"
@@ -518,9 +517,8 @@ namespace CalnoRix.IISHelper
                             int nPos1 = sMetabasePathId.IndexOf(@"/");
                             int nPos2 = -1;
                             int nLength = -1;
-                            // A leading slash (nPos1 == 0) or no slash at all (-1) leaves the full
-                            // Name in place. A missing second slash makes nLength negative, so the
-                            // Name is left as read.
+                            // A leading slash (nPos1 == 0), no slash at all (-1) or a missing
+                            // second slash (nLength negative) gives no site id: the next row is read.
                             if (nPos1 > 0)
                             {
                                 nPos2 = sMetabasePathId.IndexOf(@"/", nPos1 + 1);
@@ -532,6 +530,7 @@ namespace CalnoRix.IISHelper
                                 }
                             }
                         }
+                        sMetabasePathId = string.Empty;
                     }
                 }
             }
